@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class SetHigherRenderQ : MonoBehaviour
+{
+    private const int RENDER_QUEUE = 2100;
+    private GameObject m_maskingGO;
+    private Vector3 m_maskingInitScale = new Vector3(1.0f, 1.0f, 0.1f);
+    private const float m_scaleTime = 4f;
+
+    private void Awake()
+    {
+        // Only direct children are visited. Each child renderer without FoodMask gets queue 2100,
+        // so it draws after the default opaque queue of 2000.
+        foreach (Transform child in transform)
+        {
+            Renderer r = child.GetComponent<Renderer>();
+            FoodMask fm = child.GetComponent<FoodMask>();
+
+            if (fm == null)
+            {
+                if (r != null)
+                    r.material.renderQueue = RENDER_QUEUE;
+            }
+        }
+    }
+
+    private void SpawnMaskingObject()
+    {
+        m_maskingGO = Instantiate(Resources.Load<GameObject>("Eat/FoodMask"), transform, false);
+    }
+
+    public void PlayMaskingAnimation()
+    {
+        m_maskingGO.ScaleTo(Vector3.one, m_scaleTime, 0f);
+    }
+
+    private void OnDisable()
+    {
+        // Restores the flattened start scale so the next scale-up begins again from a depth of
+        // 0.1.
+        if (m_maskingGO != null)
+            m_maskingGO.transform.localScale = m_maskingInitScale;
+        // With no arguments, iTween stops every tween in the scene, not just this object's.
+        iTween.Stop();
+    }
+}
