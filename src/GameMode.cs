@@ -8,5 +8,7 @@ public enum GameMode{
 	Puzzle,
 	MiniGame,
 	Calroria,
-	ARCards
+	ARCards,
+	ScanMode,
+	Coloring = ColoringSheet
 }

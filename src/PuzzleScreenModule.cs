@@ -59,7 +59,7 @@ public class PuzzleScreenModule : UIModule {
 		// ImageTargetManager is shared, so a bordered flag left by a coloring sheet is reset here.
 		Manager<ImageTargetManager>.Instance.isBorderedColoringSheet = false;
 
-		Manager<GameManager>.Instance.switchScene (this.targetScene, isLandscape:false, sceneLoadedAction:Manager<NotificationManager>.Instance.OpenLoadingScreen());
+		Manager<GameManager>.Instance.switchScene (this.targetScene, false, Manager<NotificationManager>.Instance.OpenLoadingScreen());
 	}
 
 	public void DownloadButtonClicked() {

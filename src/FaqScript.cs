@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// FAQ popup; NotificationManager closes it with SetActive(false).
+/// </summary>
+public class FaqScript : MonoBehaviour {
+
+	public void Initialize() {
+		gameObject.SetActive(true);
+	}
+}

@@ -1,0 +1,59 @@
+// Stand-in for UnityEngine.EventSystems: pointer and drag handler interfaces and their event data; the player's
+// tap and drag commands call the handlers on the object under the finger.
+namespace UnityEngine.EventSystems
+{
+	public class UIBehaviour : MonoBehaviour
+	{
+		public virtual bool IsActive() => isActiveAndEnabled;
+	}
+
+	public class BaseEventData
+	{
+		public BaseEventData(EventSystem eventSystem) { }
+		public GameObject selectedObject { get; set; }
+		public bool used { get; private set; }
+		public void Use() { used = true; }
+	}
+
+	public struct RaycastResult { public GameObject gameObject; public Vector3 worldPosition; }
+
+	public class PointerEventData : BaseEventData
+	{
+		public enum InputButton { Left, Right, Middle }
+		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public InputButton button { get; set; }
+		public GameObject pointerDrag { get; set; }
+		public GameObject pointerPress { get; set; }
+		public GameObject pointerEnter { get; set; }
+		public GameObject rawPointerPress { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 delta { get; set; }
+		public Vector2 pressPosition { get; set; }
+		public int pointerId { get; set; }
+		public int clickCount { get; set; } = 1;
+		public bool dragging { get; set; }
+		public Camera pressEventCamera { get; set; }
+		public Camera enterEventCamera { get; set; }
+		public RaycastResult pointerCurrentRaycast { get; set; }
+	}
+
+	public class EventSystem : UIBehaviour
+	{
+		public static EventSystem current { get; set; }
+		public GameObject currentSelectedGameObject { get; private set; }
+		public void SetSelectedGameObject(GameObject go) { currentSelectedGameObject = go; }
+		public bool IsPointerOverGameObject() => false;
+		public bool IsPointerOverGameObject(int pointerId) => false;
+	}
+
+	public interface IEventSystemHandler { }
+	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+	public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
+}

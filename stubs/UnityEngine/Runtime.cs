@@ -1,0 +1,220 @@
+// Stand-in for Unity's Time, Input, Debug, Application, Screen, Handheld and PlayerPrefs.
+// Devices print one line each (vibrate, open URL, movie); PlayerPrefs is a real key/value file.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using StandIn;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float fixedUnscaledTime => unscaledTime;
+		public static float fixedTime => time;
+		public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
+		public static float realtimeSinceStartup => unscaledTime;
+		public static float timeSinceLevelLoad => time - s_levelStart;
+		public static float smoothDeltaTime => deltaTime;
+		public static int frameCount { get; private set; }
+		public static float timeScale { get; set; } = 1f;
+		static float s_levelStart;
+
+		internal static void Advance(float dt)
+		{
+			frameCount++;
+			unscaledDeltaTime = dt; unscaledTime += dt;
+			deltaTime = dt * timeScale; time += deltaTime;
+		}
+		internal static void LevelLoaded() => s_levelStart = time;
+		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; s_levelStart = 0; }
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position, deltaPosition, rawPosition;
+		public float deltaTime;
+		public int tapCount;
+		public TouchPhase phase;
+	}
+
+	/// <summary>Input as the player feeds it: keys pressed this frame, a finger down or moving, the mouse button.</summary>
+	public static class Input
+	{
+		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_held = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+		static readonly List<Touch> s_touches = new List<Touch>();
+		static bool s_mouseDown, s_mouseHeld, s_mouseUp;
+		public static Vector3 mousePosition { get; set; }
+		public static bool multiTouchEnabled { get; set; }
+		public static bool touchSupported => true;
+
+		public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
+		public static bool GetKey(KeyCode key) => s_held.Contains(key);
+		public static bool GetKeyUp(KeyCode key) => s_up.Contains(key);
+		public static bool GetMouseButtonDown(int button) => button == 0 && s_mouseDown;
+		public static bool GetMouseButton(int button) => button == 0 && s_mouseHeld;
+		public static bool GetMouseButtonUp(int button) => button == 0 && s_mouseUp;
+		public static int touchCount => s_touches.Count;
+		public static Touch GetTouch(int index) => s_touches[index];
+		public static Touch[] touches => s_touches.ToArray();
+		public static float GetAxis(string axis) => 0f;
+
+		/// <summary>The player presses a key: down for the next frame, held until released.</summary>
+		public static void PressKey(KeyCode key) { s_down.Add(key); s_held.Add(key); s_pendingRelease.Add(key); }
+		static readonly HashSet<KeyCode> s_pendingRelease = new HashSet<KeyCode>();
+		/// <summary>The player puts a finger on the screen (or moves it) for the next frame.</summary>
+		public static void SetTouch(Vector2 position, TouchPhase phase, Vector2 delta = default)
+		{
+			s_touches.Clear();
+			s_touches.Add(new Touch { fingerId = 0, position = position, rawPosition = position, deltaPosition = delta, phase = phase, tapCount = 1, deltaTime = Engine.FrameTime });
+			mousePosition = position;
+			s_mouseDown = phase == TouchPhase.Began;
+			s_mouseHeld = phase != TouchPhase.Ended && phase != TouchPhase.Canceled;
+			s_mouseUp = phase == TouchPhase.Ended;
+		}
+		internal static void EndFrame()
+		{
+			s_down.Clear(); s_up.Clear();
+			foreach (KeyCode k in s_pendingRelease) { s_held.Remove(k); s_up.Add(k); }
+			s_pendingRelease.Clear();
+			if (s_touches.Count > 0 && (s_touches[0].phase == TouchPhase.Ended || s_touches[0].phase == TouchPhase.Canceled)) s_touches.Clear();
+			else if (s_touches.Count > 0) { var t = s_touches[0]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; s_touches[0] = t; }
+			s_mouseDown = false; s_mouseUp = false;
+		}
+		internal static void Reset() { s_down.Clear(); s_held.Clear(); s_up.Clear(); s_pendingRelease.Clear(); s_touches.Clear(); s_mouseDown = s_mouseHeld = s_mouseUp = false; mousePosition = Vector3.zero; }
+	}
+
+	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public static class Debug
+	{
+		public static bool isDebugBuild => true;
+		public static void Log(object message) => Engine.Print("log: " + message);
+		public static void Log(object message, Object context) => Log(message);
+		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+		public static void LogWarning(object message) => Engine.Print("warning: " + message);
+		public static void LogWarning(object message, Object context) => LogWarning(message);
+		public static void LogError(object message) => Engine.Print("log error: " + message);
+		public static void LogError(object message, Object context) => LogError(message);
+		public static void LogException(Exception e) => Engine.Report(e, null, "LogException");
+		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
+		public static void Break() { }
+	}
+
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, FlashPlayer = 1001 }
+	public enum SystemLanguage { English }
+
+	public static class Application
+	{
+		/// <summary>The phone the app runs on in this stand-in.</summary>
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+		public static bool isEditor { get; set; }
+		public static bool isPlaying => true;
+		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
+		public static bool isWebPlayer => false;
+		public static string version { get; set; } = "1.0.0";
+		public static string productName => "App";
+		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "standin-data");
+		public static string dataPath => AppContext.BaseDirectory;
+		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+		public static int targetFrameRate { get; set; }
+		public static bool runInBackground { get; set; }
+		public static SystemLanguage systemLanguage => SystemLanguage.English;
+		public static void OpenURL(string url) => Engine.Print("open URL: " + url);
+		public static void Quit() => Engine.Print("app: quit");
+	}
+
+	public struct Resolution { public int width, height, refreshRate; }
+	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+	public static class Screen
+	{
+		public static int width { get; set; } = 1920;
+		public static int height { get; set; } = 1080;
+		public static float dpi => 320f;
+		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+		public static int sleepTimeout { get; set; }
+		public static bool autorotateToPortrait { get; set; }
+		public static bool autorotateToPortraitUpsideDown { get; set; }
+		public static bool autorotateToLandscapeLeft { get; set; }
+		public static bool autorotateToLandscapeRight { get; set; }
+	}
+	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+	public static class Handheld
+	{
+		public static void Vibrate() => Engine.Print("vibrate");
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
+		{
+			Engine.Print("movie: " + path);
+			return true;
+		}
+	}
+
+	/// <summary>A real key/value store kept in a file under Application.persistentDataPath.</summary>
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> s_values;
+		static string s_loadedFrom;
+		static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.txt");
+
+		static Dictionary<string, string> Values
+		{
+			get
+			{
+				if (s_values == null || s_loadedFrom != FilePath)
+				{
+					s_loadedFrom = FilePath;
+					s_values = new Dictionary<string, string>();
+					if (File.Exists(FilePath))
+						foreach (string line in File.ReadAllLines(FilePath))
+						{
+							int tab = line.IndexOf('\t');
+							if (tab > 0) s_values[Unescape(line.Substring(0, tab))] = Unescape(line.Substring(tab + 1));
+						}
+				}
+				return s_values;
+			}
+		}
+		static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n");
+		static string Unescape(string s) => s.Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\\", "\\");
+
+		static void Set(string key, string value) { Values[key] = value; Save(); }
+		public static void Save()
+		{
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllLines(FilePath, Values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)));
+		}
+		public static bool HasKey(string key) => Values.ContainsKey(key);
+		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void SetString(string key, string value) => Set(key, "s" + value);
+		public static void SetInt(string key, int value) => Set(key, "i" + value.ToString(CultureInfo.InvariantCulture));
+		public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
+		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) && v.StartsWith("s") ? v.Substring(1) : defaultValue;
+		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out string v) && v.StartsWith("i") ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
+		public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out string v) && v.StartsWith("f") ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
+	}
+}
+
+namespace UnityEngine
+{
+	/// <summary>Stand-in for a network ping: no connection is opened here, so a ping never completes.</summary>
+	public sealed class Ping
+	{
+		public Ping(string address) { ip = address; }
+		public string ip { get; }
+		public bool isDone => false;
+		public int time => -1;
+		public void DestroyPing() { }
+	}
+}
