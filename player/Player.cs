@@ -39,6 +39,8 @@ namespace StandIn.Player
 				case "swipe": Swipe(F(w[1]), F(w[2])); break;
 				case "drag": Drag(Object(w[1]), Object(w[2])); Engine.Frame(); break;
 				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Frame(); break;
+				case "scan": Scan(w[1], true); Engine.Frame(); break;
+				case "lose": Scan(w[1], false); Engine.Frame(); break;
 				case "touch": Touch(Object(w[1]), Object(w[2])); Engine.Frame(); break;
 				case "set": Set(w[1], string.Join(" ", w.Skip(2))); break;
 				case "add": Add(w[1]); Engine.Frame(); break;
@@ -86,9 +88,11 @@ namespace StandIn.Player
 			string method = parts[parts.Length - 1], type = parts[parts.Length - 2];
 			Component comp = Find(parts.Take(parts.Length - 1).ToArray());
 			if (comp == null) return;
-			MethodInfo m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+			int given = arg == null ? 0 : 1;
+			MethodInfo m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= given && x.GetParameters().Skip(given).All(p => p.IsOptional));
 			if (m == null) { Engine.Print("player: no method " + type + "." + method); return; }
-			object[] args = arg == null ? new object[0] : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
+			object[] args = m.GetParameters().Select((p, i) => i < given ? Convert(arg, p.ParameterType) : p.DefaultValue).ToArray();
 			Engine.Run(() => m.Invoke(comp, args), comp, method);
 		}
 
@@ -145,6 +149,18 @@ namespace StandIn.Player
 				foreach (var h in onto.GetComponents<IDropHandler>()) Engine.Run(() => { h.OnDrop(data); return null; }, h, "OnDrop");
 			}
 			foreach (var h in go.GetComponents<IEndDragHandler>()) Engine.Run(() => { h.OnEndDrag(data); return null; }, h, "OnEndDrag");
+		}
+
+		/// <summary>
+		/// The camera finds (or loses) a printed target: the AR SDK's trackables of that name report it,
+		/// the renderers under the objects of that name become visible (or not), and the capture region sees the sheet.
+		/// </summary>
+		public static void Scan(string target, bool found)
+		{
+			bool any = found ? Vuforia.TrackerStandIn.Scan(target) : Vuforia.TrackerStandIn.Lose(target);
+			foreach (GameObject go in Engine.LiveObjects().Where(g => g.name == target && g.activeInHierarchy)) { Engine.SetVisible(go, found); any = true; }
+			Region_Capture.MarkerIsIN = found;
+			if (!any) Engine.Print("player: nothing named " + target + " to " + (found ? "scan" : "lose"));
 		}
 
 		/// <summary>The two objects touch: trigger and collision messages to both.</summary>

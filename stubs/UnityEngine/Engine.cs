@@ -142,6 +142,17 @@ namespace StandIn
 
 		internal static void Reparented(Transform t) { }
 
+		/// <summary>The camera now sees (or no longer sees) the object: its renderers' isVisible and OnBecameVisible/Invisible.</summary>
+		public static void SetVisible(GameObject root, bool visible)
+		{
+			foreach (Renderer r in root.GetComponentsInChildren<Renderer>(true))
+			{
+				if (r.m_visible == visible) continue;
+				r.m_visible = visible;
+				if (r.gameObject.activeInHierarchy) r.gameObject.SendMessage(visible ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
 		// ---- messages ----
 		static readonly Dictionary<(Type, string), MethodInfo[]> s_methods = new Dictionary<(Type, string), MethodInfo[]>();
 

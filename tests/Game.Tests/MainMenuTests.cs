@@ -233,9 +233,7 @@ namespace Game.Tests
 		[Fact]
 		public void J13_PagerSlidesToTheNextScreenAndDisablesTheEndButtons()
 		{
-			App app = Menu().Do("call NotificationManager.ShowHelpScreen", "key Escape");
-			app.Go("HelpPanel").SetActive(true);
-			app.Do("frame");
+			App app = Menu().Do("call MainUiHandler.switchPanel HelpPanel");
 			Assert.False(app.Get<Button>("m_prevButton").interactable);
 			app.Do("call InScreenSlide.OnNextBtnClicked", "wait 1");
 			Assert.True(Active(app, "Screen1"));
