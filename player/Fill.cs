@@ -17,11 +17,16 @@ namespace StandIn.Player
 		/// <summary>How many elements an empty object array or list gets.</summary>
 		public const int Elements = 5;
 		const int MaxDepth = 4;
+		static bool s_prefab;
 		static readonly Assembly s_game = typeof(GameManager).Assembly;
 
-		/// <summary>Fills the fields of every project component under root.</summary>
-		public static void Tree(GameObject root, IList<GameObject> scene)
+		/// <summary>
+		/// Fills the fields of every project component under root. A prefab's fields can only point inside the prefab,
+		/// so there a project component field gets a component of the prefab or stays empty.
+		/// </summary>
+		public static void Tree(GameObject root, IList<GameObject> scene, bool prefab = false)
 		{
+			s_prefab = prefab;
 			foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
 				if (mb.GetType().Assembly == s_game) Component(mb, mb.gameObject, scene, 0);
 		}
@@ -67,8 +72,8 @@ namespace StandIn.Player
 			{
 				if (type.Assembly == s_game)
 				{
-					Component existing = scene.Where(g => g).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
-					if (existing != null) return existing;
+					Component existing = scene.Where(g => g).Select(g => s_prefab ? g.GetComponentInChildren(type, true) : g.GetComponent(type)).FirstOrDefault(c => c != null);
+					if (existing != null || s_prefab) return existing;
 				}
 				if (owner == null || depth >= MaxDepth || type.IsAbstract) return null;
 				Transform child = Child(owner, name, true);

@@ -105,17 +105,22 @@ namespace StandIn.Player
 			return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>A finger on the object: pointer handlers fire on it and raycasts hit it, then it lifts.</summary>
+		/// <summary>
+		/// A finger where the object is on screen: raycasts hit it (at the point), and the pointer handlers fire on it,
+		/// or, when it is not a UI element, on the screen's touch surface (an active object named TouchPanel).
+		/// </summary>
 		public static void Tap(GameObject go, Vector3? point = null)
 		{
 			if (go == null) return;
 			Pointer.Target = go; Pointer.Point = point;
-			Input.SetTouch(new Vector2(Screen.width / 2f, Screen.height / 2f), TouchPhase.Began);
-			var data = new PointerEventData(EventSystem.current) { pointerPress = go, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
-			foreach (var h in go.GetComponents<IPointerDownHandler>()) Engine.Run(() => { h.OnPointerDown(data); return null; }, h, "OnPointerDown");
+			GameObject ui = go.GetComponent<IPointerClickHandler>() != null || go.GetComponent<IPointerDownHandler>() != null || go.GetComponent<Graphic>() != null
+				? go : Engine.LiveObjects().FirstOrDefault(g => g.name == "TouchPanel" && g.activeInHierarchy);
+			var data = new PointerEventData(EventSystem.current) { pointerPress = ui, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+			Input.SetTouch(data.position, TouchPhase.Began);
+			if (ui != null) foreach (var h in ui.GetComponents<IPointerDownHandler>()) Engine.Run(() => { h.OnPointerDown(data); return null; }, h, "OnPointerDown");
 			Engine.Frame();
 			Input.SetTouch(data.position, TouchPhase.Ended);
-			foreach (var h in go.GetComponents<IPointerClickHandler>()) Engine.Run(() => { h.OnPointerClick(data); return null; }, h, "OnPointerClick");
+			if (ui != null) foreach (var h in ui.GetComponents<IPointerClickHandler>()) Engine.Run(() => { h.OnPointerClick(data); return null; }, h, "OnPointerClick");
 			Engine.Frame();
 			Pointer.Target = null; Pointer.Point = null;
 		}
@@ -157,8 +162,15 @@ namespace StandIn.Player
 		/// </summary>
 		public static void Scan(string target, bool found)
 		{
-			bool any = found ? Vuforia.TrackerStandIn.Scan(target) : Vuforia.TrackerStandIn.Lose(target);
-			foreach (GameObject go in Engine.LiveObjects().Where(g => g.name == target && g.activeInHierarchy)) { Engine.SetVisible(go, found); any = true; }
+			var seen = Engine.LiveObjects().Where(g => g.name == target && g.activeInHierarchy).ToList();
+			if (!found) foreach (GameObject go in seen) Engine.SetVisible(go, false);
+			bool any = (found ? Vuforia.TrackerStandIn.Scan(target) : Vuforia.TrackerStandIn.Lose(target)) | seen.Count > 0;
+			if (found)
+			{
+				// What the tracker shows starts before the camera renders it.
+				Engine.Frame();
+				foreach (GameObject go in Engine.LiveObjects().Where(g => g.name == target && g.activeInHierarchy)) Engine.SetVisible(go, true);
+			}
 			Region_Capture.MarkerIsIN = found;
 			if (!any) Engine.Print("player: nothing named " + target + " to " + (found ? "scan" : "lose"));
 		}
@@ -182,7 +194,7 @@ namespace StandIn.Player
 			string[] parts = target.Split('.');
 			string field = parts[parts.Length - 1];
 			Component comp = Find(parts.Take(parts.Length - 1).ToArray());
-			FieldInfo f = comp?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			FieldInfo f = comp?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 			if (f == null) { Engine.Print("player: no " + target); return; }
 			object v = f.FieldType.IsArray
 				? ToArray(value.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries), f.FieldType.GetElementType())

@@ -6,6 +6,7 @@ using System.Linq;
 using com.alnelio.edge;
 using UnityEngine;
 using UnityEngine.UI;
+using Vuforia;
 
 namespace StandIn.Player
 {
@@ -21,6 +22,10 @@ namespace StandIn.Player
 			switch (scene)
 			{
 				case "MainUI": MainUI(); break;
+				case "ColouringSheet": ArScene(typeof(ColorScanManager)); break;
+				case "Puzzles": ArScene(typeof(PuzzleScanManager)); break;
+				case "FreeSheet": FreeSheet(); break;
+				case "ARCards": ARCards(); break;
 				default: Engine.Print("player: scene " + scene + " has no table yet"); return;
 			}
 			foreach (Action pre in s_pre) pre();
@@ -31,11 +36,30 @@ namespace StandIn.Player
 		/// <summary>A prefab by the name Resources.Load, AssetBundle.LoadAsset or the add command asks for.</summary>
 		public static Assets.GameObjectFactory Prefab(string name)
 		{
+			string last = name.Substring(name.LastIndexOf('/') + 1);
+			if (name.StartsWith("ImageTargets/")) return () => ImageTarget(last, name.Contains("/Puzzle/"));
+			if (Enum.GetNames(typeof(ImageTargetName)).Contains(last, StringComparer.OrdinalIgnoreCase)) return () => Model(last);
 			switch (name)
 			{
+				case "SaveNotification": return () => Made(new GameObject(name, typeof(Image), typeof(SaveNotificationMono)));
 				default: return null;
 			}
 		}
+
+		static GameObject Made(GameObject go) { Fill.Tree(go, new List<GameObject> { go }, true); return go; }
+
+		/// <summary>A printed sheet's image target with what comes alive on it.</summary>
+		static GameObject ImageTarget(string target, bool puzzle)
+		{
+			var go = new GameObject(target, typeof(ImageTargetBehaviour));
+			go.GetComponent<ImageTargetBehaviour>().TrackableName = target;
+			if (puzzle) go.AddComponent<PuzzleTrackerHandler>();
+			Model(target).transform.SetParent(go.transform, false);
+			return Made(go);
+		}
+
+		/// <summary>The character or model of a target (its art is blank).</summary>
+		static GameObject Model(string target) => Made(new GameObject(target.ToLower(), typeof(MeshRenderer)));
 
 		/// <summary>The object at the path (made with its parents if missing), with these components.</summary>
 		static GameObject Obj(string path, params Type[] components)
@@ -63,27 +87,20 @@ namespace StandIn.Player
 		static void Pre<T>(string path, Action<T> init) where T : Component => s_pre.Add(() => init(Obj(path).GetComponent<T>()));
 		static void Inactive(string path) => s_inits.Add(() => Obj(path).SetActive(false));
 
-		/// <summary>Persistent managers and the popups every scene has.</summary>
+		/// <summary>A field by name, also a protected one (scene data Unity fills whatever its access).</summary>
+		static void Field(object target, string name, object value)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(target, value); return; }
+			}
+		}
+
+		/// <summary>The sound manager and the popups every scene has.</summary>
 		static void Common()
 		{
-			Obj("GameManager", typeof(GameManager));
-			Obj("ImageTargetManager", typeof(ImageTargetManager));
 			Obj("SoundManager", typeof(SoundManager), typeof(AudioSource));
-			Obj("MinigameManager", typeof(MinigameManager));
-			for (int i = 0; i < 5; i++)
-			{
-				Obj("MinigameManager/m_minigameScreen/Download" + i, typeof(Image));
-				Obj("MinigameManager/m_minigameScreen/Game" + i, typeof(Image), typeof(Button));
-				Obj("MinigameManager/m_minigameScreen/Progress" + i, typeof(Image));
-				Obj("MinigameManager/m_minigameScreen/Progress" + i + "/Fill", typeof(Image));
-			}
-			Pre<MinigameManager>("MinigameManager", m =>
-			{
-				GameObject screen = Obj("MinigameManager/m_minigameScreen");
-				m.minigameDownloadButtons = Enumerable.Range(0, 5).Select(i => screen.transform.Find("Download" + i).gameObject).ToList();
-				m.minigameDownloadProgress = Enumerable.Range(0, 5).Select(i => screen.transform.Find("Progress" + i).gameObject).ToList();
-				m.minigameButtons = Enumerable.Range(0, 5).Select(i => screen.transform.Find("Game" + i).GetComponent<Button>()).ToList();
-			});
 			Obj("Notifications", typeof(NotificationManager));
 			Obj("Notifications/m_CalroriaInfoScreen", typeof(CalroriaInfoScreenScript));
 			Obj("Notifications/m_loadingScreen", typeof(LoadingScreenScript));
@@ -102,8 +119,32 @@ namespace StandIn.Player
 			});
 		}
 
+		/// <summary>The managers that live on from MainUI through every scene (their Awake keeps the first).</summary>
+		static void Persistent()
+		{
+			Obj("GameManager", typeof(GameManager));
+			Obj("ImageTargetManager", typeof(ImageTargetManager));
+			Obj("MinigameManager", typeof(MinigameManager));
+			Inactive("MinigameManager/m_minigameScreen");
+			for (int i = 0; i < 5; i++)
+			{
+				Obj("MinigameManager/m_minigameScreen/Download" + i, typeof(Image));
+				Obj("MinigameManager/m_minigameScreen/Game" + i, typeof(Image), typeof(Button));
+				Obj("MinigameManager/m_minigameScreen/Progress" + i, typeof(Image));
+				Obj("MinigameManager/m_minigameScreen/Progress" + i + "/Fill", typeof(Image));
+			}
+			Pre<MinigameManager>("MinigameManager", m =>
+			{
+				GameObject screen = Obj("MinigameManager/m_minigameScreen");
+				m.minigameDownloadButtons = Enumerable.Range(0, 5).Select(i => screen.transform.Find("Download" + i).gameObject).ToList();
+				m.minigameDownloadProgress = Enumerable.Range(0, 5).Select(i => screen.transform.Find("Progress" + i).gameObject).ToList();
+				m.minigameButtons = Enumerable.Range(0, 5).Select(i => screen.transform.Find("Game" + i).GetComponent<Button>()).ToList();
+			});
+		}
+
 		static void MainUI()
 		{
+			Persistent();
 			Common();
 			Obj("Canvas", typeof(MainUiHandler));
 			Obj("Canvas/Calroria", typeof(CalroriaMainUI));
@@ -144,7 +185,7 @@ namespace StandIn.Player
 			Obj("Canvas/FreeSheetPanel/FreeSheet", typeof(FreeSheetTargetElement));
 			Set<FreeSheetTargetElement>("Canvas/FreeSheetPanel/FreeSheet", m =>
 			{
-				m.imageTarget = new[] { ImageTargetName.Xmas }; m.targetScene = Scenes.FreeSheet; m.uiModule = UImoduleName.None;
+				m.imageTarget = new[] { ImageTargetName.Xmas }; m.targetScene = Scenes.FreeSheet; m.uiModule = UImoduleName.Animals;
 				m.VuforiaDatabase = VuforiaDB.None; m.m_games = new LearnGames[0];
 			});
 			Obj("Canvas/FreeSheetPanel/Bellalin", typeof(BellalinUIModule), typeof(ImageTargetElement));
@@ -182,6 +223,88 @@ namespace StandIn.Player
 			Obj("Canvas/Contact", typeof(PluginManager));
 			Obj("Canvas/Contact/ContactUs", typeof(contactUsPanel));
 			Inactive("Canvas/Contact/ContactUs");
+		}
+	
+		/// <summary>The AR camera, the secondary camera (given to the scan manager at that path), the movement plane and the scene's UI.</summary>
+		static void ArCameras(string scanManagerPath)
+		{
+			Obj("ARCamera", typeof(Camera), typeof(VuforiaBehaviour)).tag = "MainCamera";
+			Obj("ARCamera/BackgroundPlane", typeof(BackgroundPlaneBehaviour));
+			Obj("SecondaryCamera", typeof(SecondaryCameraBehaviour));
+			Obj("SecondaryCamera/Camera", typeof(Camera));
+			Inactive("SecondaryCamera/Camera");
+			Pre<SecondaryCameraBehaviour>("SecondaryCamera", c =>
+			{
+				c.m_cam = Obj("SecondaryCamera/Camera");
+				c.m_smallCharPos = new Vector3(0, 1, -3); c.m_bigCharPos = new Vector3(0, 2, -6);
+			});
+			if (scanManagerPath != null) Pre<ScanManager>(scanManagerPath, m =>
+			{
+				Field(m, "AR_Camera", Obj("ARCamera"));
+				Field(m, "Secondary_Camera", Obj("SecondaryCamera/Camera"));
+			});
+			Obj("MovementPlane", typeof(BoxCollider)).tag = GameStrConst.MovementPlane.ToString();
+			Obj("CaptureAndSave", typeof(CaptureAndSave));
+			Obj("Canvas", typeof(SceneUIHandler));
+			Obj("Canvas/m_mainPnl");
+			Obj("Canvas/customerCare_GO");
+			// The screen behind the buttons: a tap on it is relayed to the characters.
+			Obj("Canvas/TouchPanel", typeof(Image), typeof(UnityEngine.EventSystems.EventTrigger));
+			Set<UnityEngine.EventSystems.EventTrigger>("Canvas/TouchPanel", t =>
+			{
+				var entry = new UnityEngine.EventSystems.EventTrigger.Entry();
+				entry.callback.AddListener(d => Obj("Canvas").GetComponent<SceneUIHandler>().Move());
+				t.triggers.Add(entry);
+			});
+			for (int i = 0; i < 5; i++) Obj("Canvas/m_mainPnl/Action" + i + "/Label", typeof(Text));
+			Pre<SceneUIHandler>("Canvas", h => h.m_buttonsText = Enumerable.Range(0, 5).Select(i => Obj("Canvas/m_mainPnl/Action" + i + "/Label").GetComponent<Text>()).ToArray());
+			Set<SceneUIHandler>("Canvas", h => h.saveNotificationPrefab = Assets.Prefab("SaveNotification"));
+			// The thumbnail strip: four thumbnails a hundred wide.
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject thumb = Obj("Canvas/m_mainPnl/Thumbs/thumbnailHolder/Thumb" + i, typeof(Image), typeof(Button));
+				thumb.transform.localPosition = new Vector3(i * 100, 0, 0);
+			}
+			Obj("Canvas/m_mainPnl/Thumbs", typeof(ScrollToElement));
+		}
+
+		/// <summary>A colouring-sheet or puzzle scene: its scan manager places the sheets chosen in the menu.</summary>
+		static void ArScene(Type scanManager)
+		{
+			Common();
+			Obj("ScanManager", scanManager);
+			ArCameras("ScanManager");
+			// A food card: the camera finding it reports where the food is.
+			Obj("FoodTarget", typeof(ImageTargetBehaviour));
+			Obj("FoodTarget/Food", typeof(foodBehaviour));
+		}
+
+		static void FreeSheet()
+		{
+			Common();
+			Obj("ScanManager", typeof(FreeSheetSceneManager));
+			Obj("ScanManager/imageTarget", typeof(ImageTargetBehaviour)).GetComponent<ImageTargetBehaviour>().TrackableName = "FreeSheet";
+			// The model the sheet's colours go onto: a lion on a swing; the ground keeps its own colours.
+			Obj("ScanManager/gamePlay/Lion", typeof(MeshRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(FreeSheetLionCharacter)).tag = "Character";
+			Obj("ScanManager/gamePlay/Swing", typeof(MeshRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(FreeSheetSwingControl));
+			Obj("ScanManager/gamePlay/Ground", typeof(MeshRenderer)).tag = GameStrConst.noColor.ToString();
+			Pre<FreeSheetSwingControl>("ScanManager/gamePlay/Swing", s => s.characterRbd2D = Obj("ScanManager/gamePlay/Lion").GetComponent<Rigidbody2D>());
+			Obj("ScanManager/regionCapture", typeof(Region_Capture));
+			Obj("RenderTextureCamera", typeof(RenderTextureCamera));
+			ArCameras("ScanManager");
+		}
+
+		/// <summary>The flash-card scene: each card is an image target whose first child becomes visible when it is seen.</summary>
+		static void ARCards()
+		{
+			Common();
+			Obj("LoadOnVisible", typeof(LoadOnVisible));
+			foreach (string card in new[] { "lion", "duck", "airplane", "shark" })
+			{
+				Obj("Cards/" + card, typeof(ImageTargetBehaviour), typeof(ARCardManager));
+				Obj("Cards/" + card + "/" + card, typeof(MeshRenderer), typeof(TestVisible));
+			}
+			ArCameras(null);
 		}
 	}
 }

@@ -262,12 +262,12 @@ public class ColouringGame : MonoBehaviour
 
     void OnEnable()
     {
-        CaptureAndSaveEventListener.onScreenShotInvoker += OnScreenShot;
+        CaptureAndSaveEventListener.onScreenShot += OnScreenShot;
     }
 
     void OnDisable()
     {
-        CaptureAndSaveEventListener.onScreenShotInvoker -= OnScreenShot;
+        CaptureAndSaveEventListener.onScreenShot -= OnScreenShot;
     }
 
     void OnScreenShot(Texture2D tex2D)

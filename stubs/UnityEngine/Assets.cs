@@ -151,7 +151,13 @@ namespace UnityEngine
 
 	public class AssetBundleRequest : AsyncOperation
 	{
-		public Object asset { get; internal set; }
+		Object m_asset;
+		/// <summary>Reading it before the load is done finishes the load at once, as Unity blocks until it is.</summary>
+		public Object asset
+		{
+			get { if (!isDone) { m_elapsed = m_frames; Tick(); } return m_asset; }
+			internal set { m_asset = value; }
+		}
 	}
 
 	/// <summary>The manifest of the asset folder: each bundle's hash is the hash of its file.</summary>

@@ -209,14 +209,15 @@ namespace StandIn
 		{
 			InFrame = true;
 			Time.Advance(FrameTime);
-			foreach (MonoBehaviour mb in s_behaviours.ToArray())
-				if (!mb.m_destroyed && !mb.m_started && mb.m_awoken && mb.isActiveAndEnabled) { mb.m_started = true; CallMessage(mb, "Start", null); }
+			StartPending();
 			Each("FixedUpdate");
 			NavMeshAgents.Step(Time.deltaTime);
+			foreach (GameObject go in LiveObjects()) if (go.activeInHierarchy) foreach (Rigidbody2D rb in go.GetComponents<Rigidbody2D>()) rb.Step(Time.deltaTime);
 			Each("Update");
 			foreach (AsyncOperation op in s_operations.ToArray()) if (op.Tick()) s_operations.Remove(op);
 			Coroutines.Tick(false);
 			Invokes.Tick();
+			StartPending();
 			Each("LateUpdate");
 			Coroutines.Tick(true);
 			foreach (var d in s_destroyQueue.ToArray())
@@ -231,6 +232,13 @@ namespace StandIn
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 		/// <summary>Runs frames for the given seconds of unscaled time.</summary>
 		public static void Wait(float seconds) => Frames(Math.Max(1, (int)Math.Ceiling(seconds / FrameTime - 1e-3)));
+
+		/// <summary>Start for every enabled behaviour that has not started yet (also those enabled during this frame).</summary>
+		static void StartPending()
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (!mb.m_destroyed && !mb.m_started && mb.m_awoken && mb.isActiveAndEnabled) { mb.m_started = true; CallMessage(mb, "Start", null); }
+		}
 
 		static void Each(string message)
 		{

@@ -155,6 +155,14 @@ namespace UnityEngine
 		public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
 		public void AddForce(Vector2 force, ForceMode2D mode) { velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.deltaTime / mass; }
 		public void MovePosition(Vector2 p) { transform.position = p; }
+
+		/// <summary>One frame of motion: gravity pulls a dynamic body, its velocity moves it.</summary>
+		internal void Step(float dt)
+		{
+			if (!simulated || isKinematic || bodyType != RigidbodyType2D.Dynamic) return;
+			velocity += Physics2D.gravity * gravityScale * dt;
+			transform.position += (Vector3)(velocity * dt);
+		}
 	}
 
 	public class Collision2D

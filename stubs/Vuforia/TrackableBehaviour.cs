@@ -79,7 +79,7 @@ namespace Vuforia
 					mHandlers.Remove(handler);
 					continue;
 				}
-				handler.OnTrackableStateChanged(previous, newStatus);
+				StandIn.Engine.Run(() => { handler.OnTrackableStateChanged(previous, newStatus); return null; }, handler, "OnTrackableStateChanged");
 			}
 		}
 	}

@@ -57,3 +57,19 @@ namespace UnityEngine.EventSystems
 	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 	public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 }
+
+namespace UnityEngine.EventSystems
+{
+	public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4, Drag = 5, Drop = 6 }
+
+	/// <summary>Calls the handlers wired in the inspector for the pointer events it receives.</summary>
+	public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler
+	{
+		public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+		public class Entry { public EventTriggerType eventID = EventTriggerType.PointerClick; public TriggerEvent callback = new TriggerEvent(); }
+		public System.Collections.Generic.List<Entry> triggers = new System.Collections.Generic.List<Entry>();
+		void Execute(EventTriggerType id, BaseEventData data) { foreach (Entry e in triggers) if (e.eventID == id) e.callback.Invoke(data); }
+		public virtual void OnPointerClick(PointerEventData eventData) => Execute(EventTriggerType.PointerClick, eventData);
+		public virtual void OnPointerDown(PointerEventData eventData) => Execute(EventTriggerType.PointerDown, eventData);
+	}
+}
