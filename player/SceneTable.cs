@@ -50,8 +50,10 @@ namespace StandIn.Player
 			switch (name)
 			{
 				case "SaveNotification": return () => Made(new GameObject(name, typeof(Image), typeof(SaveNotificationMono)));
-				default: return null;
 			}
+			// Any of the app's behaviours can be added on an object of its own.
+			Type type = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+			return type == null ? null : (Assets.GameObjectFactory)(() => Made(new GameObject(name, type)));
 		}
 
 		static GameObject Made(GameObject go) { Fill.Tree(go, new List<GameObject> { go }, true); return go; }

@@ -115,11 +115,18 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
+		public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
 		public bool isKinematic, useGravity = true;
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1f) : force * Time.deltaTime / mass; }
 		public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.deltaTime / mass; }
+		/// <summary>Torque about the body's own axes; Acceleration and VelocityChange ignore the mass.</summary>
+		public void AddRelativeTorque(Vector3 torque, ForceMode mode)
+		{
+			Vector3 t = transform.rotation * torque;
+			angularVelocity += mode == ForceMode.VelocityChange || mode == ForceMode.Impulse ? t : t * Time.deltaTime;
+			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+		}
 		public void MovePosition(Vector3 p) { transform.position = p; }
 		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 	}

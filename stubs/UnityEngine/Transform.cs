@@ -87,6 +87,7 @@ namespace UnityEngine
 
 		public void Translate(Vector3 t) => Translate(t, Space.Self);
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
+		public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
 		public void Translate(Vector3 t, Space space) { position += space == Space.Self ? rotation * t : t; }
 		public void Translate(Vector3 t, Transform relativeTo) { position += relativeTo == null ? t : relativeTo.rotation * t; }
 		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
