@@ -1,7 +1,7 @@
 // Scene and prefab data: what Unity's serialized scene would hold. Each serialized field (public or
 // [SerializeField]) left null gets an object: a GameObject field a new child named after the field (inactive,
 // as panels and screens are), a component field an existing scene object of that project type or a new child
-// holding it, object arrays and lists a few elements, art a blank placeholder.
+// holding it, a data class field a new instance, arrays and lists of objects a few elements, art a blank placeholder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -94,7 +94,7 @@ namespace StandIn.Player
 		}
 
 		static bool IsData(Type t) => t.IsClass && t.IsSerializable && t.Assembly == s_game && !typeof(Delegate).IsAssignableFrom(t);
-		static bool IsObject(Type t) => typeof(UnityEngine.Object).IsAssignableFrom(t) || IsData(t);
+		static bool IsObject(Type t) => typeof(UnityEngine.Object).IsAssignableFrom(t);
 
 		/// <summary>The child of that name, made if missing (a new GameObject child starts inactive).</summary>
 		static Transform Child(GameObject owner, string name, bool active)

@@ -21,8 +21,20 @@ namespace StandIn.Player
 			Assets.Folder = assetFolder ?? Path.Combine(AppContext.BaseDirectory, "assets");
 			Assets.Prefabs = SceneTable.Prefab;
 			Engine.SceneBuilder = SceneTable.Build;
+			RunOnLoad(RuntimeInitializeLoadType.BeforeSceneLoad);
 			UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.MainUI.ToString());
+			RunOnLoad(RuntimeInitializeLoadType.AfterSceneLoad);
 			Engine.Frame();
+		}
+
+		/// <summary>The app's [RuntimeInitializeOnLoadMethod] methods of that kind, as Unity runs them around the first scene load.</summary>
+		static void RunOnLoad(RuntimeInitializeLoadType when)
+		{
+			foreach (MethodInfo m in typeof(GameManager).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
+			{
+				var a = m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>();
+				if (a != null && a.loadType == when) Engine.Run(() => m.Invoke(null, null), null, m.Name);
+			}
 		}
 
 		public void Do(string line)

@@ -37,6 +37,13 @@ namespace StandIn.Player
 			foreach (Action pre in s_pre) pre();
 			foreach (GameObject root in s_made.Where(g => g.transform.parent == null).ToArray()) Fill.Tree(root, s_made);
 			foreach (Action init in s_inits) init();
+			foreach (GameObject go in s_made) Loaded(go);
+		}
+
+		/// <summary>The scene data was saved by the editor and is now loaded: serialization callbacks, as Unity makes them.</summary>
+		static void Loaded(GameObject go)
+		{
+			foreach (ISerializationCallbackReceiver r in go.GetComponents<ISerializationCallbackReceiver>()) { r.OnBeforeSerialize(); r.OnAfterDeserialize(); }
 		}
 
 		/// <summary>A prefab by the name Resources.Load, AssetBundle.LoadAsset or the add command asks for.</summary>
@@ -56,7 +63,12 @@ namespace StandIn.Player
 			return type == null ? null : (Assets.GameObjectFactory)(() => Made(new GameObject(name, type)));
 		}
 
-		static GameObject Made(GameObject go) { Fill.Tree(go, new List<GameObject> { go }, true); return go; }
+		static GameObject Made(GameObject go)
+		{
+			Fill.Tree(go, new List<GameObject> { go }, true);
+			foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) Loaded(t.gameObject);
+			return go;
+		}
 
 		/// <summary>A printed sheet's image target with what comes alive on it.</summary>
 		static GameObject ImageTarget(string target, bool puzzle)

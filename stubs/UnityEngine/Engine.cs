@@ -329,7 +329,12 @@ namespace StandIn
 			{
 				clone = CreateCopy(srcGo, map);
 				foreach (var pair in map.ToArray())
-					if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map, sc.GetType(), false);
+					if (pair.Key is Component sc && !(sc is Transform))
+					{
+						(sc as ISerializationCallbackReceiver)?.OnBeforeSerialize();
+						CopyFields(sc, pair.Value, map, sc.GetType(), false);
+						(pair.Value as ISerializationCallbackReceiver)?.OnAfterDeserialize();
+					}
 				clone.name = srcGo.name + "(Clone)";
 				if (parent != null) clone.transform.SetParent(parent, worldStays);
 				if (pos.HasValue) clone.transform.position = pos.Value;
