@@ -47,7 +47,7 @@ namespace StandIn.Player
 		}
 
 		/// <summary>A prefab by the name Resources.Load, AssetBundle.LoadAsset or the add command asks for.</summary>
-		public static Assets.GameObjectFactory Prefab(string name) => CharacterPrefab(name) ?? MinigamePrefab(name) ?? CalroriaPrefab(name) ?? BellalinPrefab(name) ?? CorePrefab(name);
+		public static Assets.GameObjectFactory Prefab(string name) => CharacterPrefab(name) ?? MinigamePrefab(name) ?? CalroriaPrefab(name) ?? BellalinPrefab(name) ?? AmbientPrefab(name) ?? CorePrefab(name);
 
 		static Assets.GameObjectFactory CorePrefab(string name)
 		{

@@ -27,10 +27,9 @@ namespace Vuforia
 
 	public class VuforiaRuntime
 	{
-		private static readonly VuforiaRuntime s_instance = new VuforiaRuntime();
+		private static VuforiaRuntime s_instance = new VuforiaRuntime();
 
 		private IUnityPlayer m_player;
-		private bool m_initialized;
 
 		public static VuforiaRuntime Instance
 		{
@@ -44,14 +43,9 @@ namespace Vuforia
 			StandIn.Engine.Print("vuforia: platform " + (unityPlayer == null ? "none" : unityPlayer.GetType().Name));
 		}
 
-		/// <summary>Starts Vuforia once; prints `vuforia: init`. Later calls do nothing.</summary>
+		/// <summary>Starts Vuforia; prints `vuforia: init`.</summary>
 		public void InitVuforia()
 		{
-			if (m_initialized)
-			{
-				return;
-			}
-			m_initialized = true;
 			StandIn.Engine.Print("vuforia: init" + (m_player == null ? "" : " on " + m_player.GetType().Name));
 		}
 	}
