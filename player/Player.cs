@@ -42,6 +42,7 @@ namespace StandIn.Player
 				case "scan": Scan(w[1], true); Engine.Frame(); break;
 				case "lose": Scan(w[1], false); Engine.Frame(); break;
 				case "touch": Touch(Object(w[1]), Object(w[2])); Engine.Frame(); break;
+				case "pause": Pause(bool.Parse(w[1])); Engine.Frame(); break;
 				case "set": Set(w[1], string.Join(" ", w.Skip(2))); break;
 				case "add": Add(w[1]); Engine.Frame(); break;
 				case "wait": Engine.Wait(F(w[1])); break;
@@ -186,6 +187,13 @@ namespace StandIn.Player
 				x.SendMessage("OnCollisionEnter", new Collision(y.GetComponent<Collider>()), SendMessageOptions.DontRequireReceiver);
 				x.SendMessage("OnCollisionEnter2D", new Collision2D(y.GetComponent<Collider2D>()), SendMessageOptions.DontRequireReceiver);
 			}
+		}
+
+		/// <summary>The phone sends the app to the background (true) or brings it back (false): OnApplicationPause to the active behaviours.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Engine.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(b => b.enabled).ToArray())
+				Engine.CallMessage(mb, "OnApplicationPause", paused);
 		}
 
 		/// <summary>Inspector data: "[object.]Type.field value" on the first such component.</summary>

@@ -60,4 +60,72 @@ public static class BellalinApi
 			}
 		}
 	}
+
+	/// <summary>
+	/// Sends the user's usage totals (play time in minutes); callback gets true when the server
+	/// answered, false on a failed request.
+	/// </summary>
+	public static IEnumerator UpdateUserInfoIterator(int _videosWatched, int _sheet0, int _sheet1, int _sheet2, int _sheet3, int _miniGamesPlayed, string _playTime, Action<bool> callback)
+	{
+		WWWForm form = new WWWForm();
+		form.AddField("id", ID);
+		form.AddField("videosWatched", _videosWatched);
+		form.AddField("sheet0", _sheet0);
+		form.AddField("sheet1", _sheet1);
+		form.AddField("sheet2", _sheet2);
+		form.AddField("sheet3", _sheet3);
+		form.AddField("miniGamesPlayed", _miniGamesPlayed);
+		form.AddField("playTime", _playTime);
+
+		using (WWW www = new WWW(ServerUrl + "updateUserInfo", form))
+		{
+			yield return www;
+
+			if (www.error != null)
+			{
+				Debug.Log("Bellalin user info update failed : " + www.error);
+				if (callback != null)
+				{
+					callback(false);
+				}
+				yield break;
+			}
+
+			if (callback != null)
+			{
+				callback(true);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Asks the partner to contact the user; on the server's answer BellalinHasContacted is saved and
+	/// callback gets true, on a failed request it gets false.
+	/// </summary>
+	public static IEnumerator ContactUsIterator(Action<bool> callback)
+	{
+		WWWForm form = new WWWForm();
+		form.AddField("id", ID);
+
+		using (WWW www = new WWW(ServerUrl + "contactUs", form))
+		{
+			yield return www;
+
+			if (www.error != null)
+			{
+				Debug.Log("Bellalin contact request failed : " + www.error);
+				if (callback != null)
+				{
+					callback(false);
+				}
+				yield break;
+			}
+
+			PlayerPrefManager.SetPlayerPrefBool(PlayerPrefKeys.BellalinHasContacted, true);
+			if (callback != null)
+			{
+				callback(true);
+			}
+		}
+	}
 }
