@@ -253,7 +253,9 @@ namespace StandIn
 
 		public static void LoadSceneNow(string name)
 		{
-			foreach (GameObject root in Roots().ToArray()) if (!root.m_keep) DestroyNow(root);
+			// What the scene's OnDisable/OnDestroy make while it unloads belongs to it too.
+			for (int pass = 0; pass < 3 && Roots().Any(r => !r.m_keep); pass++)
+				foreach (GameObject root in Roots().ToArray()) if (!root.m_keep) DestroyNow(root);
 			var scene = UnityEngine.SceneManagement.SceneManager.SetActive(name);
 			BeginBuild();
 			try { SceneBuilder?.Invoke(name); }
