@@ -114,6 +114,8 @@ namespace Game.Tests
 			Assert.True(Active(app, "m_loadingPanel"));
 			app.Do("wait 3");
 			Assert.Equal("MainUI", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			app.Do("call LionSheet.ImageTargetElement.OnClicked", "wait 3", "scan Lion");
+			Assert.Equal("Scanned", app.Get<Animator>("m_mainAnimator").CurrentState());
 		}
 
 		[Fact]
