@@ -156,7 +156,7 @@ public class DuckScript : ABirdAction
         yield return new WaitForSeconds(delay * 5.0f / distance);
 
         // Move Target to normal state (Flap wings more)
-        iTweenExtensions.MoveTo(mTarget_GO, destination, time, 0.0f, EaseType.easeOutCubic);
+        iTweenExtensions.MoveTo(mTarget_GO, destination, time, 0.0f, iTween.EaseType.easeOutCubic);
     }
 
 

@@ -52,6 +52,7 @@ namespace StandIn.Player
 				thumb.transform.localPosition = new Vector3(i * 100, 0, 0);
 			}
 			Obj("Canvas/m_mainPnl/Thumbs", typeof(ScrollToElement));
+			CharacterSceneObjects();
 		}
 
 		/// <summary>A colouring-sheet or puzzle scene: its scan manager places the sheets chosen in the menu.</summary>

@@ -1,14 +1,14 @@
 using UnityEngine;
 
 namespace Alnelio.ColouringBook.Common {
-    public class Utils
+    public static class Utils
     {
         /// <summary>
         /// Compares the full path hash of the current state, so the name must include the layer,
         /// for example "Base Layer.Idle". Any exception, such as a null animator, is logged and
         /// counts as not in that state.
         /// </summary>
-        public static bool isCurrentAnimationState(Animator animator, string animationState, int layerIndex = 0)
+        public static bool isCurrentAnimationState(this Animator animator, string animationState, int layerIndex = 0)
         {
             try
             {
