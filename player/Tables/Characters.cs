@@ -70,7 +70,7 @@ namespace StandIn.Player
 			switch (name)
 			{
 				case "lion": return () => Animal(name, typeof(ARJungleCharacterScript), f => f.isJungleCharacter = true);
-				case "airplane": return () => { GameObject plane = OldVehicle("Airplane"); plane.GetComponentInChildren<AirplaneScript>().isARCard = true; return plane; };
+				case "airplane": return () => OldVehicle("Airplane");
 				case "TouchPFX": return () => new GameObject(name, typeof(ParticleSystem));
 				case "Cube": return () => new GameObject(name, typeof(MeshRenderer));
 			}
