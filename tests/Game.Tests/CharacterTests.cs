@@ -236,6 +236,7 @@ namespace Game.Tests
 		public void J30_ADigitJumpsRollsAndSkips()
 		{
 			App app = Sheet("Digits", "DigitOne");
+			Assert.Contains("vibrate", app.Output);
 			foreach (var (button, state) in new[] { ("One", "Jump"), ("Two", "Roll"), ("Three", "Skip") })
 			{
 				app.Do("call SceneUIHandler.OnAction" + button);
