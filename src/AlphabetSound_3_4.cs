@@ -13,7 +13,7 @@ public class AlphabetSound_3_4 : MonoBehaviour
         m_uiScript = GameObject.FindGameObjectWithTag(GameStrConst.SceneManager.ToString()).GetComponent<CalroriaSceneManager_3_4>();
         // The parent object is registered as the alphabet sound object. This needs a parent and a
         // tagged CalroriaSceneManager_3_4.
-        m_uiScript.FixDependency(_alphabetSoundGO: transform.parent.gameObject);
+        m_uiScript.FixDependency(_alphabetSoundScreen: transform.parent.gameObject);
     }
 
     public void PlaySound(int number)

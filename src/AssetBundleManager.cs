@@ -141,6 +141,16 @@ public static class AssetBundleManager
 	}
 
 	/// <summary>
+	/// Hands the age pack's gameplay prefab, which its bundle holds under the bundle's own name, to
+	/// the callback before the first yield, so a scene's Start can instantiate it.
+	/// </summary>
+	public static IEnumerator GetCalroriaGameplay(Action<GameObject> success)
+	{
+		success(bundleRef.assetBundle.LoadAsset<GameObject>(bundleRef.name.ToString()));
+		yield break;
+	}
+
+	/// <summary>
 	/// Hands each learn game that MinigameManager.LearnGames names to the callback, loaded from the
 	/// bundle kept in bundleRef, as the offline path loads them from Resources.
 	/// </summary>
