@@ -211,6 +211,7 @@ namespace StandIn.Player
 				Obj("Canvas/Calroria/m_packChoosePanel/AgePacks/" + pack, typeof(Image), typeof(Button));
 				Obj("Canvas/Calroria/m_packChoosePanel/AgePacks/" + pack + "/Bar", typeof(Image));
 				Obj("Canvas/Calroria/m_packChoosePanel/AgePacks/" + pack + "/InfoTxt", typeof(Text));
+				AgePack("Canvas/Calroria/m_packChoosePanel/AgePacks/" + pack, pack);
 			}
 			Obj("Canvas/Calroria/m_packChoosePanel/AgePacks", typeof(PlayScreenManager));
 			Pre<PlayScreenManager>("Canvas/Calroria/m_packChoosePanel/AgePacks", p =>
