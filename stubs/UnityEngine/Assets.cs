@@ -68,7 +68,8 @@ namespace UnityEngine
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
 			var list = new List<T>();
-			for (int i = 0; i < 3; i++) if (Assets.Load(path + "/" + typeof(T).Name + i, typeof(T)) is T t) list.Add(t);
+			// A folder of art holds a few numbered placeholders ("0", "1", …).
+			for (int i = 0; i < 8; i++) if (Assets.Load(path + "/" + i, typeof(T)) is T t) list.Add(t);
 			return list.ToArray();
 		}
 		public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); Engine.AddOperation(op); return op; }

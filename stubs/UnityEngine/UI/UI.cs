@@ -35,7 +35,9 @@ namespace UnityEngine.UI
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 		public Sprite sprite;
-		public Sprite overrideSprite;
+		Sprite m_overrideSprite;
+		/// <summary>As in Unity: reads the override when one is set, else the sprite.</summary>
+		public Sprite overrideSprite { get => m_overrideSprite != null ? m_overrideSprite : sprite; set => m_overrideSprite = value; }
 		public Type type;
 		public FillMethod fillMethod;
 		public float fillAmount = 1f;
