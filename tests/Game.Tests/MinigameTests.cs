@@ -46,7 +46,7 @@ namespace Game.Tests
 			Assert.False(first.ParentReference.gameObject.activeSelf);
 			Assert.Equal(new[] { "", "", "" }, Boxes(App.Find<QuizGame>().m_TargetQuestion[0].m_questions[1]));
 			app.Do("call QuizGame.OnBackBtnClicked");
-			Assert.False(App.Find<QuizGame>() != null && App.Find<QuizGame>().gameObject.activeSelf);
+			Assert.Null(App.Find<QuizGame>());
 			Assert.True(App.Find<MinigameManager>().m_learnScreen2.m_screenGO.activeSelf);
 		}
 
