@@ -109,6 +109,9 @@ namespace StandIn.Player
 		static void Pre<T>(string path, Action<T> init) where T : Component => s_pre.Add(() => init(Obj(path).GetComponent<T>()));
 		static void Inactive(string path) => s_inits.Add(() => Obj(path).SetActive(false));
 
+		/// <summary>A blank sprite named after what asks for it.</summary>
+		static Sprite Art(string name) => (Sprite)Assets.Placeholder(typeof(Sprite), name);
+
 		/// <summary>A field by name, also a protected one (scene data Unity fills whatever its access).</summary>
 		static void Field(object target, string name, object value)
 		{

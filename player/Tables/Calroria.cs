@@ -92,7 +92,6 @@ namespace StandIn.Player
 			Enumerable.Range(0, n).Select(i => Node(root, path + i, components.Append(typeof(T)).ToArray()).GetComponent<T>()).ToArray();
 
 		static AudioClip Clip(string name) => (AudioClip)Assets.Placeholder(typeof(AudioClip), name);
-		static Sprite Art(string name) => (Sprite)Assets.Placeholder(typeof(Sprite), name);
 		static int[] Upto(int n) => Enumerable.Range(0, n).ToArray();
 		const string Letters = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 
@@ -210,6 +209,7 @@ namespace StandIn.Player
 				return basket;
 			}).ToArray();
 			sort.pos = Upto(10);
+			sort._colorPics = colours.Select(c => new ImageManager.ColorPics { ColorPic = Enumerable.Range(0, 3).Select(i => Art(c + "Picture" + i)).ToArray() }).ToArray();
 			return Made(root);
 		}
 

@@ -63,7 +63,6 @@ namespace StandIn.Player
 			return go;
 		}
 
-		static Sprite Art(string name) => (Sprite)Assets.Placeholder(typeof(Sprite), name);
 
 		/// <summary>Fill the blanks: a sentence per question, a box per missing letter.</summary>
 		static GameObject BlanksQuiz()

@@ -41,7 +41,7 @@ namespace StandIn
 			s_objects.Clear(); s_behaviours.Clear(); s_pending.Clear(); s_destroyQueue.Clear(); s_operations.Clear();
 			Coroutines.Clear(); Invokes.Clear(); Errors.Clear();
 			s_building = 0; s_pendingScene = null; BuildingAssets = false; InFrame = false;
-			Time.Reset(); Input.Reset(); NavMeshAgents.Clear(); Assets.Reset(); AssetBundle.UnloadAllForReset();
+			Time.Reset(); Input.Reset(); UnityEngine.Random.InitState(12345); NavMeshAgents.Clear(); Assets.Reset(); AssetBundle.UnloadAllForReset();
 			Pointer.Target = null; Pointer.Point = null;
 			UnityEngine.SceneManagement.SceneManager.Reset();
 		}
