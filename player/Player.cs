@@ -130,13 +130,16 @@ namespace StandIn.Player
 				? go : Engine.LiveObjects().FirstOrDefault(g => g.name == "TouchPanel" && g.activeInHierarchy);
 			var data = new PointerEventData(EventSystem.current) { pointerPress = ui, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
 			Input.SetTouch(data.position, TouchPhase.Began);
-			if (ui != null) foreach (var h in ui.GetComponents<IPointerDownHandler>()) Engine.Run(() => { h.OnPointerDown(data); return null; }, h, "OnPointerDown");
+			if (ui != null) foreach (var h in Handlers<IPointerDownHandler>(ui)) Engine.Run(() => { h.OnPointerDown(data); return null; }, h, "OnPointerDown");
 			Engine.Frame();
 			Input.SetTouch(data.position, TouchPhase.Ended);
-			if (ui != null) foreach (var h in ui.GetComponents<IPointerClickHandler>()) Engine.Run(() => { h.OnPointerClick(data); return null; }, h, "OnPointerClick");
+			if (ui != null) foreach (var h in Handlers<IPointerClickHandler>(ui)) Engine.Run(() => { h.OnPointerClick(data); return null; }, h, "OnPointerClick");
 			Engine.Frame();
 			Pointer.Target = null; Pointer.Point = null;
 		}
+
+		/// <summary>The event handlers on an object that get pointer events: those on enabled, active behaviours, as Unity's event system sends them.</summary>
+		static IEnumerable<T> Handlers<T>(GameObject go) => go.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled);
 
 		/// <summary>One finger drags across the screen by dx, dy pixels over a few frames.</summary>
 		public static void Swipe(float dx, float dy)
@@ -159,14 +162,14 @@ namespace StandIn.Player
 		{
 			if (go == null) return;
 			var data = new PointerEventData(EventSystem.current) { pointerDrag = go, button = PointerEventData.InputButton.Left, dragging = true };
-			foreach (var h in go.GetComponents<IBeginDragHandler>()) Engine.Run(() => { h.OnBeginDrag(data); return null; }, h, "OnBeginDrag");
-			foreach (var h in go.GetComponents<IDragHandler>()) Engine.Run(() => { h.OnDrag(data); return null; }, h, "OnDrag");
+			foreach (var h in Handlers<IBeginDragHandler>(go)) Engine.Run(() => { h.OnBeginDrag(data); return null; }, h, "OnBeginDrag");
+			foreach (var h in Handlers<IDragHandler>(go)) Engine.Run(() => { h.OnDrag(data); return null; }, h, "OnDrag");
 			if (onto != null)
 			{
 				data.pointerEnter = onto;
-				foreach (var h in onto.GetComponents<IDropHandler>()) Engine.Run(() => { h.OnDrop(data); return null; }, h, "OnDrop");
+				foreach (var h in Handlers<IDropHandler>(onto)) Engine.Run(() => { h.OnDrop(data); return null; }, h, "OnDrop");
 			}
-			foreach (var h in go.GetComponents<IEndDragHandler>()) Engine.Run(() => { h.OnEndDrag(data); return null; }, h, "OnEndDrag");
+			foreach (var h in Handlers<IEndDragHandler>(go)) Engine.Run(() => { h.OnEndDrag(data); return null; }, h, "OnEndDrag");
 		}
 
 		/// <summary>
