@@ -107,6 +107,26 @@ namespace StandIn.Player
 				case "ExampleWheelController": return () => Made(new GameObject(name, typeof(Rigidbody), typeof(ExampleWheelController)));
 				case "TestSquare": return () => Made(new GameObject(name, typeof(Animator), typeof(TestSquare)));
 				case "Debug": return () => Made(new GameObject(name, typeof(RedCube), typeof(SomeUtil)));
+				case "SyDropdown": return () =>
+				{
+					var go = new GameObject(name, typeof(Image), typeof(Dropdown), typeof(SyDropdown));
+					go.GetComponent<Dropdown>().captionText = With(go, "Label", typeof(Text)).GetComponent<Text>();
+					go.GetComponent<SyDropdown>().m_captionText = go.GetComponent<Dropdown>();
+					return Made(go);
+				};
+				case "SetHigherRenderQ": return () =>
+				{
+					var go = new GameObject(name, typeof(SetHigherRenderQ));
+					With(go, "Plate", typeof(MeshRenderer));
+					With(go, "Mask", typeof(MeshRenderer), typeof(FoodMask));
+					return Made(go);
+				};
+				case "TestCharacter": return () =>
+				{
+					var go = new GameObject(name, typeof(TestCharacter));
+					CharacterModel("Duck").transform.SetParent(With(go, "birdParent").transform, false);
+					return Made(go);
+				};
 				default: return null;
 			}
 		}

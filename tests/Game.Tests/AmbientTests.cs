@@ -95,6 +95,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J71_FoodDrawsAboveItsMaskAndTheFishSwimsAcrossThenHides()
+		{
+			App app = Menu().Do("add SetHigherRenderQ", "add FishMove", "call FishMove.UI_DelayedMove");
+			Assert.Equal(2100, app.Get<MeshRenderer>("Plate").material.renderQueue);
+			Assert.Equal(2000, app.Get<MeshRenderer>("Mask").material.renderQueue);
+			Assert.False(app.Go("fish").activeSelf);
+			app.Do("wait 1.5");
+			Assert.True(app.Go("fish").activeSelf);
+			Assert.InRange(app.Go("FishMove(Clone)").transform.position.x, 2f, 4f);
+			app.Do("wait 1");
+			Assert.Equal(6f, app.Go("FishMove(Clone)").transform.position.x, 2);
+			Assert.False(app.Go("fish").activeSelf);
+		}
+
+		[Fact]
 		public void J72_FocusWireframeUnderwaterEffectsAndWalls()
 		{
 			App app = new App().Do("key Escape", "call LionSheet.ImageTargetElement.OnClicked", "wait 3", "add CameraFocusController", "add CamSettings",
@@ -124,6 +139,12 @@ namespace Game.Tests
 			field.m_mainText.text = "Ann";
 			app.Do("call SyInputField.OnFocusChanged");
 			Assert.True(field.IsFilled() && field.IsClicked && field.m_placeHolderSmall.gameObject.activeSelf);
+			app.Do("add SyDropdown", "set SyDropdown.m_captionString Age", "call SyDropdown.Init", "tap SyDropdown(Clone)");
+			var dropdown = app.Get<SyDropdown>("SyDropdown(Clone)");
+			Assert.Equal(SyDropdown.State.Clicked, dropdown.DropdownState);
+			dropdown.m_captionText.captionText.text = "5";
+			app.Do("set SyDropdown.m_initialChildCount " + dropdown.transform.childCount, "wait 0.2");
+			Assert.Equal(SyDropdown.State.Selected, dropdown.DropdownState);
 			bool alerted = false;
 			MobileNativeBehaviour.instance.onClickButton2 = () => alerted = true;
 			app.Go("MobileNative").SendMessage("OnClickAlert", "2");
@@ -151,7 +172,8 @@ namespace Game.Tests
 		[Fact]
 		public void J73_DebugKeysLogAndLoadTheTestLevel()
 		{
-			App app = Menu().Do("add Debug", "key H", "key D", "add TestSquare");
+			App app = Menu().Do("add Debug", "key H", "key D", "add TestSquare", "add General", "add General", "add LineRendererAttributes");
+			Assert.Same(app.Get<LineRendererAttributes>("LineRendererAttributes(Clone)").material, app.Get<LineRenderer>("LineRendererAttributes(Clone)").material);
 			Assert.Contains("log error: Hello!", app.Output);
 			Assert.Contains("log error: Red!", app.Output);
 			Assert.Equal("Color", app.Get<Animator>("TestSquare(Clone)").CurrentState());
@@ -160,6 +182,8 @@ namespace Game.Tests
 			app.Do("key N");
 			Assert.Equal("pm_test2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.NotNull(Engine.FindAny("Debug(Clone)"));
+			Assert.NotNull(Engine.FindAny("General(Clone)"));
+			Assert.Null(Engine.FindAny("LineRendererAttributes(Clone)"));
 		}
 
 		[Fact]
@@ -188,6 +212,8 @@ namespace Game.Tests
 			Assert.True(test.MoveGO.activeSelf);
 			app.Do("add ExampleWheelController", "set ExampleWheelController.acceleration 30", "key UpArrow");
 			Assert.True(app.Get<Rigidbody>("ExampleWheelController(Clone)").angularVelocity.x < 0);
+			app = new App().Do("key Escape", "call LionSheet.ImageTargetElement.OnClicked", "wait 3", "add TestCharacter", "click eatButton");
+			Assert.Equal("IdleToEat", app.Get<Animator>("birdParent/duck/Character").CurrentState());
 			app.Do("add CharacterAction");
 			SceneUIHandler.ActionRun?.Invoke(Vector3.zero);
 			Assert.Contains("log error: The run action", app.Output);
