@@ -14,10 +14,7 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
-		public AnimationEvent[] events = new AnimationEvent[0];
 	}
-	public class AnimationEvent { public string functionName; public float time; }
-	public class AnimatorOverrideController : RuntimeAnimatorController { }
 
 	public struct AnimatorStateInfo
 	{
@@ -77,7 +74,6 @@ namespace UnityEngine
 
 		public void Play(string stateName) => Play(stateName, 0);
 		public void Play(string stateName, int layer, float normalizedTime = 0f) => Enter(stateName.Substring(stateName.LastIndexOf('.') + 1), false, layer < 0 ? 0 : layer);
-		public void CrossFade(string stateName, float duration) => Play(stateName);
 		public void SetTrigger(string name) { m_params[name] = true; Enter(name, true); }
 		public void ResetTrigger(string name) { m_params[name] = false; }
 		public void SetBool(string name, bool value)
@@ -89,15 +85,12 @@ namespace UnityEngine
 		public bool GetBool(string name) => m_params.TryGetValue(name, out object v) && v is bool b && b;
 		public void SetFloat(string name, float value) => m_params[name] = value;
 		public float GetFloat(string name) => m_params.TryGetValue(name, out object v) && v is float f ? f : 0f;
-		public void SetInteger(string name, int value) => m_params[name] = value;
-		public int GetInteger(string name) => m_params.TryGetValue(name, out object v) && v is int i ? i : 0;
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			string s = State(layerIndex);
 			float since = m_since.TryGetValue(layerIndex, out float t) ? Time.time - t : Time.time;
 			return new AnimatorStateInfo { m_name = s, m_time = since };
 		}
-		public void Rebind() { m_params.Clear(); m_state.Clear(); }
 	}
 
 	public class Animation : Behaviour
@@ -133,7 +126,6 @@ namespace UnityEngine
 			Engine.Print("audio: " + clip.name);
 		}
 		public void Play(ulong delay) => Play();
-		public void PlayDelayed(float delay) => Play();
 		public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
 		public void PlayOneShot(AudioClip c, float volumeScale)
 		{
@@ -144,7 +136,6 @@ namespace UnityEngine
 		public void Stop() { m_playing = null; }
 		public void Pause() { m_playing = null; }
 		public void UnPause() { }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { if (c != null) Engine.Print("audio: " + c.name); }
 	}
 
 	public class AudioListener : Behaviour

@@ -72,7 +72,6 @@ namespace UnityEngine
 			for (int i = 0; i < 8; i++) if (Assets.Load(path + "/" + i, typeof(T)) is T t) list.Add(t);
 			return list.ToArray();
 		}
-		public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); Engine.AddOperation(op); return op; }
 	}
 
 	public struct Hash128 : IEquatable<Hash128>
@@ -101,10 +100,8 @@ namespace UnityEngine
 		internal static string PathOf(string url, string version) => Path.Combine(Dir(url), version);
 		public static bool IsVersionCached(string url, int version) => File.Exists(PathOf(url, version.ToString()));
 		public static bool IsVersionCached(string url, Hash128 hash) => File.Exists(PathOf(url, hash.ToString()));
-		public static bool ClearCache() { if (Directory.Exists(Root)) Directory.Delete(Root, true); return true; }
 		/// <summary>Removes every cached version of the URL.</summary>
 		public static bool DeleteFromCache(string url) { if (Directory.Exists(Dir(url))) Directory.Delete(Dir(url), true); return true; }
-		public static bool ClearAllCachedVersions(string name) => DeleteFromCache(name);
 	}
 
 	public class AssetBundle : Object
@@ -128,7 +125,6 @@ namespace UnityEngine
 		}
 		internal static void UnloadAllForReset() => s_loaded.Clear();
 
-		public string[] GetAllAssetNames() => m_names.ToArray();
 		public bool Contains(string name) => m_names.Contains(name);
 		public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
 		public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
@@ -169,7 +165,6 @@ namespace UnityEngine
 			string file = Path.Combine(Assets.Folder, assetBundleName);
 			return File.Exists(file) ? Hash128.Compute(File.ReadAllBytes(file)) : default;
 		}
-		public string[] GetAllAssetBundles() => Directory.Exists(Assets.Folder) ? Directory.GetFiles(Assets.Folder).Select(Path.GetFileName).ToArray() : new string[0];
 	}
 
 	public class WWWForm

@@ -42,8 +42,6 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		static readonly string[] s_names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 		public static int NameToLayer(string name) { int i = Array.IndexOf(s_names, name); return i >= 0 && name.Length > 0 ? i : -1; }
-		public static string LayerToName(int layer) => layer >= 0 && layer < s_names.Length ? s_names[layer] : "";
-		public static int GetMask(params string[] names) { int m = 0; foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
 	}
 
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -68,10 +66,6 @@ namespace UnityEngine
 			hit = new RaycastHit { collider = c, point = Pointer.HitPoint, normal = Vector3.up, distance = distance };
 			return true;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction) => false;
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => false;
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { hit = default; return false; }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 	}
 
 	public struct RaycastHit2D
@@ -97,7 +91,6 @@ namespace UnityEngine
 			if (c == null || !c.enabled) return default;
 			return new RaycastHit2D { collider = c, point = Pointer.HitPoint };
 		}
-		public static Collider2D OverlapPoint(Vector2 point) { var t = Pointer.Target; return t != null ? t.GetComponent<Collider2D>() : null; }
 	}
 
 	public class Collider : Component
@@ -109,8 +102,6 @@ namespace UnityEngine
 	}
 	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
 	public class SphereCollider : Collider { public float radius = 0.5f; }
-	public class CapsuleCollider : Collider { }
-	public class MeshCollider : Collider { }
 
 	public class Rigidbody : Component
 	{
@@ -149,7 +140,6 @@ namespace UnityEngine
 	}
 	public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one, offset; }
 	public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
-	public class PolygonCollider2D : Collider2D { }
 	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
 	/// <summary>A plain 2D body: gravity and velocity move it each frame; collisions come from the player's touch command.</summary>

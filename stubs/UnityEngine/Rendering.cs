@@ -28,7 +28,6 @@ namespace UnityEngine
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) Pixels[y * width + x] = c; }
 		public Color[] GetPixels() => (Color[])Pixels.Clone();
 		public void SetPixels(Color[] colors) { m_pixels = (Color[])colors.Clone(); }
-		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 		public bool Resize(int w, int h) { width = w; height = h; m_pixels = null; return true; }
 	}
@@ -101,10 +100,6 @@ namespace UnityEngine
 		public int pixelHeight => Screen.height;
 		/// <summary>A ray from the camera through the screen point; what it hits is what the player taps (see Physics).</summary>
 		public Ray ScreenPointToRay(Vector3 position) => new Ray(transform.position, transform.forward) { m_screen = position, m_fromScreen = true };
-		public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + transform.rotation * new Vector3((p.x - Screen.width / 2f) / 100f, (p.y - Screen.height / 2f) / 100f, p.z);
-		public Vector3 WorldToScreenPoint(Vector3 w) { Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position); return new Vector3(l.x * 100f + Screen.width / 2f, l.y * 100f + Screen.height / 2f, l.z); }
-		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
-		public Vector3 WorldToViewportPoint(Vector3 w) => ScreenToViewportPoint(WorldToScreenPoint(w));
 		public void Render() { }
 	}
 
@@ -125,7 +120,6 @@ namespace UnityEngine
 		public Bounds bounds => new Bounds(transform.position, Vector3.one);
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
@@ -147,8 +141,6 @@ namespace UnityEngine
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 	}
-	public class TrailRenderer : Renderer { public float time = 1f; public void Clear() { } }
-	public class MeshFilter : Component { }
 
 	public class ParticleSystem : Component
 	{

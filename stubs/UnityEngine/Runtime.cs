@@ -64,7 +64,6 @@ namespace UnityEngine
 		public static int touchCount => s_touches.Count;
 		public static Touch GetTouch(int index) => s_touches[index];
 		public static Touch[] touches => s_touches.ToArray();
-		public static float GetAxis(string axis) => 0f;
 
 		/// <summary>The player presses a key: down for the next frame, held until released.</summary>
 		public static void PressKey(KeyCode key) { s_down.Add(key); s_held.Add(key); s_pendingRelease.Add(key); }
@@ -124,11 +123,9 @@ namespace UnityEngine
 		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "standin-data");
 		public static string dataPath => AppContext.BaseDirectory;
 		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-		public static int targetFrameRate { get; set; }
 		public static bool runInBackground { get; set; }
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static void OpenURL(string url) => Engine.Print("open URL: " + url);
-		public static void Quit() => Engine.Print("app: quit");
 	}
 
 	public struct Resolution { public int width, height, refreshRate; }
@@ -140,13 +137,11 @@ namespace UnityEngine
 		public static float dpi => 320f;
 		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout { get; set; }
 		public static bool autorotateToPortrait { get; set; }
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; }
 		public static bool autorotateToLandscapeRight { get; set; }
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
 	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }

@@ -132,12 +132,10 @@ namespace UnityEngine.UI
 	}
 
 	public class Outline : UIBehaviour { public Color effectColor; }
-	public class Shadow : UIBehaviour { public Color effectColor; }
 	public class Mask : UIBehaviour { }
 	public class CanvasScaler : UIBehaviour { }
 	public class GraphicRaycaster : UIBehaviour { }
 	public class LayoutElement : UIBehaviour { }
-	public class GridLayoutGroup : UIBehaviour { public Vector2 cellSize, spacing; }
 	public class HorizontalLayoutGroup : UIBehaviour { }
 	public class VerticalLayoutGroup : UIBehaviour { }
 	public class ContentSizeFitter : UIBehaviour { }
@@ -148,5 +146,4 @@ namespace UnityEngine
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public class Canvas : Behaviour { public RenderMode renderMode; public Camera worldCamera; public int sortingOrder; public bool overrideSorting; }
-	public class CanvasGroup : Behaviour { public float alpha = 1f; public bool interactable = true, blocksRaycasts = true; }
 }
