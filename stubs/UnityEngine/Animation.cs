@@ -21,16 +21,12 @@ namespace UnityEngine
 		internal string m_name;
 		internal float m_time;
 		public int fullPathHash => Animator.StringToHash("Base Layer." + m_name);
-		public int shortNameHash => Animator.StringToHash(m_name);
-		public int nameHash => fullPathHash;
 		public float normalizedTime => m_time;
 		public float length => 1f;
 		public bool loop => true;
 		public bool IsName(string name) => name == m_name || name == "Base Layer." + m_name;
-		public bool IsTag(string tag) => false;
 	}
 
-	public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
 
 	public class Animator : Behaviour
 	{
@@ -38,7 +34,6 @@ namespace UnityEngine
 		public string entryState = "Idle";
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1f;
-		public bool applyRootMotion;
 		readonly Dictionary<string, object> m_params = new Dictionary<string, object>();
 		readonly Dictionary<int, string> m_state = new Dictionary<int, string>();
 		readonly Dictionary<int, float> m_since = new Dictionary<int, float>();
@@ -70,7 +65,6 @@ namespace UnityEngine
 		}
 		/// <summary>The current state's name on a layer (for the player's show command).</summary>
 		public string CurrentState(int layer = 0) => State(layer);
-		public IEnumerable<KeyValuePair<string, object>> Parameters => m_params.ToArray();
 
 		public void Play(string stateName) => Play(stateName, 0);
 		public void Play(string stateName, int layer, float normalizedTime = 0f) => Enter(stateName.Substring(stateName.LastIndexOf('.') + 1), false, layer < 0 ? 0 : layer);
@@ -135,7 +129,6 @@ namespace UnityEngine
 		}
 		public void Stop() { m_playing = null; }
 		public void Pause() { m_playing = null; }
-		public void UnPause() { }
 	}
 
 	public class AudioListener : Behaviour

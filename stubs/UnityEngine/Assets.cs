@@ -82,7 +82,6 @@ namespace UnityEngine
 		/// <summary>The hash of some bytes (MD5, as 32 hex digits).</summary>
 		public static Hash128 Compute(byte[] data) => new Hash128(Convert.ToHexString(MD5.HashData(data)).ToLowerInvariant());
 		public static Hash128 Compute(string data) => Compute(Encoding.UTF8.GetBytes(data));
-		public bool isValid => m_hex != null && m_hex.Any(c => c != '0');
 		public bool Equals(Hash128 o) => ToString() == o.ToString();
 		public override bool Equals(object o) => o is Hash128 h && Equals(h);
 		public override int GetHashCode() => ToString().GetHashCode();

@@ -355,7 +355,7 @@ namespace StandIn
 			map[st] = t;
 			t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
 			var srt = (RectTransform)st; var rt = (RectTransform)t;
-			rt.sizeDelta = srt.sizeDelta; rt.anchorMin = srt.anchorMin; rt.anchorMax = srt.anchorMax; rt.pivot = srt.pivot;
+			rt.sizeDelta = srt.sizeDelta; rt.pivot = srt.pivot;
 			foreach (Component c in src.m_components.Skip(1).ToArray())
 			{
 				var nc = (Component)Activator.CreateInstance(c.GetType(), true);

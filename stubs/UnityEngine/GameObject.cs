@@ -100,7 +100,6 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) => Engine.Find(name);
 		public static GameObject FindGameObjectWithTag(string tag) => Engine.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.LiveObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 	}
 
@@ -148,7 +147,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_awoken, m_started, m_onEnabled;
-		public bool useGUILayout;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.Coroutines.Start(this, routine);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -166,8 +164,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Invokes.Add(this, methodName, time, repeatRate);
 		public void CancelInvoke() => Engine.Invokes.Cancel(this, null);
 		public void CancelInvoke(string methodName) => Engine.Invokes.Cancel(this, methodName);
-		public bool IsInvoking() => Engine.Invokes.Has(this, null);
-		public bool IsInvoking(string methodName) => Engine.Invokes.Has(this, methodName);
 
 		public static void print(object message) => Debug.Log(message);
 	}

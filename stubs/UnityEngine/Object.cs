@@ -19,7 +19,6 @@ namespace UnityEngine
 		public HideFlags hideFlags;
 
 		public virtual string name { get => m_name; set => m_name = value; }
-		public int GetInstanceID() => m_id;
 		public override string ToString() => name + " (" + GetType().Name + ")";
 		public override int GetHashCode() => m_id;
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && !this;

@@ -22,14 +22,12 @@ namespace UnityEngine
 		internal bool m_fromScreen;
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; m_screen = default; m_fromScreen = false; }
-		public Vector3 GetPoint(float d) => origin + direction * d;
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.GetComponent<Rigidbody>() : null;
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
@@ -46,7 +44,6 @@ namespace UnityEngine
 
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 	public enum ForceMode2D { Force, Impulse }
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 
 	public static class Physics
 	{
@@ -96,8 +93,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
-		public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
 		public Bounds bounds => new Bounds(transform.position, Vector3.one);
 	}
 	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
@@ -110,7 +105,6 @@ namespace UnityEngine
 		public bool isKinematic, useGravity = true;
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1f) : force * Time.deltaTime / mass; }
-		public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.deltaTime / mass; }
 		/// <summary>Torque about the body's own axes; Acceleration and VelocityChange ignore the mass.</summary>
 		public void AddRelativeTorque(Vector3 torque, ForceMode mode)
 		{
@@ -118,8 +112,6 @@ namespace UnityEngine
 			angularVelocity += mode == ForceMode.VelocityChange || mode == ForceMode.Impulse ? t : t * Time.deltaTime;
 			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
 		}
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 	}
 
 	public class Collision
@@ -135,8 +127,6 @@ namespace UnityEngine
 	public class Collider2D : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
-		public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
 	}
 	public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one, offset; }
 	public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
@@ -151,7 +141,6 @@ namespace UnityEngine
 		public RigidbodyType2D bodyType;
 		public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
 		public void AddForce(Vector2 force, ForceMode2D mode) { velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.deltaTime / mass; }
-		public void MovePosition(Vector2 p) { transform.position = p; }
 
 		/// <summary>One frame of motion: gravity pulls a dynamic body, its velocity moves it.</summary>
 		internal void Step(float dt)
@@ -170,6 +159,5 @@ namespace UnityEngine
 		public Collider2D collider { get; internal set; }
 		public GameObject gameObject => collider != null ? collider.gameObject : null;
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody2D rigidbody => collider != null ? collider.GetComponent<Rigidbody2D>() : null;
 	}
 }

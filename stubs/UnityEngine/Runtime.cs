@@ -16,11 +16,7 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedUnscaledTime => unscaledTime;
-		public static float fixedTime => time;
-		public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
 		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad => time - s_levelStart;
-		public static float smoothDeltaTime => deltaTime;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		static float s_levelStart;
@@ -52,15 +48,10 @@ namespace UnityEngine
 		static readonly List<Touch> s_touches = new List<Touch>();
 		static bool s_mouseDown, s_mouseHeld, s_mouseUp;
 		public static Vector3 mousePosition { get; set; }
-		public static bool multiTouchEnabled { get; set; }
-		public static bool touchSupported => true;
 
 		public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
 		public static bool GetKey(KeyCode key) => s_held.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => s_up.Contains(key);
 		public static bool GetMouseButtonDown(int button) => button == 0 && s_mouseDown;
-		public static bool GetMouseButton(int button) => button == 0 && s_mouseHeld;
-		public static bool GetMouseButtonUp(int button) => button == 0 && s_mouseUp;
 		public static int touchCount => s_touches.Count;
 		public static Touch GetTouch(int index) => s_touches[index];
 		public static Touch[] touches => s_touches.ToArray();
@@ -90,25 +81,18 @@ namespace UnityEngine
 		internal static void Reset() { s_down.Clear(); s_held.Clear(); s_up.Clear(); s_pendingRelease.Clear(); s_touches.Clear(); s_mouseDown = s_mouseHeld = s_mouseUp = false; mousePosition = Vector3.zero; }
 	}
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		public static void Log(object message) => Engine.Print("log: " + message);
 		public static void Log(object message, Object context) => Log(message);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 		public static void LogWarning(object message) => Engine.Print("warning: " + message);
 		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Engine.Print("log error: " + message);
 		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception e) => Engine.Report(e, null, "LogException");
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-		public static void Break() { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, FlashPlayer = 1001 }
-	public enum SystemLanguage { English }
 
 	public static class Application
 	{
@@ -116,15 +100,9 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static bool isEditor { get; set; }
 		public static bool isPlaying => true;
-		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
 		public static bool isWebPlayer => false;
 		public static string version { get; set; } = "1.0.0";
-		public static string productName => "App";
 		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "standin-data");
-		public static string dataPath => AppContext.BaseDirectory;
-		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-		public static bool runInBackground { get; set; }
-		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static void OpenURL(string url) => Engine.Print("open URL: " + url);
 	}
 
@@ -134,13 +112,8 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1920;
 		public static int height { get; set; } = 1080;
-		public static float dpi => 320f;
 		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
 	}
 
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
@@ -190,8 +163,6 @@ namespace UnityEngine
 			File.WriteAllLines(FilePath, Values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)));
 		}
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetString(string key, string value) => Set(key, "s" + value);
 		public static void SetInt(string key, int value) => Set(key, "i" + value.ToString(CultureInfo.InvariantCulture));
 		public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
@@ -210,6 +181,5 @@ namespace UnityEngine
 		public string ip { get; }
 		public bool isDone => false;
 		public int time => -1;
-		public void DestroyPing() { }
 	}
 }

@@ -11,9 +11,6 @@ namespace UnityEngine.AI
 		public bool updateRotation = true, updatePosition = true, autoBraking = true, isStopped;
 		public Vector3 velocity { get; private set; }
 		public Vector3 destination { get => m_destination; set => SetDestination(value); }
-		public bool hasPath => m_hasPath;
-		public bool pathPending => false;
-		public bool isOnNavMesh => true;
 		public float remainingDistance => m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0f;
 
 		public bool SetDestination(Vector3 target)
@@ -23,10 +20,7 @@ namespace UnityEngine.AI
 			NavMeshAgents.Track(this);
 			return true;
 		}
-		public void ResetPath() { m_hasPath = false; velocity = Vector3.zero; }
 		public void Stop() { isStopped = true; }
-		public void Resume() { isStopped = false; }
-		public bool Warp(Vector3 p) { transform.position = p; return true; }
 
 		/// <summary>One frame of straight movement toward the destination.</summary>
 		internal void Step(float dt)

@@ -4,18 +4,15 @@ namespace UnityEngine.EventSystems
 {
 	public class UIBehaviour : MonoBehaviour
 	{
-		public virtual bool IsActive() => isActiveAndEnabled;
 	}
 
 	public class BaseEventData
 	{
 		public BaseEventData(EventSystem eventSystem) { }
-		public GameObject selectedObject { get; set; }
 		public bool used { get; private set; }
 		public void Use() { used = true; }
 	}
 
-	public struct RaycastResult { public GameObject gameObject; public Vector3 worldPosition; }
 
 	public class PointerEventData : BaseEventData
 	{
@@ -25,25 +22,14 @@ namespace UnityEngine.EventSystems
 		public GameObject pointerDrag { get; set; }
 		public GameObject pointerPress { get; set; }
 		public GameObject pointerEnter { get; set; }
-		public GameObject rawPointerPress { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public int pointerId { get; set; }
-		public int clickCount { get; set; } = 1;
 		public bool dragging { get; set; }
-		public Camera pressEventCamera { get; set; }
-		public Camera enterEventCamera { get; set; }
-		public RaycastResult pointerCurrentRaycast { get; set; }
 	}
 
 	public class EventSystem : UIBehaviour
 	{
 		public static EventSystem current { get; set; }
-		public GameObject currentSelectedGameObject { get; private set; }
-		public void SetSelectedGameObject(GameObject go) { currentSelectedGameObject = go; }
-		public bool IsPointerOverGameObject() => false;
-		public bool IsPointerOverGameObject(int pointerId) => false;
 	}
 
 	public interface IEventSystemHandler { }

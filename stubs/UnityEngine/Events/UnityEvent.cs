@@ -13,9 +13,7 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> m_calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => m_calls.Add(call);
-		public void RemoveListener(UnityAction call) => m_calls.Remove(call);
 		public void RemoveAllListeners() => m_calls.Clear();
-		public int GetListenerCount() => m_calls.Count;
 		public void Invoke() { foreach (UnityAction c in m_calls.ToArray()) StandIn.Engine.Run(() => { c(); return null; }, c.Target, c.Method.Name); }
 	}
 
@@ -23,7 +21,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) => m_calls.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => m_calls.Remove(call);
 		public void RemoveAllListeners() => m_calls.Clear();
 		public void Invoke(T0 arg) { foreach (var c in m_calls.ToArray()) StandIn.Engine.Run(() => { c(arg); return null; }, c.Target, c.Method.Name); }
 	}

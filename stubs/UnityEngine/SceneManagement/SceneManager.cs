@@ -38,9 +38,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-		public bool isLoaded => name != null;
-		public bool IsValid() => name != null;
 	}
 
 	public static class SceneManager
@@ -48,7 +45,6 @@ namespace UnityEngine.SceneManagement
 		static Scene s_active;
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 		public static Scene GetActiveScene() => s_active;
-		public static int sceneCount => 1;
 
 		public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
 		public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestScene(sceneName);
