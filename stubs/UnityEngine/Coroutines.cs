@@ -137,7 +137,6 @@ namespace StandIn
 		internal void Clear() => m_entries.Clear();
 		internal void Add(MonoBehaviour owner, string name, float time, float rate) => m_entries.Add(new Entry { owner = owner, name = name, at = Time.time + time, rate = rate });
 		internal void Cancel(MonoBehaviour owner, string name) => m_entries.RemoveAll(e => ReferenceEquals(e.owner, owner) && (name == null || e.name == name));
-		internal bool Has(MonoBehaviour owner, string name) => m_entries.Any(e => ReferenceEquals(e.owner, owner) && (name == null || e.name == name));
 
 		internal void Tick()
 		{

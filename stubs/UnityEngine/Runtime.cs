@@ -34,51 +34,43 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition, rawPosition;
-		public float deltaTime;
-		public int tapCount;
+		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
 
 	/// <summary>Input as the player feeds it: keys pressed this frame, a finger down or moving, the mouse button.</summary>
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_held = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
 		static readonly List<Touch> s_touches = new List<Touch>();
-		static bool s_mouseDown, s_mouseHeld, s_mouseUp;
+		static bool s_mouseDown;
 		public static Vector3 mousePosition { get; set; }
 
 		public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
-		public static bool GetKey(KeyCode key) => s_held.Contains(key);
+		/// <summary>A key the player presses is held for that one frame.</summary>
+		public static bool GetKey(KeyCode key) => s_down.Contains(key);
 		public static bool GetMouseButtonDown(int button) => button == 0 && s_mouseDown;
 		public static int touchCount => s_touches.Count;
 		public static Touch GetTouch(int index) => s_touches[index];
-		public static Touch[] touches => s_touches.ToArray();
 
-		/// <summary>The player presses a key: down for the next frame, held until released.</summary>
-		public static void PressKey(KeyCode key) { s_down.Add(key); s_held.Add(key); s_pendingRelease.Add(key); }
-		static readonly HashSet<KeyCode> s_pendingRelease = new HashSet<KeyCode>();
+		/// <summary>The player presses a key for the next frame.</summary>
+		public static void PressKey(KeyCode key) => s_down.Add(key);
 		/// <summary>The player puts a finger on the screen (or moves it) for the next frame.</summary>
 		public static void SetTouch(Vector2 position, TouchPhase phase, Vector2 delta = default)
 		{
 			s_touches.Clear();
-			s_touches.Add(new Touch { fingerId = 0, position = position, rawPosition = position, deltaPosition = delta, phase = phase, tapCount = 1, deltaTime = Engine.FrameTime });
+			s_touches.Add(new Touch { position = position, deltaPosition = delta, phase = phase });
 			mousePosition = position;
 			s_mouseDown = phase == TouchPhase.Began;
-			s_mouseHeld = phase != TouchPhase.Ended && phase != TouchPhase.Canceled;
-			s_mouseUp = phase == TouchPhase.Ended;
 		}
 		internal static void EndFrame()
 		{
-			s_down.Clear(); s_up.Clear();
-			foreach (KeyCode k in s_pendingRelease) { s_held.Remove(k); s_up.Add(k); }
-			s_pendingRelease.Clear();
+			s_down.Clear();
 			if (s_touches.Count > 0 && (s_touches[0].phase == TouchPhase.Ended || s_touches[0].phase == TouchPhase.Canceled)) s_touches.Clear();
 			else if (s_touches.Count > 0) { var t = s_touches[0]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; s_touches[0] = t; }
-			s_mouseDown = false; s_mouseUp = false;
+			s_mouseDown = false;
 		}
-		internal static void Reset() { s_down.Clear(); s_held.Clear(); s_up.Clear(); s_pendingRelease.Clear(); s_touches.Clear(); s_mouseDown = s_mouseHeld = s_mouseUp = false; mousePosition = Vector3.zero; }
+		internal static void Reset() { s_down.Clear(); s_touches.Clear(); s_mouseDown = false; mousePosition = Vector3.zero; }
 	}
 
 	public static class Debug
