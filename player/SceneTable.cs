@@ -109,6 +109,26 @@ namespace StandIn.Player
 		static void Pre<T>(string path, Action<T> init) where T : Component => s_pre.Add(() => init(Obj(path).GetComponent<T>()));
 		static void Inactive(string path) => s_inits.Add(() => Obj(path).SetActive(false));
 
+		/// <summary>The object at the path under root (made with its parents if missing), with these components.</summary>
+		static GameObject Node(GameObject root, string path, params Type[] components)
+		{
+			GameObject go = root;
+			foreach (string part in path.Split('/'))
+			{
+				Transform t = go.transform.Find(part);
+				if (t == null) { t = new GameObject(part).transform; t.SetParent(go.transform, false); }
+				go = t.gameObject;
+			}
+			foreach (Type c in components) if (go.GetComponent(c) == null) go.AddComponent(c);
+			return go;
+		}
+
+		static T[] Nodes<T>(GameObject root, string path, int n, params Type[] components) where T : Component =>
+			Enumerable.Range(0, n).Select(i => Node(root, path + i, components.Append(typeof(T)).ToArray()).GetComponent<T>()).ToArray();
+
+		static AudioClip Clip(string name) => (AudioClip)Assets.Placeholder(typeof(AudioClip), name);
+		static int[] Upto(int n) => Enumerable.Range(0, n).ToArray();
+
 		/// <summary>A blank sprite named after what asks for it.</summary>
 		static Sprite Art(string name) => (Sprite)Assets.Placeholder(typeof(Sprite), name);
 

@@ -18,13 +18,13 @@ namespace StandIn.Player
 				case "PathIndicator": return () =>
 				{
 					var go = new GameObject(name, typeof(PathIndicator));
-					With(go, "Particles", typeof(ParticleSystem));
+					Node(go, "Particles", typeof(ParticleSystem));
 					return Made(go);
 				};
 				case "ResetNameBoardAnimation": return () =>
 				{
 					var go = new GameObject(name, typeof(ResetNameBoardAnimation));
-					With(With(go, "Name Board", typeof(Animator)), "Name Board", typeof(Animator));
+					Node(Node(go, "Name Board", typeof(Animator)), "Name Board", typeof(Animator));
 					return Made(go);
 				};
 				case "QuetzalcoatlusScript": return () =>
@@ -36,10 +36,10 @@ namespace StandIn.Player
 				case "CrocScript": return () =>
 				{
 					var go = new GameObject(name);
-					GameObject path = With(go, "Path", typeof(PathManager));
-					With(path, "Start").transform.position = new Vector3(0, 0, 0);
-					With(path, "End").transform.position = new Vector3(4, 0, 0);
-					GameObject croc = With(go, "Croc", typeof(Animator), typeof(splineMove), typeof(CrocScript));
+					GameObject path = Node(go, "Path", typeof(PathManager));
+					Node(path, "Start").transform.position = new Vector3(0, 0, 0);
+					Node(path, "End").transform.position = new Vector3(4, 0, 0);
+					GameObject croc = Node(go, "Croc", typeof(Animator), typeof(splineMove), typeof(CrocScript));
 					croc.transform.localPosition = new Vector3(-2, 0, 0);
 					croc.GetComponent<splineMove>().pathContainer = path.GetComponent<PathManager>();
 					croc.GetComponent<splineMove>().speed = 2;
@@ -48,7 +48,7 @@ namespace StandIn.Player
 				case "FishMove": return () =>
 				{
 					var go = new GameObject(name, typeof(FishMove));
-					With(go, "destination").transform.localPosition = new Vector3(6, 0, 0);
+					Node(go, "destination").transform.localPosition = new Vector3(6, 0, 0);
 					go.GetComponent<FishMove>().delay = 1; go.GetComponent<FishMove>().time = 1;
 					return Made(go);
 				};
@@ -64,9 +64,9 @@ namespace StandIn.Player
 				{
 					var go = new GameObject(name, typeof(RectTransform));
 					Component screen = go.AddComponent(name == "LearnScreen2" ? typeof(LearnScreen2) : typeof(LearnScreen3));
-					With(go, "ropeAnimatorGO", typeof(Animator), name == "LearnScreen2" ? typeof(LearnScreen2Rope) : typeof(LearnScreen3Rope));
-					With(go, "bearCharacterPrefabParent");
-					With(go, "fallingBearTweenTargetGO").transform.localPosition = new Vector3(0, -300, 0);
+					Node(go, "ropeAnimatorGO", typeof(Animator), name == "LearnScreen2" ? typeof(LearnScreen2Rope) : typeof(LearnScreen3Rope));
+					Node(go, "bearCharacterPrefabParent");
+					Node(go, "fallingBearTweenTargetGO").transform.localPosition = new Vector3(0, -300, 0);
 					Field(screen, "bearCharacterPrefab", Assets.Prefab("Bear"));
 					Field(screen, "speed", 150f);
 					return Made(go);
@@ -74,20 +74,20 @@ namespace StandIn.Player
 				case "ManageColliders": return () =>
 				{
 					var go = new GameObject(name, typeof(ManageColliders));
-					go.GetComponent<ManageColliders>().m_walls = new[] { With(go, "Left", typeof(BoxCollider2D)), With(go, "Right", typeof(BoxCollider2D)) };
+					go.GetComponent<ManageColliders>().m_walls = new[] { Node(go, "Left", typeof(BoxCollider2D)), Node(go, "Right", typeof(BoxCollider2D)) };
 					foreach (GameObject wall in go.GetComponent<ManageColliders>().m_walls) ((RectTransform)wall.transform).sizeDelta = new Vector2(50, 600);
 					return Made(go);
 				};
 				case "WireframeTrackableEventHandler": return () =>
 				{
 					var go = new GameObject(name, typeof(ImageTargetBehaviour), typeof(WireframeTrackableEventHandler));
-					With(go, "Model", typeof(MeshRenderer), typeof(BoxCollider), typeof(WireframeBehaviour));
+					Node(go, "Model", typeof(MeshRenderer), typeof(BoxCollider), typeof(WireframeBehaviour));
 					return Made(go);
 				};
 				case "SoloPingPonger": return () =>
 				{
 					var go = new GameObject(name, typeof(SoloPingPonger));
-					With(go, "targetRT");
+					Node(go, "targetRT");
 					var dest = new GameObject("destinationPositionRT");
 					dest.transform.position = new Vector3(300, 0, 0);
 					go.GetComponent<SoloPingPonger>().destinationPositionRT = (RectTransform)dest.transform;
@@ -110,33 +110,25 @@ namespace StandIn.Player
 				case "SyDropdown": return () =>
 				{
 					var go = new GameObject(name, typeof(Image), typeof(Dropdown), typeof(SyDropdown));
-					go.GetComponent<Dropdown>().captionText = With(go, "Label", typeof(Text)).GetComponent<Text>();
+					go.GetComponent<Dropdown>().captionText = Node(go, "Label", typeof(Text)).GetComponent<Text>();
 					go.GetComponent<SyDropdown>().m_captionText = go.GetComponent<Dropdown>();
 					return Made(go);
 				};
 				case "SetHigherRenderQ": return () =>
 				{
 					var go = new GameObject(name, typeof(SetHigherRenderQ));
-					With(go, "Plate", typeof(MeshRenderer));
-					With(go, "Mask", typeof(MeshRenderer), typeof(FoodMask));
+					Node(go, "Plate", typeof(MeshRenderer));
+					Node(go, "Mask", typeof(MeshRenderer), typeof(FoodMask));
 					return Made(go);
 				};
 				case "TestCharacter": return () =>
 				{
 					var go = new GameObject(name, typeof(TestCharacter));
-					CharacterModel("Duck").transform.SetParent(With(go, "birdParent").transform, false);
+					CharacterModel("Duck").transform.SetParent(Node(go, "birdParent").transform, false);
 					return Made(go);
 				};
 				default: return null;
 			}
-		}
-
-		/// <summary>A child of that name with these components.</summary>
-		static GameObject With(GameObject parent, string name, params Type[] components)
-		{
-			var go = new GameObject(name, components);
-			go.transform.SetParent(parent.transform, false);
-			return go;
 		}
 	}
 }

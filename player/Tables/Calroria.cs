@@ -74,25 +74,6 @@ namespace StandIn.Player
 			}
 		}
 
-		/// <summary>The object at the path under root (made with its parents if missing), with these components.</summary>
-		static GameObject Node(GameObject root, string path, params Type[] components)
-		{
-			GameObject go = root;
-			foreach (string part in path.Split('/'))
-			{
-				Transform t = go.transform.Find(part);
-				if (t == null) { t = new GameObject(part).transform; t.SetParent(go.transform, false); }
-				go = t.gameObject;
-			}
-			foreach (Type c in components) if (go.GetComponent(c) == null) go.AddComponent(c);
-			return go;
-		}
-
-		static T[] Nodes<T>(GameObject root, string path, int n, params Type[] components) where T : Component =>
-			Enumerable.Range(0, n).Select(i => Node(root, path + i, components.Append(typeof(T)).ToArray()).GetComponent<T>()).ToArray();
-
-		static AudioClip Clip(string name) => (AudioClip)Assets.Placeholder(typeof(AudioClip), name);
-		static int[] Upto(int n) => Enumerable.Range(0, n).ToArray();
 		const string Letters = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 
 		/// <summary>The presenter of the scene, with its animator and voice on its own object.</summary>

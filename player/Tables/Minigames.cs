@@ -55,14 +55,6 @@ namespace StandIn.Player
 			}
 		}
 
-		/// <summary>A new child of the prefab object with these components.</summary>
-		static GameObject Part(GameObject parent, string name, params Type[] components)
-		{
-			var go = new GameObject(name, components);
-			go.transform.SetParent(parent.transform, false);
-			return go;
-		}
-
 
 		/// <summary>Fill the blanks: a sentence per question, a box per missing letter.</summary>
 		static GameObject BlanksQuiz()
@@ -70,12 +62,12 @@ namespace StandIn.Player
 			var root = new GameObject("Quiz", typeof(QuizGame), typeof(QuizGameArranger));
 			var quiz = root.GetComponent<QuizGame>();
 			var arranger = root.GetComponent<QuizGameArranger>();
-			GameObject sentence = Part(root, "Sentence");
+			GameObject sentence = Node(root, "Sentence");
 			((RectTransform)sentence.transform).sizeDelta = new Vector2(600, 200);
-			GameObject word = Part(root, "Word", typeof(Text));
-			GameObject box = Part(root, "Box", typeof(Animator));
+			GameObject word = Node(root, "Word", typeof(Text));
+			GameObject box = Node(root, "Box", typeof(Animator));
 			((RectTransform)box.transform).sizeDelta = new Vector2(40, 50);
-			Part(box, "Letter", typeof(Text));
+			Node(box, "Letter", typeof(Text));
 			foreach (GameObject template in new[] { sentence, word, box }) template.SetActive(false);
 			quiz.m_parentReference = (RectTransform)sentence.transform;
 			arranger.LetterReference = (RectTransform)word.transform;
@@ -100,13 +92,13 @@ namespace StandIn.Player
 		{
 			var root = new GameObject("KnowMore", typeof(KnowMoreScript));
 			var know = root.GetComponent<KnowMoreScript>();
-			GameObject markers = Part(root, "Markers");
-			know.m_markers = new[] { Part(markers, "Marker0"), Part(markers, "Marker1") };
+			GameObject markers = Node(root, "Markers");
+			know.m_markers = new[] { Node(markers, "Marker0"), Node(markers, "Marker1") };
 			know.m_markers[1].transform.localPosition = new Vector3(100, 0, 0);
-			know.m_Slider = Part(markers, "Slider");
-			know.m_puzzHeader = Part(root, "m_puzzHeader");
-			know.m_buttons = new[] { Part(know.m_puzzHeader, "Tab0", typeof(Image), typeof(Button)).GetComponent<Button>(), Part(know.m_puzzHeader, "Tab1", typeof(Image), typeof(Button)).GetComponent<Button>() };
-			know.m_btnTexts = new[] { Part(know.m_buttons[0].gameObject, "Label", typeof(Text)).GetComponent<Text>(), Part(know.m_buttons[1].gameObject, "Label", typeof(Text)).GetComponent<Text>() };
+			know.m_Slider = Node(markers, "Slider");
+			know.m_puzzHeader = Node(root, "m_puzzHeader");
+			know.m_buttons = new[] { Node(know.m_puzzHeader, "Tab0", typeof(Image), typeof(Button)).GetComponent<Button>(), Node(know.m_puzzHeader, "Tab1", typeof(Image), typeof(Button)).GetComponent<Button>() };
+			know.m_btnTexts = new[] { Node(know.m_buttons[0].gameObject, "Label", typeof(Text)).GetComponent<Text>(), Node(know.m_buttons[1].gameObject, "Label", typeof(Text)).GetComponent<Text>() };
 			know.m_inactiveColor = Color.gray;
 			know.m_blocks = new[]
 			{
@@ -125,12 +117,12 @@ namespace StandIn.Player
 			var quiz = root.GetComponent<QuizManager>();
 			quiz.m_gameName = "Quiz";
 			quiz.m_audioSource = root.GetComponent<AudioSource>();
-			GameObject ui = Part(root, "QuizUI", typeof(QuizUIHandler));
+			GameObject ui = Node(root, "QuizUI", typeof(QuizUIHandler));
 			var handler = ui.GetComponent<QuizUIHandler>();
-			handler.m_gameScreen = Part(ui, "GameScreen");
-			handler.m_winScreen = Part(ui, "WinScreen", typeof(WinScreen));
+			handler.m_gameScreen = Node(ui, "GameScreen");
+			handler.m_winScreen = Node(ui, "WinScreen", typeof(WinScreen));
 			handler.m_winScreen.SetActive(false);
-			handler.m_optionTexts = Enumerable.Range(0, 4).Select(i => Part(Part(handler.m_gameScreen, "Option" + i, typeof(Image), typeof(Button)), "Option" + i + "Text", typeof(Text)).GetComponent<Text>()).ToArray();
+			handler.m_optionTexts = Enumerable.Range(0, 4).Select(i => Node(Node(handler.m_gameScreen, "Option" + i, typeof(Image), typeof(Button)), "Option" + i + "Text", typeof(Text)).GetComponent<Text>()).ToArray();
 			handler.m_simpleColor = Color.white; handler.m_rightColor = Color.green; handler.m_wrongColor = Color.red;
 			handler.m_waitforSeconds = 1f;
 			Question Ask(string question, byte answer, params string[] options) => new Question { m_question = question, m_answer = answer, m_options = options };
@@ -156,7 +148,7 @@ namespace StandIn.Player
 			var count = root.GetComponent<CountGameManager>();
 			count.m_gameName = "Count";
 			count.m_velocity = 2f;
-			count.m_players = Enumerable.Range(1, 10).Select(i => Part(root, "Ball" + i, typeof(Image), typeof(Rigidbody2D), typeof(CircleCollider2D))).ToArray();
+			count.m_players = Enumerable.Range(1, 10).Select(i => Node(root, "Ball" + i, typeof(Image), typeof(Rigidbody2D), typeof(CircleCollider2D))).ToArray();
 			foreach (GameObject ball in count.m_players) ball.GetComponent<Rigidbody2D>().gravityScale = 0;
 			count.m_digitAudioClips = Enumerable.Range(1, 10).Select(i => (AudioClip)Assets.Placeholder(typeof(AudioClip), "Digit" + i)).ToArray();
 			return Made(root);
@@ -168,14 +160,14 @@ namespace StandIn.Player
 			var root = new GameObject("Quiz", typeof(GameManagerCricket));
 			var game = root.GetComponent<GameManagerCricket>();
 			game.m_gameName = "Cricket";
-			game.instructionUI = game.m_instructionScreen = Part(root, "Instructions");
-			GameObject ball = Part(root, "Ball", typeof(BallManager), typeof(SWS.splineMove), typeof(MeshRenderer), typeof(SphereCollider));
+			game.instructionUI = game.m_instructionScreen = Node(root, "Instructions");
+			GameObject ball = Node(root, "Ball", typeof(BallManager), typeof(SWS.splineMove), typeof(MeshRenderer), typeof(SphereCollider));
 			var balls = ball.GetComponent<BallManager>();
 			game.ballManager = balls;
 			SWS.PathManager Path(string pathName, params Vector3[] points)
 			{
-				GameObject p = Part(root, pathName, typeof(SWS.PathManager));
-				for (int i = 0; i < points.Length; i++) Part(p, "Point" + i).transform.position = points[i];
+				GameObject p = Node(root, pathName, typeof(SWS.PathManager));
+				for (int i = 0; i < points.Length; i++) Node(p, "Point" + i).transform.position = points[i];
 				return p.GetComponent<SWS.PathManager>();
 			}
 			balls.ballingPath = Path("BowlingPath", new Vector3(0, 0, 10), new Vector3(0, 0, 0));
@@ -183,9 +175,9 @@ namespace StandIn.Player
 			balls.leftPath = Path("LeftPath", Vector3.zero, new Vector3(-5, 0, 5));
 			balls.rightPath = Path("RightPath", Vector3.zero, new Vector3(5, 0, 5));
 			balls.exRightPath = Path("ExRightPath", Vector3.zero, new Vector3(10, 0, 0));
-			balls.cricketerAnim = Part(root, "Batsman", typeof(Animator)).GetComponent<Animator>();
-			foreach (string zone in new[] { "Ex-Left", "Left", "Right", "Ex-Right", "Miss", "HitTrigger" }) Part(root, zone, typeof(BoxCollider));
-			Part(root, "Buttons", typeof(ClickManagerCricket));
+			balls.cricketerAnim = Node(root, "Batsman", typeof(Animator)).GetComponent<Animator>();
+			foreach (string zone in new[] { "Ex-Left", "Left", "Right", "Ex-Right", "Miss", "HitTrigger" }) Node(root, zone, typeof(BoxCollider));
+			Node(root, "Buttons", typeof(ClickManagerCricket));
 			return Made(root);
 		}
 
@@ -194,16 +186,16 @@ namespace StandIn.Player
 		{
 			var root = new GameObject("Pair Match BundleGame", typeof(Scene_Manager), typeof(AnimManager), typeof(CardFaceManager));
 			var scene = root.GetComponent<Scene_Manager>();
-			scene.winPanel = Part(root, "WinPanel", typeof(MinigameWinScreen));
+			scene.winPanel = Node(root, "WinPanel", typeof(MinigameWinScreen));
 			scene.winPanel.GetComponent<MinigameWinScreen>().isPairWinScreen = true;
 			scene.winPanel.SetActive(false);
 			int[] cards = { 4, 6, 8, 12, 16 };
 			GameObject[] grids = Enumerable.Range(0, 5).Select(level =>
 			{
-				GameObject grid = Part(root, "Grid" + level, typeof(PanelManager));
+				GameObject grid = Node(root, "Grid" + level, typeof(PanelManager));
 				var panel = grid.GetComponent<PanelManager>();
 				panel.matches = cards[level] / 2;
-				panel.cards = Enumerable.Range(0, cards[level]).Select(i => Part(grid, "Card" + level + "_" + i, typeof(Image), typeof(CardBehaviour), typeof(CardFlip), typeof(Animator))).ToArray();
+				panel.cards = Enumerable.Range(0, cards[level]).Select(i => Node(grid, "Card" + level + "_" + i, typeof(Image), typeof(CardBehaviour), typeof(CardFlip), typeof(Animator))).ToArray();
 				return grid;
 			}).ToArray();
 			scene.level2x2 = grids[0]; scene.level2x3 = grids[1]; scene.level2x4 = grids[2]; scene.level3x4 = grids[3]; scene.level4x4 = grids[4];
@@ -216,26 +208,26 @@ namespace StandIn.Player
 			var root = new GameObject("Match the pair BundleGame", typeof(MatchTheShape), typeof(Alnelio.Edge.MatchThePair.MatchThePair));
 			var game = root.GetComponent<MatchTheShape>();
 			var pair = root.GetComponent<Alnelio.Edge.MatchThePair.MatchThePair>();
-			pair.EventSystem_GO = game.EventSystem_GO = Part(root, "EventSystem");
-			pair.Camera_GO = game.Camera_GO = Part(root, "Camera", typeof(Camera));
-			pair.Canvas_GO = game.Canvas_GO = Part(root, "Canvas");
-			game.Screens = new[] { Part(game.Canvas_GO, "Game"), Part(game.Canvas_GO, "HowToPlay") };
+			pair.EventSystem_GO = game.EventSystem_GO = Node(root, "EventSystem");
+			pair.Camera_GO = game.Camera_GO = Node(root, "Camera", typeof(Camera));
+			pair.Canvas_GO = game.Canvas_GO = Node(root, "Canvas");
+			game.Screens = new[] { Node(game.Canvas_GO, "Game"), Node(game.Canvas_GO, "HowToPlay") };
 			game.Screens[1].SetActive(false);
-			game.winScreen = Part(game.Canvas_GO, "WinScreen");
+			game.winScreen = Node(game.Canvas_GO, "WinScreen");
 			game.winScreen.SetActive(false);
 			string[] targets = { "FirstTarget", "SecondTarget", "ThirdTarget", "FourthTarget" };
 			game.dropMeGameObjects = new List<DropMe>();
 			game.dragImages = new List<Image>();
 			for (int i = 0; i < 4; i++)
 			{
-				GameObject target = Part(game.Screens[0], targets[i], typeof(Image), typeof(DropMe));
+				GameObject target = Node(game.Screens[0], targets[i], typeof(Image), typeof(DropMe));
 				target.GetComponent<Image>().sprite = Art(i.ToString());
 				game.dropMeGameObjects.Add(target.GetComponent<DropMe>());
-				GameObject picture = Part(game.Screens[0], "Picture" + i, typeof(Image));
+				GameObject picture = Node(game.Screens[0], "Picture" + i, typeof(Image));
 				picture.GetComponent<Image>().sprite = Art(i.ToString());
 				game.dragImages.Add(picture.GetComponent<Image>());
 			}
-			GameObject[] effects = targets.Select(t => Part(game.Screens[0], t + "Effect", typeof(Image))).ToArray();
+			GameObject[] effects = targets.Select(t => Node(game.Screens[0], t + "Effect", typeof(Image))).ToArray();
 			game.firstTargetEffectGO = effects[0]; game.secondTargetEffectGO = effects[1]; game.thirdTargetEffectGO = effects[2]; game.fourthTargetEffectGO = effects[3];
 			return Made(root);
 		}
@@ -245,20 +237,20 @@ namespace StandIn.Player
 		{
 			var root = new GameObject("Connect the dots BundleGame", typeof(ConnectTheDots));
 			var game = root.GetComponent<ConnectTheDots>();
-			GameObject canvas = Part(root, "Connect The Dots");
-			game.InGame_Screen = Part(canvas, "InGame");
-			game.Complete_Screen = Part(canvas, "Complete");
-			game.Help_PopUp = Part(canvas, "HowToPlay");
+			GameObject canvas = Node(root, "Connect The Dots");
+			game.InGame_Screen = Node(canvas, "InGame");
+			game.Complete_Screen = Node(canvas, "Complete");
+			game.Help_PopUp = Node(canvas, "HowToPlay");
 			game.Help_PopUp.SetActive(false);
 			game.Connecting_Line = Assets.Prefab("ConnectingLine").GetComponent<Image>();
 			int[] dots = { 4, 3 };
 			game.Levels = Enumerable.Range(0, dots.Length).Select(level =>
 			{
-				GameObject picture = Part(game.InGame_Screen, "Level" + level, typeof(ConnectTheDotsLevelMono));
-				Part(picture, "Image", typeof(Image)).GetComponent<Image>().enabled = false;
-				Part(picture, "Outline", typeof(Image));
+				GameObject picture = Node(game.InGame_Screen, "Level" + level, typeof(ConnectTheDotsLevelMono));
+				Node(picture, "Image", typeof(Image)).GetComponent<Image>().enabled = false;
+				Node(picture, "Outline", typeof(Image));
 				for (int i = 1; i <= dots[level]; i++)
-					Part(picture, "Point_" + i, typeof(Image), typeof(Button), typeof(Animator)).transform.localPosition = new Vector3(100 * (i % 2), 100 * (i / 2), 0);
+					Node(picture, "Point_" + i, typeof(Image), typeof(Button), typeof(Animator)).transform.localPosition = new Vector3(100 * (i % 2), 100 * (i / 2), 0);
 				return picture;
 			}).ToArray();
 			return Made(root);
@@ -269,26 +261,26 @@ namespace StandIn.Player
 		{
 			var root = new GameObject("Coloring Book BundleGame", typeof(ColouringGame));
 			var game = root.GetComponent<ColouringGame>();
-			game.List_Panel = Part(root, "List");
-			game.Gameplay_Screen = Part(root, "Gameplay");
-			game._target = (RectTransform)Part(game.Gameplay_Screen, "Drawing").transform;
+			game.List_Panel = Node(root, "List");
+			game.Gameplay_Screen = Node(root, "Gameplay");
+			game._target = (RectTransform)Node(game.Gameplay_Screen, "Drawing").transform;
 			string[] sets = { "Animals", "Birds", "Dino", "Vehicles", "Fish" };
-			foreach (string set in sets) Part(game.List_Panel, set, typeof(Image), typeof(Button));
+			foreach (string set in sets) Node(game.List_Panel, set, typeof(Image), typeof(Button));
 			game.Coloring_Sets = sets.Select(set =>
 			{
-				GameObject pages = Part(game._target.gameObject, set + "Set");
+				GameObject pages = Node(game._target.gameObject, set + "Set");
 				for (int p = 0; p < 2; p++)
 				{
-					GameObject page = Part(pages, set + "Page" + p, typeof(Text));
-					for (int a = 0; a < 2; a++) Part(page, "Area" + a, typeof(Image), typeof(BoxCollider2D));
+					GameObject page = Node(pages, set + "Page" + p, typeof(Text));
+					for (int a = 0; a < 2; a++) Node(page, "Area" + a, typeof(Image), typeof(BoxCollider2D));
 					page.SetActive(false);
 				}
 				pages.SetActive(false);
 				return pages;
 			}).ToArray();
-			GameObject palette = Part(game.Gameplay_Screen, "Palette");
-			Part(palette, "Red", typeof(Image)).GetComponent<Image>().color = Color.red;
-			Part(palette, "Blue", typeof(Image)).GetComponent<Image>().color = Color.blue;
+			GameObject palette = Node(game.Gameplay_Screen, "Palette");
+			Node(palette, "Red", typeof(Image)).GetComponent<Image>().color = Color.red;
+			Node(palette, "Blue", typeof(Image)).GetComponent<Image>().color = Color.blue;
 			return Made(root);
 		}
 
@@ -296,9 +288,9 @@ namespace StandIn.Player
 		static GameObject PuzzleGame()
 		{
 			var root = new GameObject("Puzzle Game BundleGame", typeof(PuzzleManager));
-			GameObject board = Part(root, "Board", typeof(PuzzleController));
-			Part(board, "New Sprite", typeof(SpriteRenderer));
-			GameObject win = Part(root, "WinScreen", typeof(MinigameWinScreen));
+			GameObject board = Node(root, "Board", typeof(PuzzleController));
+			Node(board, "New Sprite", typeof(SpriteRenderer));
+			GameObject win = Node(root, "WinScreen", typeof(MinigameWinScreen));
 			win.GetComponent<MinigameWinScreen>().isPuzzleWinScreen = true;
 			win.SetActive(false);
 			return Made(root);
