@@ -38,32 +38,12 @@ public static class BellalinApi
 		form.AddField("name", _name);
 		form.AddField("phone", _phoneNumber);
 		form.AddField("email", _email);
-
-		using (WWW www = new WWW(ServerUrl + "register", form))
-		{
-			yield return www;
-
-			if (www.error != null)
-			{
-				Debug.Log("Bellalin registration failed : " + www.error);
-				if (callback != null)
-				{
-					callback(false);
-				}
-				yield break;
-			}
-
-			PlayerPrefManager.SetPlayerPrefString(PlayerPrefKeys.BellalinID, www.text);
-			if (callback != null)
-			{
-				callback(true);
-			}
-		}
+		return Post("register", form, _id => PlayerPrefManager.SetPlayerPrefString(PlayerPrefKeys.BellalinID, _id), callback);
 	}
 
 	/// <summary>
-	/// Sends the user's usage totals (play time in minutes); callback gets true when the server
-	/// answered, false on a failed request.
+	/// Uploads the user's usage: videos watched, the scans of the four sheets, minigames played and
+	/// the play time; callback gets whether the server took it.
 	/// </summary>
 	public static IEnumerator UpdateUserInfoIterator(int _videosWatched, int _sheet0, int _sheet1, int _sheet2, int _sheet3, int _miniGamesPlayed, string _playTime, Action<bool> callback)
 	{
@@ -76,26 +56,7 @@ public static class BellalinApi
 		form.AddField("sheet3", _sheet3);
 		form.AddField("miniGamesPlayed", _miniGamesPlayed);
 		form.AddField("playTime", _playTime);
-
-		using (WWW www = new WWW(ServerUrl + "updateUserInfo", form))
-		{
-			yield return www;
-
-			if (www.error != null)
-			{
-				Debug.Log("Bellalin user info update failed : " + www.error);
-				if (callback != null)
-				{
-					callback(false);
-				}
-				yield break;
-			}
-
-			if (callback != null)
-			{
-				callback(true);
-			}
-		}
+		return Post("updateUserInfo", form, null, callback);
 	}
 
 	/// <summary>
@@ -106,14 +67,22 @@ public static class BellalinApi
 	{
 		WWWForm form = new WWWForm();
 		form.AddField("id", ID);
+		return Post("contactUs", form, _answer => PlayerPrefManager.SetPlayerPrefBool(PlayerPrefKeys.BellalinHasContacted, true), callback);
+	}
 
-		using (WWW www = new WWW(ServerUrl + "contactUs", form))
+	/// <summary>
+	/// Sends the form to the server's call; its answer goes to answered (when given), then callback
+	/// gets true, or false when the request failed.
+	/// </summary>
+	static IEnumerator Post(string _call, WWWForm _form, Action<string> answered, Action<bool> callback)
+	{
+		using (WWW www = new WWW(ServerUrl + _call, _form))
 		{
 			yield return www;
 
 			if (www.error != null)
 			{
-				Debug.Log("Bellalin contact request failed : " + www.error);
+				Debug.Log("Bellalin " + _call + " failed : " + www.error);
 				if (callback != null)
 				{
 					callback(false);
@@ -121,7 +90,10 @@ public static class BellalinApi
 				yield break;
 			}
 
-			PlayerPrefManager.SetPlayerPrefBool(PlayerPrefKeys.BellalinHasContacted, true);
+			if (answered != null)
+			{
+				answered(www.text);
+			}
 			if (callback != null)
 			{
 				callback(true);

@@ -143,10 +143,10 @@ namespace Game.Tests
 			BellalinApi.ServerUrl = "http://partner.invalid/bellalin/";
 			app.Do("call BellalinUI.OnContactUs_BtnClicked", "wait 0.5");
 			Assert.True(Active(app, "m_thankYouBox1"));
-			Assert.Contains("Bellalin contact request failed", app.Output);
+			Assert.Contains("Bellalin contactUs failed", app.Output);
 			Assert.False(PlayerPrefManager.GetPlayerPrefBool(PlayerPrefKeys.BellalinHasContacted));
 			app.Do("key Escape", "key Escape", "key Escape", "wait 3");
-			Assert.Contains("Bellalin user info update failed", app.Output);
+			Assert.Contains("Bellalin updateUserInfo failed", app.Output);
 			Assert.Equal("MainUI", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		}
 
