@@ -94,6 +94,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J05_AColouringPackAsksForTheSheetTypeAndTheChoiceOpensItsScene()
+		{
+			App app = Menu().Do("call MainUiHandler.OnColoringSheetClicked", "call JungleSafari.ColorScreenModule.OnClicked");
+			Assert.True(Active(app, "m_sheetTypePopUp"));
+			app.Do("click m_sheetTypePopUp/m_button1");
+			Assert.False(Active(app, "m_sheetTypePopUp"));
+			app.Do("wait 3");
+			Assert.Equal("ColouringSheet", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.False(App.Find<ImageTargetManager>().isBorderedColoringSheet);
+			Assert.Equal(new[] { "Jungle" }, Vuforia.VuforiaAbstractConfiguration.Instance.DatabaseLoad.DataSetsToLoad);
+		}
+
+		[Fact]
 		public void J05_TheDownloadScreenSwallowsBack()
 		{
 			App app = Menu().Do("call MainUiHandler.OnPuzzleClicked", "call DinoPuzzle.PuzzleScreenModule.DownloadButtonClicked", "key Escape");
