@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types and maths (Vector2/3/4, Quaternion, Mathf, Color, Color32, Rect, Random).
+// Stand-in for Unity's value types and maths (Vector2/3, Quaternion, Mathf, Color, Color32, Rect, Random).
 using System;
 
 namespace UnityEngine
@@ -238,15 +238,6 @@ namespace UnityEngine
 		public float xMin => x; public float yMin => y; public float xMax => x + width; public float yMax => y + height;
 		public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
 		public bool Contains(Vector3 p) => Contains((Vector2)p);
-	}
-
-	public struct Bounds
-	{
-		public Vector3 center, size;
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-		public Vector3 extents => size * 0.5f;
-		public Vector3 min => center - extents;
-		public Vector3 max => center + extents;
 	}
 
 	/// <summary>Seedable random numbers (Unity's Random): InitState sets the seed.</summary>

@@ -93,7 +93,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public Bounds bounds => new Bounds(transform.position, Vector3.one);
 	}
 	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
 	public class SphereCollider : Collider { public float radius = 0.5f; }

@@ -87,7 +87,6 @@ namespace UnityEngine
 		public Material sharedMaterial { get => m_material ?? (m_material = new Material(Shader.Find("Standard")) { name = name }); set => m_material = value; }
 		public Material material { get => sharedMaterial; set => m_material = value; }
 		public Material[] materials { get => new[] { material }; set { if (value.Length > 0) m_material = value[0]; } }
-		public Bounds bounds => new Bounds(transform.position, Vector3.one);
 	}
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer

@@ -11,9 +11,6 @@ namespace UnityEngine
 		internal Action m_complete;
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed;
 
 		/// <summary>Advances one frame; true when finished.</summary>
 		internal virtual bool Tick()
@@ -21,11 +18,10 @@ namespace UnityEngine
 			if (isDone) return true;
 			m_elapsed++;
 			progress = Mathf.Min(0.9f, 0.9f * m_elapsed / m_frames);
-			if (m_elapsed < m_frames || !allowSceneActivation) return false;
+			if (m_elapsed < m_frames) return false;
 			m_complete?.Invoke();
 			progress = 1f;
 			isDone = true;
-			completed?.Invoke(this);
 			return true;
 		}
 	}
