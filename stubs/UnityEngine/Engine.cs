@@ -140,7 +140,6 @@ namespace StandIn
 			else Sleep(mb);
 		}
 
-		internal static void Reparented(Transform t) { }
 
 		/// <summary>The camera now sees (or no longer sees) the object: its renderers' isVisible and OnBecameVisible/Invisible.</summary>
 		public static void SetVisible(GameObject root, bool visible)
