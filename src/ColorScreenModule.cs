@@ -26,13 +26,12 @@ public class ColorScreenModule : UIModule {
 	}
 
 	/// <summary>
-	/// Bordered sheets use the members named like the pack's own with "_Bordered" appended, in
-	/// both VuforiaDB and AssetBundleName.
+	/// Bordered sheets use the database named like the pack's own with "_Bordered" appended (the
+	/// pack's own when it is bordered already) and, as the old transport sheets, the pack's bundle.
 	/// </summary>
 	public void WithBorderSelected () {
-		VuforiaDB db = (VuforiaDB)System.Enum.Parse (typeof(VuforiaDB), vuforiaDatabse.ToString () + "_Bordered");
-		AssetBundleName bundle = (AssetBundleName)System.Enum.Parse (typeof(AssetBundleName), bundleName.ToString () + "_Bordered");
-		Launch (true, false, db, bundle);
+		string db = vuforiaDatabse.ToString ();
+		Launch (true, false, (VuforiaDB)System.Enum.Parse (typeof(VuforiaDB), db.EndsWith ("_Bordered") ? db : db + "_Bordered"), bundleName);
 	}
 
 	/// <summary>

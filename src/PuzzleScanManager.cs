@@ -23,4 +23,12 @@ public class PuzzleScanManager : ScanManager
 	{
 		PlaceTargets();
 	}
+
+	/// <summary>
+	/// A puzzle target is in view while its PuzzleTrackerHandler says so.
+	/// </summary>
+	protected override bool IsTracked(UnityEngine.GameObject _target)
+	{
+		return _target.GetComponent<PuzzleTrackerHandler>().visible;
+	}
 }

@@ -46,14 +46,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J67_TheActionPlaysOnTheLastStartedCharacterOnlyFromIdleAndHidesItsBubble()
+		public void J67_TheActionPlaysOnTheScannedSheetsCharacterOnlyFromIdleAndHidesItsBubble()
 		{
 			App app = Bellalin().Do("scan BellalinCricketer", "call BellalinUI.OnActionOne");
-			var characters = UnityEngine.Object.FindObjectsOfType<BellalinCharacterScript2>();
-			Assert.Equal(4, characters.Length);
-			BellalinCharacterScript2 acting = characters.Single(c => c.GetComponent<Animator>().CurrentState() == "Action");
-			Assert.Equal("bellalindesigner", acting.name);
-			Assert.Equal(new[] { acting }, characters.Where(c => !c.m_thoughtBubbleGO.activeSelf));
+			BellalinCharacterScript2 acting = UnityEngine.Object.FindObjectsOfType<BellalinCharacterScript2>().Single();
+			Assert.Equal(("bellalincricketer", "Action"), (acting.name, acting.GetComponent<Animator>().CurrentState()));
+			Assert.False(acting.m_thoughtBubbleGO.activeSelf);
 			app.Do("wait 0.5", "call BellalinUI.OnActionOne", "wait 0.6");
 			Assert.Equal("Idle", acting.GetComponent<Animator>().CurrentState());
 			app.Do("call BellalinUI.OnActionOne");

@@ -17,8 +17,8 @@ namespace Game.Tests
 		static App OldTransport(params string[] targets) => new App().Do("key Escape", "set JungleSafari.ColorScreenModule.uiModule Transport",
 			"set JungleSafari.ColorScreenModule.imageTarget " + string.Join(" ", targets), "set JungleSafari.ColorScreenModule.LearnGames", "call JungleSafari.ColorScreenModule.OldTransportSelected", "wait 3", "scan " + targets[0]);
 
-		/// <summary>MainUI, then the flash-card scene with that card seen.</summary>
-		static App Card(string card) => new App().Do("key Escape", "call MainUiHandler.UI_OpenSuperBigSheetPanel", "call FlashCards.SuperBigPanel.UI_DownloadFlashCards", "wait 1",
+		/// <summary>MainUI (or the menu the app is back in), then the flash-card scene with that card seen.</summary>
+		static App Card(string card, App app = null) => (app ?? new App().Do("key Escape")).Do("call MainUiHandler.UI_OpenSuperBigSheetPanel", "call FlashCards.SuperBigPanel.UI_DownloadFlashCards", "wait 1",
 			"call FlashCards.SuperBigPanel.UI_LoadFlashCardScene", "wait 3", "scan " + card);
 
 		static Transform Body(App app, string character) => app.Go(character + "/Character").transform;
@@ -55,18 +55,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J23_TheDinosaurAndTheFlyingReptileAttackAndRunTogetherOnThePuzzle()
+		public void J23_OnThePuzzleOnlyTheScannedDinosaurActsAndTheFlyingReptileFliesToTheTap()
 		{
 			App app = new App().Do("key Escape", "call MainUiHandler.OnPuzzleClicked", "set DinoPuzzle.PuzzleScreenModule.imageTarget Triceratops Quetzalcoatlus",
 				"call DinoPuzzle.PuzzleScreenModule.OnClicked", "wait 3", "scan Triceratops", "call SceneUIHandler.OnActionOne");
-			Assert.Equal(("Attack", "Attack"), (State(app, "triceratops"), State(app, "quetzalcoatlus")));
-			app.Do("tap MovementPlane 0 0 5", "wait 0.5");
+			Assert.Equal("Attack", State(app, "triceratops"));
+			Assert.False(Active(app, "quetzalcoatlus"));
+			app.Do("wait 1", "tap MovementPlane 0 0 5", "wait 2.5");
+			Near(new Vector3(0, 0, 5), Body(app, "triceratops").position);
+			app.Do("scan Quetzalcoatlus", "tap MovementPlane 0 0 5", "wait 0.5");
+			Assert.False(Active(app, "triceratops"));
 			Assert.True(Body(app, "quetzalcoatlus").position.y > 2f);
 			app.Do("wait 2");
-			Near(new Vector3(0, 0, 5), Body(app, "triceratops").position);
 			Near(new Vector3(0, 0, 5), Body(app, "quetzalcoatlus").position);
 			app.Do("call SceneUIHandler.OnActionFour", "wait 4", "wait 10");
-			Assert.True(Active(app, "triceratops/Food/m_finishFX"));
 			Assert.True(Active(app, "quetzalcoatlus/Food/m_finishFX"));
 		}
 
@@ -86,7 +88,7 @@ namespace Game.Tests
 		public void J24_AtNightTheCharactersSleepUntilWokenAndRainIsOnForAllDropsOrNone()
 		{
 			bool night = DateTime.Now.Hour > 19;
-			App app = new App().Do("key Escape", "call MainUiHandler.OnPuzzleClicked", "call DinoPuzzle.PuzzleScreenModule.OnClicked", "wait 3");
+			App app = new App().Do("key Escape", "call MainUiHandler.OnPuzzleClicked", "call DinoPuzzle.PuzzleScreenModule.OnClicked", "wait 3", "scan Triceratops");
 			Assert.Equal(night, Active(app, "m_cancelSleep_GO"));
 			Assert.Equal(night ? "Sleep" : "Idle", State(app, "triceratops"));
 			Assert.Equal(night, Active(app, "triceratops/Character/sleep_GO/Zzz"));
@@ -138,13 +140,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J25_TheCardDuckFliesAndABirdThatCannotFlyWalksAndTheLastBirdSwitchedTakesTheTaps()
+		public void J25_TheCardDuckFliesAndABirdThatCannotFlyWalks()
 		{
 			App app = Card("duck").Do("call SceneUIHandler.OnActionTwo", "tap MovementPlane 0 0 6", "wait 6");
 			Near(new Vector3(0, 0, 6), app.Go("duck(Clone)/Character").transform.position);
-			app = Sheet("Birds", "Ostrich", "Penguin").Do("call SceneUIHandler.OnActionTwo", "tap MovementPlane 4 0 0");
+			app = Sheet("Birds", "Penguin").Do("call SceneUIHandler.OnActionTwo", "tap MovementPlane 4 0 0");
 			Assert.Contains("log error: UI_Fly: Penguin cannot fly, so it will walk (if current state is idle)", app.Output);
-			Assert.Equal(("Idle", "IdleToWalk"), (State(app, "ostrich"), State(app, "penguin")));
+			Assert.Equal("IdleToWalk", State(app, "penguin"));
+		}
+
+		[Fact]
+		public void J25_ABirdsWalkHandlerGoesWithItsSceneSoTheNextCardTakesTheTap()
+		{
+			App app = Card("duck", Sheet("Birds", "Penguin").Do("call SceneUIHandler.OnActionOne", "key Escape", "wait 3")).Do("tap MovementPlane 0 0 6", "wait 6");
+			Assert.DoesNotContain("UI_Walk", app.Output);
+			Near(new Vector3(0, 0, 6), app.Go("duck(Clone)/Character").transform.position);
 		}
 
 		[Fact]
@@ -169,8 +179,9 @@ namespace Game.Tests
 		{
 			App app = Sheet("Birds", "Pigeon", "Ostrich").Do("call SceneUIHandler.OnActionFour", "wait 8.1");
 			Assert.False(Active(app, "pigeon/vegFood_GO"));
+			app.Do("scan Ostrich", "call SceneUIHandler.OnActionFour", "wait 23.9");
 			Assert.True(Active(app, "ostrich/vegFood_GO"));
-			app.Do("wait 16");
+			app.Do("wait 0.2");
 			Assert.False(Active(app, "ostrich/vegFood_GO"));
 		}
 
@@ -190,12 +201,13 @@ namespace Game.Tests
 		{
 			App app = Sheet("Transport", "Airplane", "Boat").Do("call SceneUIHandler.OnActionOne");
 			Assert.True(Active(app, "m_runPanel"));
-			app.Do("tap MovementPlane 6 0 0");
-			Assert.True(Body(app, "boat").GetComponent<Animator>().GetBool("Pedalling"));
-			app.Do("wait 1.5");
+			app.Do("tap MovementPlane 6 0 0", "wait 1.5");
 			Assert.True(Body(app, "airplane").position.y > 2f);
 			app.Do("wait 3");
 			Near(new Vector3(6, 0, 0), Body(app, "airplane").position);
+			app.Do("scan Boat", "call SceneUIHandler.OnActionOne", "tap MovementPlane 6 0 0");
+			Assert.True(Body(app, "boat").GetComponent<Animator>().GetBool("Pedalling"));
+			app.Do("wait 4.5");
 			Assert.InRange(6 - Body(app, "boat").position.x, 1.2f, 2f);
 			Assert.False(Body(app, "boat").GetComponent<Animator>().GetBool("Pedalling"));
 			Assert.Equal(2, Count(app, "vibrate"));
@@ -208,13 +220,14 @@ namespace Game.Tests
 			Assert.Equal("rotor", State(app, "helicopter"));
 			Assert.True(Body(app, "helicopter").GetComponent<AudioSource>().isPlaying);
 			Assert.Contains("audio: engine", app.Output);
-			app.Do("wait 2");
+			app.Do("wait 5");
+			Near(new Vector3(6, 0, 0), Body(app, "helicopter").position);
+			Assert.False(Body(app, "helicopter").GetComponent<AudioSource>().isPlaying);
+			app.Do("scan Ship", "tap MovementPlane 6 0 0", "wait 2");
 			Assert.Equal(0f, Body(app, "ship").position.y);
 			Assert.True(Body(app, "ship").position.x > 2f);
 			app.Do("wait 3");
-			Near(new Vector3(6, 0, 0), Body(app, "helicopter").position);
 			Near(new Vector3(6, 0, 0), Body(app, "ship").position);
-			Assert.False(Body(app, "helicopter").GetComponent<AudioSource>().isPlaying);
 		}
 
 		[Fact]
@@ -249,10 +262,11 @@ namespace Game.Tests
 		{
 			App app = Sheet("Cricket", "Warne", "Rohit").Do("call SceneUIHandler.OnActionOne");
 			Assert.Equal("Action", State(app, "warne"));
-			Assert.Contains(State(app, "rohit"), new[] { "Red", "Blue", "Green", "Yellow" });
-			Assert.False(Body(app, "rohit").GetComponent<Animator>().GetBool("Change"));
 			app.Do("wait 5");
 			Assert.True(Body(app, "warne").GetComponent<Animator>().GetBool("Change"));
+			app.Do("scan Rohit", "call SceneUIHandler.OnActionOne");
+			Assert.Contains(State(app, "rohit"), new[] { "Red", "Blue", "Green", "Yellow" });
+			Assert.False(Body(app, "rohit").GetComponent<Animator>().GetBool("Change"));
 		}
 
 		[Fact]
@@ -264,6 +278,21 @@ namespace Game.Tests
 			Assert.True(Active(app, "m_fireworksGO") && Active(app, "m_snowGO"));
 			app.Do("call SceneUIHandler.OnActionOne");
 			Assert.False(Active(app, "m_fireworksGO"));
+		}
+
+		[Fact]
+		public void OnlyTheScannedSheetsCharacterActsAndStaysShownUntilAnotherIsFound()
+		{
+			App app = Sheet("Animals", "Lion", "Elephant").Do("call SceneUIHandler.OnActionOne");
+			Assert.Equal(("Attack", false), (State(app, "lion"), Active(app, "elephant")));
+			Assert.Equal(1, Count(app, "audio: sound"));
+			app.Do("scan Elephant", "lose Lion");
+			Assert.Equal((false, true), (Active(app, "lion"), Active(app, "elephant")));
+			Assert.False(Active(app, "SecondaryCamera/Camera"));
+			app.Do("lose Elephant");
+			Assert.True(Active(app, "elephant") && Active(app, "SecondaryCamera/Camera"));
+			app = Sheet("Monuments", "TajMahal", "EiffelTower").Do("call SceneUIHandler.OnActionTwo");
+			Assert.Equal((true, false), (app.Go("tajmahal/Character/m_snowGO").activeSelf, app.Go("eiffeltower/Character/m_snowGO").activeSelf));
 		}
 
 		[Fact]

@@ -107,6 +107,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J10_WithBorderOpensTheBorderedSheetsFromThePacksOwnBundle()
+		{
+			App app = Menu().Do("call MainUiHandler.OnColoringSheetClicked", "call JungleSafari.ColorScreenModule.OnClicked", "click m_sheetTypePopUp/m_button2", "wait 3");
+			Assert.Equal("ColouringSheet", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.True(App.Find<ImageTargetManager>().isBorderedColoringSheet);
+			Assert.Equal(new[] { "Jungle_Bordered" }, Vuforia.VuforiaAbstractConfiguration.Instance.DatabaseLoad.DataSetsToLoad);
+			app.Do("scan Lion", "call SceneUIHandler.OnActionOne");
+			Assert.Equal("Attack", app.Get<Animator>("lion/Character").CurrentState());
+			app = Menu().Do("call MainUiHandler.OnColoringSheetClicked", "set JungleSafari.ColorScreenModule.uiModule Birds", "set JungleSafari.ColorScreenModule.imageTarget Duck",
+				"set JungleSafari.ColorScreenModule.vuforiaDatabse Birds_Bordered", "call JungleSafari.ColorScreenModule.OnClicked", "click m_sheetTypePopUp/m_button2", "wait 3");
+			Assert.Equal(new[] { "Birds_Bordered" }, Vuforia.VuforiaAbstractConfiguration.Instance.DatabaseLoad.DataSetsToLoad);
+			Assert.Empty(StandIn.Engine.Errors);
+		}
+
+		[Fact]
 		public void J05_TheDownloadScreenSwallowsBack()
 		{
 			App app = Menu().Do("call MainUiHandler.OnPuzzleClicked", "call DinoPuzzle.PuzzleScreenModule.DownloadButtonClicked", "key Escape");

@@ -167,8 +167,10 @@ namespace Alnelio.ColouringBook.Action
 
         protected void OnDisable()
         {
-            // Every handler is removed whichever mode was used, and removing a handler that was
-            // never added is harmless.
+            // Every handler is removed whichever mode was used, the walk or fly one put on
+            // ActionRun too, and removing a handler that was never added is harmless.
+            SceneUIHandler.ActionRun -= UI_Walk;
+            SceneUIHandler.ActionRun -= UI_Fly;
             SceneUIHandler.ActionOne -= UI_SwitchToWalk;
             SceneUIHandler.ActionTwo -= UI_SwitchToFly;
             SceneUIHandler.ActionThree -= UI_Sound;
