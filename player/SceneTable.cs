@@ -233,14 +233,20 @@ namespace StandIn.Player
 				m.imageTarget = new[] { ImageTargetName.Xmas }; m.targetScene = Scenes.FreeSheet; m.uiModule = UImoduleName.Animals;
 				m.VuforiaDatabase = VuforiaDB.None; m.m_games = new LearnGames[0];
 			});
-			Obj("Canvas/FreeSheetPanel/Bellalin", typeof(BellalinUIModule), typeof(ImageTargetElement));
+			Obj("Canvas/FreeSheetPanel/Bellalin", typeof(BellalinUIModule));
 			Obj("Canvas/FreeSheetPanel/Bellalin/m_playButton", typeof(Image), typeof(Button));
 			Set<BellalinUIModule>("Canvas/FreeSheetPanel/Bellalin", m => { m.m_bundleName = AssetBundleName.bellalin; m.screenName = Panels.BellalinPanel; });
-			Set<ImageTargetElement>("Canvas/FreeSheetPanel/Bellalin", m =>
+			// Play opens the Bellalin panel: a sheet tile for each Bellalin sheet.
+			foreach (ImageTargetName sheet in new[] { ImageTargetName.BellalinCricketer, ImageTargetName.BellalinDesigner, ImageTargetName.BellalinEngineer, ImageTargetName.BellalinDoctor })
 			{
-				m.imageTarget = new[] { ImageTargetName.BellalinCricketer, ImageTargetName.BellalinDoctor, ImageTargetName.BellalinEngineer, ImageTargetName.BellalinDesigner };
-				m.targetScene = Scenes.Bellalin; m.uiModule = UImoduleName.Bellalin; m.m_bundleName = AssetBundleName.bellalin;
-			});
+				string tile = "Canvas/BellalinPanel/" + sheet.ToString().Substring("Bellalin".Length) + "Sheet";
+				Obj(tile, typeof(Image), typeof(Button), typeof(ImageTargetElement));
+				Set<ImageTargetElement>(tile, m =>
+				{
+					m.imageTarget = new[] { sheet }; m.targetScene = Scenes.Bellalin; m.uiModule = UImoduleName.Bellalin; m.m_bundleName = AssetBundleName.bellalin;
+					m.GetComponent<Button>().onClick.AddListener(m.OnClickBellalinBtn);
+				});
+			}
 			Obj("Canvas/SuperBigSheetPanel/FlashCards", typeof(SuperBigPanel));
 			// The age packs: one button per pack, named after its bundle, with a Bar and an InfoTxt.
 			foreach (string pack in new[] { "Calroria_2_3", "Calroria_3_4", "Calroria_4_5", "Calroria_5_6" })

@@ -59,8 +59,12 @@ public class BellalinFormScript : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Hides the form and the popup background behind it, as Back does.
+	/// </summary>
 	public void OnClose_BtnClicked()
 	{
+		Manager<NotificationManager>.Instance.m_bgImage.gameObject.SetActive(false);
 		gameObject.SetActive(false);
 	}
 }

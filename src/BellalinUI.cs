@@ -138,7 +138,7 @@ public class BellalinUI : UiHandler {
         else if (m_minigameGO.activeSelf)
         {   
             TimeSpan minigameTime = DateTime.Now - BellalinRecorder.instance.miniGameStartTime;
-            BellalinRecorder.instance.UpdateMiniGameTime(minigameTime.Minutes);
+            BellalinRecorder.instance.UpdateMiniGameTime((int)minigameTime.TotalMinutes);
             m_minigameGO.SetActive(false);
             m_mainPnl.SetActive(true);
         }

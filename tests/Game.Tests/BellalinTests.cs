@@ -13,12 +13,12 @@ namespace Game.Tests
 {
 	public class BellalinTests
 	{
-		/// <summary>MainUI as user 7 (on the data folder of an earlier run, if given), then the Bellalin tile to its scene.</summary>
-		static App Bellalin(string data = null)
+		/// <summary>MainUI as user 7 (on the data folder of an earlier run, if given), then a Bellalin sheet's tile to its scene.</summary>
+		static App Bellalin(string data = null, string sheet = "Cricketer")
 		{
 			data = data ?? new App().Data;
 			PlayerPrefs.SetString(PlayerPrefKeys.BellalinID.ToString(), "7");
-			return new App(data).Do("key Escape", "call Bellalin.ImageTargetElement.OnClickBellalinBtn", "wait 3");
+			return new App(data).Do("key Escape", "call " + sheet + "Sheet.ImageTargetElement.OnClickBellalinBtn", "wait 3");
 		}
 
 		static bool Active(App app, string name) => app.Go(name).activeInHierarchy;
@@ -32,25 +32,25 @@ namespace Game.Tests
 		static string Ago(int minutes) => DateTime.Now.AddMinutes(-minutes).ToString("o");
 
 		[Fact]
-		public void J66_TheSceneCountsTheTilesFirstSheetAndAScanShowsTheScannedState()
+		public void J66_TheSceneCountsTheTilesSheetAndAScanShowsTheScannedState()
 		{
-			App app = Bellalin();
+			App app = Bellalin(sheet: "Doctor");
 			Assert.Equal("Bellalin", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.True(Active(app, "Canvas/m_instructionScreen"));
-			app.Do("scan BellalinCricketer");
+			app.Do("scan BellalinDoctor");
 			Assert.Equal("Scanned", app.Get<Animator>("m_mainAnimator").CurrentState());
 			Assert.Equal(2, App.Find<ScanManager>().TargetFound.GetInvocationList().Length);
 			app.Do("pause true");
-			Assert.Equal(new[] { 1, 0, 0, 0 }, PlayerPrefsX.GetIntArray(PlayerPrefKeys.Bellalin_SheetsScanned.ToString()));
+			Assert.Equal(new[] { 0, 0, 0, 1 }, PlayerPrefsX.GetIntArray(PlayerPrefKeys.Bellalin_SheetsScanned.ToString()));
 			Assert.Empty(Engine.Errors);
 		}
 
 		[Fact]
 		public void J67_TheActionPlaysOnTheScannedSheetsCharacterOnlyFromIdleAndHidesItsBubble()
 		{
-			App app = Bellalin().Do("scan BellalinCricketer", "call BellalinUI.OnActionOne");
+			App app = Bellalin(sheet: "Doctor").Do("scan BellalinDoctor", "call BellalinUI.OnActionOne");
 			BellalinCharacterScript2 acting = UnityEngine.Object.FindObjectsOfType<BellalinCharacterScript2>().Single();
-			Assert.Equal(("bellalincricketer", "Action"), (acting.name, acting.GetComponent<Animator>().CurrentState()));
+			Assert.Equal(("bellalindoctor", "Action"), (acting.name, acting.GetComponent<Animator>().CurrentState()));
 			Assert.False(acting.m_thoughtBubbleGO.activeSelf);
 			app.Do("wait 0.5", "call BellalinUI.OnActionOne", "wait 0.6");
 			Assert.Equal("Idle", acting.GetComponent<Animator>().CurrentState());
@@ -89,7 +89,7 @@ namespace Game.Tests
 		public void J70_BackClosesOneLayerPerPressInOrderThenUploadsTheCountsAndLeaves()
 		{
 			App app = Bellalin().Do("call BellalinUI.OnVideo_BtnClicked", "call BellalinUI.OnContactUs_BtnClicked", "call BellalinUI.OnVideo_BtnClicked",
-				"call BellalinUI.OnLearnBtnClicked", "call BellalinUI.OnCalculator_BtnClicked", "set BellalinRecorder.miniGameStartTime " + Ago(2));
+				"call BellalinUI.OnLearnBtnClicked", "call BellalinUI.OnCalculator_BtnClicked", "set BellalinRecorder.miniGameStartTime " + Ago(176));
 			app.Go("m_thankYouBox2").SetActive(true);
 			string[] chain = { "m_thankYouBox1", "m_thankYouBox2", "m_calculatorGO", "m_videoPanelGO", "m_minigameGO", "Canvas/m_instructionScreen" };
 			for (int i = 0; i < chain.Length; i++)
@@ -105,7 +105,7 @@ namespace Game.Tests
 			app.Do("wait 3");
 			Assert.Contains("partner server: /bellalin/updateUserInfo id=7 videosWatched=2 sheet0=1 sheet1=0 sheet2=0 sheet3=0 miniGamesPlayed=1 playTime=", app.Output);
 			Assert.InRange(PlayTimes(app).Single(), 3f, 3.1f);
-			Assert.Equal(2, Pref(PlayerPrefKeys.Bellalin_MiniGameTime));
+			Assert.Equal(176, Pref(PlayerPrefKeys.Bellalin_MiniGameTime));
 			Assert.Equal("MainUI", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		}
 
@@ -124,8 +124,9 @@ namespace Game.Tests
 		{
 			string data = new App().Data;
 			PlayerPrefs.SetString(PlayerPrefKeys.BellalinID.ToString(), "7");
-			App app = new App(data).Do("key Escape", "call MainUiHandler.OnFreeSheetBtnClicked", "call Bellalin.BellalinUIModule.OnPlayClicked",
-				"call Bellalin.ImageTargetElement.OnClickBellalinBtn", "wait 3", "key Escape", "key Escape", "wait 3");
+			App app = new App(data).Do("key Escape", "call MainUiHandler.OnFreeSheetBtnClicked", "call Bellalin.BellalinUIModule.downloadButtonClicked", "wait 1",
+				"call Bellalin.BellalinUIModule.OnPlayClicked", "click DoctorSheet", "wait 3", "scan BellalinDoctor", "key Escape", "key Escape", "wait 3");
+			Assert.Contains("updateUserInfo id=7 videosWatched=0 sheet0=0 sheet1=0 sheet2=0 sheet3=1 ", app.Output);
 			Assert.Equal("MainUI", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.True(Active(app, "BellalinPanel"));
 			app.Do("key Escape");

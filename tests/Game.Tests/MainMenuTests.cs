@@ -276,7 +276,7 @@ namespace Game.Tests
 		[Fact]
 		public void J65_BellalinTileAsksUnregisteredUsersToRegisterFirst()
 		{
-			App app = Menu().Do("call Bellalin.ImageTargetElement.OnClickBellalinBtn");
+			App app = Menu().Do("call CricketerSheet.ImageTargetElement.OnClickBellalinBtn");
 			Assert.True(Active(app, "m_bellalinForm"));
 			app.Do("call BellalinFormScript.OnSubmit_BtnClicked");
 			Assert.Equal("Please fill in all the fields.", app.Get<Text>("m_messageText").text);
@@ -291,11 +291,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J65_TheFormsCloseButtonHidesItAndItsBackgroundAsBackDoes()
+		{
+			App app = Menu().Do("call CricketerSheet.ImageTargetElement.OnClickBellalinBtn", "call BellalinFormScript.OnClose_BtnClicked");
+			Assert.False(Active(app, "m_bellalinForm") || Active(app, "m_bgImage"));
+		}
+
+		[Fact]
 		public void J65_ARegisteredUserGoesStraightToTheScene()
 		{
 			var first = new App();
 			PlayerPrefs.SetString(PlayerPrefKeys.BellalinID.ToString(), "7");
-			App app = new App(first.Data).Do("key Escape", "call Bellalin.ImageTargetElement.OnClickBellalinBtn");
+			App app = new App(first.Data).Do("key Escape", "call CricketerSheet.ImageTargetElement.OnClickBellalinBtn");
 			Assert.False(Active(app, "m_bellalinForm"));
 			Assert.True(Active(app, "m_loadingScreen"));
 		}
