@@ -13,10 +13,13 @@ public class Alphabet_Manager : MonoBehaviour
 	}
 
 	public void OnBack_BtnClicked(){
+		// A paused game is left at normal speed, or the scene change that follows never ends.
+		Time.timeScale = 1f;
 		m_uiScript.OnBack_BtnClicked ();
 	}
 
 	public void OnHome_BtnClicked(){
+		Time.timeScale = 1f;
 		m_uiScript.OnHome_BtnCLicked ();
 	}
 

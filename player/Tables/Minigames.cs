@@ -290,6 +290,9 @@ namespace StandIn.Player
 			var root = new GameObject("Puzzle Game BundleGame", typeof(PuzzleManager));
 			GameObject board = Node(root, "Board", typeof(PuzzleController));
 			Node(board, "New Sprite", typeof(SpriteRenderer));
+			// A few pieces of each size's puzzle.
+			root.GetComponent<PuzzleManager>().m_puzzles = ((PuzzleSize[])Enum.GetValues(typeof(PuzzleSize)))
+				.Select(size => new PuzzleStruct { size = size, puzzle = Upto(3).Select(i => Node(board, size + "/Piece" + i)).ToArray() }).ToArray();
 			GameObject win = Node(root, "WinScreen", typeof(MinigameWinScreen));
 			win.GetComponent<MinigameWinScreen>().isPuzzleWinScreen = true;
 			win.SetActive(false);

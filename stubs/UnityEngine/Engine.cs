@@ -410,7 +410,8 @@ namespace StandIn
 				foreach (object e in (IList)value) list.Add(Remap(e, map));
 				return list;
 			}
-			if (t.IsClass && t != typeof(string) && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t))
+			// Serializable classes and structs (not strings, delegates, numbers or enums) are copied field by field.
+			if (t.IsSerializable && (t.IsClass ? t != typeof(string) && !typeof(Delegate).IsAssignableFrom(t) : !t.IsPrimitive && !t.IsEnum))
 			{
 				object copy = Activator.CreateInstance(t, true);
 				CopyFields(value, copy, map, t, false);

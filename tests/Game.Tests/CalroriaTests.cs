@@ -193,6 +193,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J53_HomeFromThePausedAlphabetGameReachesTheMenu()
+		{
+			App app = Minigame("2_3", Language).Do("call Alphabet_Manager.OnSkip_BtnCLicked", "call Alphabet_Manager.PauseGame", "call Alphabet_Manager.OnHome_BtnClicked", "wait 5");
+			Assert.Equal("MainUI", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Equal(1f, Time.timeScale);
+		}
+
+		[Fact]
 		public void J54_CookiesDroppedOnTheMugOfTheirColourStayThereAndFiveFullMugRoundsEndTheGame()
 		{
 			App app = Minigame("2_3", Awareness).Do("call ColorSortingManager2_3.OnSkip_BtnClicked");

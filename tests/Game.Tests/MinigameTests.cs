@@ -354,6 +354,7 @@ namespace Game.Tests
 		public void J48_ThePuzzleWinScreenHidesAndFadesTheHintIntoABiggerGrid()
 		{
 			App app = Minigame(4);
+			Assert.Equal((true, false), (app.Go("P_2x2/Piece0").activeSelf, app.Go("P_3x3/Piece0").activeSelf));
 			app.Go("New Sprite").GetComponent<SpriteRenderer>().color = Color.clear;
 			app.Go("WinScreen").SetActive(true);
 			app.Do("wait 2.6");
@@ -362,7 +363,7 @@ namespace Game.Tests
 			app.Do("wait 1");
 			Assert.Equal(30f / 255f, app.Get<SpriteRenderer>("New Sprite").color.a, 3);
 			Assert.False(app.Go("New Sprite").activeSelf);
-			Assert.Equal(3, App.Find<PuzzleManager>().m_gridSize);
+			Assert.Equal((true, false), (app.Go("P_3x3/Piece0").activeSelf, app.Go("P_2x2/Piece0").activeSelf));
 		}
 	}
 }
