@@ -9,6 +9,7 @@ using UnityEngine.AI;
 /// </summary>
 public class AirplaneScript : CharacterBehaviour {
 	protected bool				mFlying;
+	protected Coroutine			mDescend_CR;
 	public AudioClip			audioClip;
 	protected AudioSource		m_audioSource;
 
@@ -113,14 +114,14 @@ public class AirplaneScript : CharacterBehaviour {
 	
 	private System.Collections.IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
 	{
-		// The wait is always 5 / 3 s, since delay = distance / 3; mFlying drops as soon as the
+		// The descent starts when the climb of delay seconds ends; mFlying drops as soon as the
 		// descent starts.
-		yield return new WaitForSeconds (delay * 5 / distance);
+		yield return new WaitForSeconds (delay);
 		transform.gameObject.MoveTo(destination, time, 0, iTween.EaseType.easeOutCubic);
 		mFlying = false;
 
-        // Sound stops 5 / 9 s into the descent, before the tween ends.
-        yield return new WaitForSeconds (delay * 5 / (distance*3));
+        // Sound stops when the descent tween ends.
+        yield return new WaitForSeconds (time);
         if(isHelicopter)
             AnimateHelicopter(mFlying);
         else
@@ -149,8 +150,7 @@ public class AirplaneScript : CharacterBehaviour {
 				mTarget_NavMeshAgent.enabled = false;
 
 				float targetDistance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
-				// At 1.5 speed a 9 unit trip takes 6 s: 3 s up, then a descent of 3 s after a 5 /
-				// 3 s wait.
+				// At 1.5 speed a 9 unit trip takes 6 s: 3 s up, then 3 s down.
 				float timeToTrack = targetDistance / mTargetFlyTweenSpeed;
 
 				// Calculate height values
@@ -167,9 +167,11 @@ public class AirplaneScript : CharacterBehaviour {
 				
 				// Descend Tween after half the distance is covered
 				float descendDelay = timeToTrack / 2;
-				// The descent tween overrides the climb tween, so the vehicle may come down before
-				// reaching the peak.
-				StartCoroutine(TargetDescendTween(hit.point, timeToTrack/2, descendDelay , targetDistance));
+				// A descent still pending from an earlier tap is stopped, so it cannot pull the
+				// vehicle back or silence it during this flight.
+				if (mDescend_CR != null)
+					StopCoroutine(mDescend_CR);
+				mDescend_CR = StartCoroutine(TargetDescendTween(hit.point, timeToTrack/2, descendDelay , targetDistance));
 				CharacterPFX.ShowTouchPFX(hit.point, false);
 
 				Handheld.Vibrate();

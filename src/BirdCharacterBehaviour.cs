@@ -122,6 +122,7 @@ public class BirdCharacterBehaviour : CharacterBehaviour
         if (m_cancelSleep_GO != null)
         {
             m_cancelSleep_GO.SetActive(false);
+            m_cancelSleep_Button.onClick.RemoveListener(UI_SetIdleState);
         }
         if (_sleepPFX != null)
         {
@@ -315,7 +316,7 @@ public class BirdCharacterBehaviour : CharacterBehaviour
 
     void VerifyNightTime()
     {
-        if (DateTime.Now.Hour > NIGHT_HOUR)
+        if (DateTime.Now.Hour >= NIGHT_HOUR)
         {
             m_isNight = true;
         }

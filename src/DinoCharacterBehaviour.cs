@@ -141,6 +141,7 @@ public class DinoCharacterBehaviour : CharacterBehaviour
         if (m_cancelSleep_GO != null)
         {
             m_cancelSleep_GO.SetActive(false);
+            m_cancelSleep_Button.onClick.RemoveListener(UI_SetIdleState);
         }
 
 
@@ -393,7 +394,7 @@ public class DinoCharacterBehaviour : CharacterBehaviour
     /// </summary>
     void VerifyNightTime()
     {
-        if (DateTime.Now.Hour > NIGHT_HOUR) m_isNight = true;
+        if (DateTime.Now.Hour >= NIGHT_HOUR) m_isNight = true;
 
 
     }

@@ -123,7 +123,7 @@ public class DuckScript : ABirdAction
 
                 float _finalDelay = _targetTime / 2.0f;
 
-                // Descent waits delay*5/distance; for 6 units that is 2*5/6, about 1.7 seconds.
+                // Descent waits the climb's delay; for 6 units that is 2 seconds.
                 StartCoroutine(TargetDescendTween(_hit.point, _targetTime / 2.0f, _finalDelay, distance));
 
                 CharacterPFX.ShowTouchPFX(_hit.point);
@@ -153,7 +153,7 @@ public class DuckScript : ABirdAction
 
     IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
     {
-        yield return new WaitForSeconds(delay * 5.0f / distance);
+        yield return new WaitForSeconds(delay);
 
         // Move Target to normal state (Flap wings more)
         iTweenExtensions.MoveTo(mTarget_GO, destination, time, 0.0f, iTween.EaseType.easeOutCubic);

@@ -122,7 +122,7 @@ public class OwlScript : ABirdAction
 
                 float _finalDelay = _targetTime / 2.0f;
 
-                // Descent waits delay*5/distance; for 3 units, 1*5/3 is about 1.7 seconds.
+                // Descent waits the climb's delay; for 3 units that is 1 second.
                 StartCoroutine(TargetDescendTween(_hit.point, _targetTime / 2.0f, _finalDelay, distance));
 
                 CharacterPFX.ShowTouchPFX(_hit.point);
@@ -151,7 +151,7 @@ public class OwlScript : ABirdAction
 
     IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
     {
-        yield return new WaitForSeconds(delay * 5.0f / distance);
+        yield return new WaitForSeconds(delay);
 
         // Move Target to normal state (Flap wings more)
         iTweenExtensions.MoveTo(mTarget_GO, destination, time, 0.0f);

@@ -126,8 +126,8 @@ public class PigeonScript : ABirdAction
 				
 				// Descend Tween after half the distance is covered
 				float descendDelay = timeToTrack / 2;
-				// The ascent takes half the flight time; the descent starts after delay * 5 /
-				// distance, with delay = distance / 3 always 5 / 3 s.
+				// The ascent takes half the flight time; the descent starts after it, once delay
+				// has passed.
 				StartCoroutine (TargetDescendTween (hit.point, timeToTrack / 2, descendDelay, targetDistance));
 				CharacterPFX.ShowTouchPFX (hit.point, true);
 
@@ -155,7 +155,7 @@ public class PigeonScript : ABirdAction
 
 	System.Collections.IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
 	{
-		yield return new WaitForSeconds (delay * 5 / distance);
+		yield return new WaitForSeconds (delay);
 		mTarget_GO.MoveTo (destination, time, 0f);
 	}
 }

@@ -133,8 +133,7 @@ public class SparrowScript : ABirdAction
 				
 				// Descend Tween after half the distance is covered
 				float descendDelay = timeToTrack / 2;
-				// The descend wait works out to 5 / 3 s for any distance, since delay is distance
-				// / 3.
+				// The descent waits delay, the time of the climb.
 				StartCoroutine (TargetDescendTween (hit.point, timeToTrack / 2, descendDelay, targetDistance));
 				CharacterPFX.ShowTouchPFX (hit.point, true);
 
@@ -162,7 +161,7 @@ public class SparrowScript : ABirdAction
 
 	System.Collections.IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
 	{
-		yield return new WaitForSeconds (delay * 5 / distance);
+		yield return new WaitForSeconds (delay);
 		mTarget_GO.MoveTo (destination, time, 0f);
 	}
 }

@@ -134,6 +134,7 @@ public class TransportCharacterBehaviour : CharacterBehaviour
         if (m_cancelSleep_GO != null)
         {
             m_cancelSleep_GO.SetActive(false);
+            m_cancelSleep_Button.onClick.RemoveListener(UI_SetIdleState);
         }
 
 
@@ -319,7 +320,7 @@ public class TransportCharacterBehaviour : CharacterBehaviour
     /// </summary>
     void VerifyNightTime()
     {
-        if (DateTime.Now.Hour > NIGHT_HOUR) m_isNight = true;
+        if (DateTime.Now.Hour >= NIGHT_HOUR) m_isNight = true;
 
 
     }

@@ -87,7 +87,7 @@ namespace Game.Tests
 		[Fact]
 		public void J24_AtNightTheCharactersSleepUntilWokenAndRainIsOnForAllDropsOrNone()
 		{
-			bool night = DateTime.Now.Hour > 19;
+			bool night = DateTime.Now.Hour >= 19;
 			App app = new App().Do("key Escape", "call MainUiHandler.OnPuzzleClicked", "call DinoPuzzle.PuzzleScreenModule.OnClicked", "wait 3", "scan Triceratops");
 			Assert.Equal(night, Active(app, "m_cancelSleep_GO"));
 			Assert.Equal(night ? "Sleep" : "Idle", State(app, "triceratops"));
@@ -100,6 +100,18 @@ namespace Game.Tests
 				Assert.False(Active(app, "m_cancelSleep_GO"));
 			}
 			Assert.True(app.Go("Rain").transform.Cast<Transform>().Select(t => t.gameObject.activeSelf).Distinct().Count() == 1);
+		}
+
+		[Fact]
+		public void J24_TheWakeButtonWakesOnlyTheDinosaurShownNotOneSleepingAtNightEarlier()
+		{
+			App app = new App().Do("key Escape", "call MainUiHandler.OnPuzzleClicked", "set DinoPuzzle.PuzzleScreenModule.imageTarget Triceratops Stegosaurus",
+				"call DinoPuzzle.PuzzleScreenModule.OnClicked", "wait 3", "scan Triceratops", "set DinoCharacterBehaviour.m_isNight true", "lose Triceratops",
+				"scan Stegosaurus", "set DinoCharacterBehaviour.m_isNight true", "lose Stegosaurus", "scan Triceratops", "lose Triceratops", "scan Stegosaurus");
+			Assert.Equal(("Sleep", false), (State(app, "stegosaurus"), Active(app, "triceratops")));
+			app.Do("click CancelSleep");
+			Assert.False(Body(app, "stegosaurus").GetComponent<Animator>().GetBool("Sleep"));
+			Assert.True(Body(app, "triceratops").GetComponent<Animator>().GetBool("Sleep"));
 		}
 
 		[Fact]
@@ -147,6 +159,17 @@ namespace Game.Tests
 			app = Sheet("Birds", "Penguin").Do("call SceneUIHandler.OnActionTwo", "tap MovementPlane 4 0 0");
 			Assert.Contains("log error: UI_Fly: Penguin cannot fly, so it will walk (if current state is idle)", app.Output);
 			Assert.Equal("IdleToWalk", State(app, "penguin"));
+		}
+
+		[Fact]
+		public void J25_ALongFlightOfACardBirdClimbsToItsPeakBeforeItComesDown()
+		{
+			App app = Card("duck").Do("call SceneUIHandler.OnActionTwo", "tap MovementPlane 0 0 9", "wait 2.9");
+			Assert.True(app.Go("duck(Clone)/Character").transform.position.y > 8f);
+			app.Do("wait 3.2", "add pigeon", "call SceneUIHandler.OnActionTwo", "tap MovementPlane 0 0 9", "wait 2.9");
+			Assert.True(app.Go("pigeon(Clone)/Character").transform.position.y > 8f);
+			app.Do("wait 3.2");
+			Near(new Vector3(0, 0, 9), app.Go("pigeon(Clone)/Character").transform.position);
 		}
 
 		[Fact]
@@ -211,6 +234,17 @@ namespace Game.Tests
 			Assert.InRange(6 - Body(app, "boat").position.x, 1.2f, 2f);
 			Assert.False(Body(app, "boat").GetComponent<Animator>().GetBool("Pedalling"));
 			Assert.Equal(2, Count(app, "vibrate"));
+		}
+
+		[Fact]
+		public void J28_ASecondTapInFlightTakesTheOldPlaneToTheNewPointWithItsEngineOn()
+		{
+			App app = OldTransport("Airplane").Do("tap MovementPlane 6 0 0", "wait 1", "tap MovementPlane 0 0 6", "wait 2");
+			Assert.True(Body(app, "airplane").position.y > 5f);
+			Assert.True(Body(app, "airplane").GetComponent<AudioSource>().isPlaying);
+			app.Do("wait 4.5");
+			Near(new Vector3(0, 0, 6), Body(app, "airplane").position);
+			Assert.False(Body(app, "airplane").GetComponent<AudioSource>().isPlaying);
 		}
 
 		[Fact]

@@ -13,6 +13,7 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> m_calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => m_calls.Add(call);
+		public void RemoveListener(UnityAction call) => m_calls.RemoveAll(c => c == call);
 		public void RemoveAllListeners() => m_calls.Clear();
 		public void Invoke() { foreach (UnityAction c in m_calls.ToArray()) StandIn.Engine.Run(() => { c(); return null; }, c.Target, c.Method.Name); }
 	}
