@@ -24,7 +24,7 @@ public class FishMovement : MonoBehaviour {
 
     }
 
-    void Start () {
+    void Awake () {
         initPosition = transform.localPosition;
     }
 

@@ -13,7 +13,7 @@ public class SnailMovement : MonoBehaviour {
 
     float min = 0.95f, max = 1f;
 
-    void Start () {
+    void Awake () {
         initPosition = transform.localPosition;
     }
 

@@ -34,6 +34,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J71_AFishAndASnailPlacedAwayFromTheOriginStartWhereTheyArePlaced()
+		{
+			App app = Menu();
+			var fish = new GameObject("Fish");
+			fish.transform.position = new Vector3(5, 0, 0);
+			fish.AddComponent<FishMovement>();
+			var snail = new GameObject("Snail");
+			snail.transform.position = new Vector3(0, 0, 5);
+			snail.AddComponent<SnailMovement>();
+			app.Do("wait 1");
+			Assert.InRange(fish.transform.position.x, 4.5f, 5.5f);
+			Assert.Equal(new Vector3(0, 0, 5), snail.transform.position);
+		}
+
+		[Fact]
+		public void J71_SpawnEffectsCloseTogetherGrowEachTargetBackToItsOwnScale()
+		{
+			App app = new App().Do("key Escape", "set LionSheet.ImageTargetElement.imageTarget Lion Elephant", "call LionSheet.ImageTargetElement.OnClicked", "wait 3");
+			app.Go("elephant").transform.localScale = new Vector3(2, 2, 2);
+			app.Do("call CharacterPFX.UI_ShowARSpawnPFX lion", "wait 0.5", "call CharacterPFX.UI_ShowARSpawnPFX elephant", "call CharacterPFX.UI_ShowARSpawnPFX elephant", "wait 2");
+			Assert.Equal(Vector3.one, app.Go("lion").transform.localScale);
+			Assert.Equal(new Vector3(2, 2, 2), app.Go("elephant").transform.localScale);
+		}
+
+		[Fact]
 		public void J71_BillboardAndPathParticlesAndPterosaurHeight()
 		{
 			App app = Menu().Do("add RotateCanvas", "add PathIndicator", "add QuetzalcoatlusScript", "wait 1");

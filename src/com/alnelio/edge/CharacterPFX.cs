@@ -123,6 +123,11 @@ namespace com.alnelio.edge
 
         private void MakeSpawnPFX(GameObject target)
         {
+            // A target still held at zero scale by an earlier call keeps the scale captured then.
+            if (target != m_target || target.transform.localScale != Vector3.zero)
+            {
+                m_targetScale = target.transform.localScale;
+            }
             m_target = target;
 
             if (m_arSpawnPFX_GO == null)
@@ -146,22 +151,21 @@ namespace com.alnelio.edge
             // Always placed at world position (0, -2.5, 0), wherever the target is.
             m_arSpawnPFX_GO.transform.position = new Vector3(m_defaultSpawnPosition.x, m_defaultSpawnPosition.y - m_arSpawnPFXHeightOffset, m_defaultSpawnPosition.z);
 
-            StartCoroutine(TweenTarget());
+            StartCoroutine(TweenTarget(m_target, m_targetScale));
         }
 
-        private IEnumerator TweenTarget()
+        private IEnumerator TweenTarget(GameObject target, Vector3 targetScale)
         {
             // The target is held at zero scale for 1 s, then grows linearly back to the captured
-            // scale over 0.75 s.
-            m_targetScale = m_target.transform.localScale;
-            m_target.transform.localScale = new Vector3(0, 0, 0);
+            // scale over 0.75 s; each call tweens its own target, so a later call changes no other.
+            target.transform.localScale = new Vector3(0, 0, 0);
 
             yield return new WaitForSeconds(m_intervalBeforeTween);
 
             float time = 0.75f;
             // iTween calls OnComplete by name on this object, so renaming that method breaks
             // hiding of the spawn effect.
-            iTween.ScaleTo(m_target, iTween.Hash("scale", m_targetScale, "time", time, "oncomplete", "OnComplete", "oncompletetarget", gameObject, "easeType", iTween.EaseType.linear));
+            iTween.ScaleTo(target, iTween.Hash("scale", targetScale, "time", time, "oncomplete", "OnComplete", "oncompletetarget", gameObject, "easeType", iTween.EaseType.linear));
         }
 
         private void OnComplete()
