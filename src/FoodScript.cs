@@ -20,6 +20,7 @@ public class FoodScript : MonoBehaviour {
     public Vector3 localPositionOffset;
 
     bool m_diploSlerp;
+    GameObject m_markerCube;
 
     /// <summary>
     /// Resets the mask to zero scale each time the food is re-enabled.
@@ -88,9 +89,14 @@ public class FoodScript : MonoBehaviour {
         {
             transform.position = _position;
 
-            // Drops a small marker cube, scaled to 5%, at the food position.
+            // Drops a small marker cube, scaled to 5%, at the food position; the cube of the
+            // previous call is removed.
+            if (m_markerCube != null) {
+                Destroy(m_markerCube);
+            }
             GameObject cube = Resources.Load<GameObject>("Cube");
             GameObject go = Instantiate(cube, _position, Quaternion.identity);
+            m_markerCube = go;
             go.transform.localScale = go.transform.localScale*0.05f;
             // The character faces the food, then the food turns 180 degrees to face back.
             _characterTransform.LookAt(transform);

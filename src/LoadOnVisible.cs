@@ -61,11 +61,10 @@ public class LoadOnVisible : MonoBehaviour {
                 // Reading asset on an unfinished request blocks until the load completes.
                 GameObject gb =  (request.asset as GameObject);
 
-                // The stored entry is the instance, while the return value is the bundle asset
-                // itself.
+                // The stored entry is the instance, and the caller gets that same instance.
                 objDict[gameplayName] = GameObject.Instantiate (gb);
 
-                return gb;
+                return objDict[gameplayName];
             }
             catch(Exception)
             {

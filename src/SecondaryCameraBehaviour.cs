@@ -37,7 +37,7 @@ public class SecondaryCameraBehaviour : MonoBehaviour
 
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         UpdatePos();
     }

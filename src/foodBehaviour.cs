@@ -24,6 +24,12 @@ public class foodBehaviour : MonoBehaviour, ITrackableEventHandler
         GetComponentInParent<TrackableBehaviour>().RegisterTrackableEventHandler(this);
     }
 
+    void OnDestroy()
+    {
+        // The trackable may outlive this object, so the handler is released with it.
+        GetComponentInParent<TrackableBehaviour>().UnregisterTrackableEventHandler(this);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -59,6 +59,9 @@ namespace Vuforia
 			}
 		}
 
+		/// <summary>Removes a handler; true if it was registered.</summary>
+		public bool UnregisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler) => mHandlers != null && mHandlers.Remove(trackableEventHandler);
+
 		/// <summary>
 		/// Sets the status and calls every registered handler with (previous, new), in registration order.
 		/// Handlers whose component has been destroyed are dropped.

@@ -176,6 +176,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J33_ACardLoadedFromTheBundleHandsBackItsSceneInstance()
+		{
+			new App().Do("key Escape", "call MainUiHandler.UI_OpenSuperBigSheetPanel", "call FlashCards.SuperBigPanel.UI_DownloadFlashCards", "wait 1",
+				"call FlashCards.SuperBigPanel.UI_LoadFlashCardScene", "wait 3");
+			GameObject lion = LoadOnVisible.instance.UI_LoadFromResource("lion");
+			Assert.Same(Engine.FindAny("lion(Clone)"), lion);
+		}
+
+		[Fact]
 		public void J34_TheFreeSheetIsCapturedOnceInsideTheRegionAndColoursTheModel()
 		{
 			App app = new App().Do("key Escape", "wait 1", "call MainUiHandler.OnPuzzleClicked", "call DinoPuzzle.PuzzleScreenModule.DownloadButtonClicked", "wait 1",
