@@ -140,6 +140,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J25_ALongFlightClimbsToItsPeakBeforeItComesDownOnTheTappedPoint()
+		{
+			foreach ((string bird, string climb, float peak) in new[] { ("Flamingo", "3.6", 12f), ("Pigeon", "3.6", 12f), ("Sparrow", "1.5", 8f) })
+			{
+				App app = Sheet("Birds", bird).Do("call SceneUIHandler.OnActionTwo", "tap MovementPlane 0 0 12", "wait " + climb);
+				Assert.True(Body(app, bird.ToLower()).position.y > peak - 1, bird + " was at " + Body(app, bird.ToLower()).position);
+				app.Do("wait 5");
+				Near(new Vector3(0, 0, 12), Body(app, bird.ToLower()).position);
+			}
+		}
+
+		[Fact]
 		public void J25_TheCardDuckFliesAndABirdThatCannotFlyWalks()
 		{
 			App app = Card("duck").Do("call SceneUIHandler.OnActionTwo", "tap MovementPlane 0 0 6", "wait 6");
@@ -205,12 +217,16 @@ namespace Game.Tests
 			Assert.True(Body(app, "airplane").position.y > 2f);
 			app.Do("wait 3");
 			Near(new Vector3(6, 0, 0), Body(app, "airplane").position);
+			app.Do("tap MovementPlane -6 0 0", "wait 3.6");
+			Assert.True(Body(app, "airplane").position.y > 9f);
+			app.Do("wait 5");
+			Near(new Vector3(-6, 0, 0), Body(app, "airplane").position);
 			app.Do("scan Boat", "call SceneUIHandler.OnActionOne", "tap MovementPlane 6 0 0");
 			Assert.True(Body(app, "boat").GetComponent<Animator>().GetBool("Pedalling"));
 			app.Do("wait 4.5");
 			Assert.InRange(6 - Body(app, "boat").position.x, 1.2f, 2f);
 			Assert.False(Body(app, "boat").GetComponent<Animator>().GetBool("Pedalling"));
-			Assert.Equal(2, Count(app, "vibrate"));
+			Assert.Equal(3, Count(app, "vibrate"));
 		}
 
 		[Fact]

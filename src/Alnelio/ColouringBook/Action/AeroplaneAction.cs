@@ -113,7 +113,7 @@ namespace Alnelio.ColouringBook.Action
                     mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
 
                     var delay = tweenTime / 2;
-                    // The wait is delay*5/distance, which with speed 1.5 is always 5/3 s.
+                    // The descent waits the climb time, half the flight.
                     StartCoroutine(TargetDescendTween(hit.point, tweenTime / 2 , delay, distance));
 
                     CharacterPFX.ShowTouchPFX(hit.point);
@@ -185,7 +185,7 @@ namespace Alnelio.ColouringBook.Action
 
         private IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
         {
-            yield return new  WaitForSeconds(delay*5/distance);
+            yield return new  WaitForSeconds(delay);
             mTarget_GO.MoveTo(destination, time, 0.0f, EaseType.Linear);
             // Cleared as soon as the descent starts, not when it ends, so a new tap is accepted
             // during the descent.

@@ -270,10 +270,8 @@ namespace Alnelio.ColouringBook.Action
         // Lets Duck glide softly when need to come down from heights
         private IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
         {
-            // The wait is scaled by 5 / distance. For a 6-unit flight: 2 × 5 / 6 ≈ 1.67 s. Short
-            // flights wait longer than half the flight time, and long flights start descending
-            // before the peak is reached.
-            yield return new WaitForSeconds(delay * 5.0f / distance);
+            // The wait is the climb time, half the flight: 2 s for a 6-unit flight.
+            yield return new WaitForSeconds(delay);
             // The cubic ease-out slows the bird as it nears the ground, which gives the glide.
             mTarget_GO.MoveTo(destination, time, 0, iTween.EaseType.easeOutCubic);
         }

@@ -242,8 +242,8 @@ namespace Alnelio.ColouringBook.Action
         // Lets Eagle glide softly when need to come down from heights
         private IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
         {
-            // Example: for a 9-unit flight the delay is 3 × 5 / 9 ≈ 1.67 s.
-            yield return new WaitForSeconds(delay * 5.0f / distance);
+            // Example: for a 9-unit flight the delay is the 3 s climb.
+            yield return new WaitForSeconds(delay);
             // Without an ease type, this uses iTween's default easing, unlike the duck's ease-out
             // cubic.
             mTarget_GO.MoveTo(destination, time, 0);

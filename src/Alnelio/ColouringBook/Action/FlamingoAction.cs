@@ -135,10 +135,9 @@ namespace Alnelio.ColouringBook.Action
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize((hit.point - mTarget_GO.transform.position)), Vector3.up);
                     mTarget_GO.MoveTo(targetPeakPos, flyTweenDuration / 2, 0);
                     float tweenDelay = flyTweenDuration / 2;
-                    // The descent takes a quarter of the flight time (1 s for 6 units), and its
-                    // delay is a quarter too: 0.5 × 5 / 6 ≈ 0.42 s. It can therefore begin while
-                    // the climb tween is still running.
-                    StartCoroutine(TargetDescendTween(hit.point, flyTweenDuration / 4, tweenDelay / 4, targetDistance));
+                    // The descent takes a quarter of the flight time (1 s for 6 units) and starts
+                    // when the 2 s climb ends.
+                    StartCoroutine(TargetDescendTween(hit.point, flyTweenDuration / 4, tweenDelay, targetDistance));
                     CharacterPFX.ShowTouchPFX(hit.point);
                     Handheld.Vibrate();
                     HideFood();
@@ -211,7 +210,7 @@ namespace Alnelio.ColouringBook.Action
                         mTarget_GO.MoveTo(targetPeakPos, flyTweenDuration / 2, 0);
                         float tweenDelay = flyTweenDuration / 2;
                         // The same quarter-time descent as in SecondaryFly.
-                        StartCoroutine(TargetDescendTween(hit.point, flyTweenDuration / 4, tweenDelay / 4, targetDistance));
+                        StartCoroutine(TargetDescendTween(hit.point, flyTweenDuration / 4, tweenDelay, targetDistance));
                         CharacterPFX.ShowTouchPFX(hit.point);
                         Handheld.Vibrate();
                         HideFood();
@@ -238,8 +237,8 @@ namespace Alnelio.ColouringBook.Action
         // Lets Flamingo glide softly when need to come down from heights
         private IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
         {
-            // The wait is scaled by 5 / distance, as for the other birds.
-            yield return new WaitForSeconds(delay * 5.0f / distance);
+            // The wait is the climb time, so the descent follows the climb.
+            yield return new WaitForSeconds(delay);
             mTarget_GO.MoveTo(destination, time, 0);
         }
     }

@@ -116,8 +116,8 @@ namespace Alnelio.ColouringBook.Action {
                     mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
-                    // The descent wait is (delay*5)/distance. For distance 6 that is (2*5)/6 ≈
-                    // 1.67s, after which a 2s move to the landing point is started.
+                    // The descent waits the climb time. For distance 6 that is 2s, after which a
+                    // 2s move to the landing point is started.
                     StartCoroutine (TargetDescendTween (hit.point, flyTime / 2f, delay, distance));
 
                     com.alnelio.edge.CharacterPFX.ShowTouchPFX (hit.point, false);
@@ -214,7 +214,7 @@ namespace Alnelio.ColouringBook.Action {
         }
 
         private IEnumerator TargetDescendTween (Vector3 destination, float time, float delay, float distance) {
-            yield return new WaitForSeconds ((delay * 5f) / distance);
+            yield return new WaitForSeconds (delay);
             mTarget_GO.MoveTo (destination, time, 0f);
         }
 

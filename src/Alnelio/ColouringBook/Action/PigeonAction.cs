@@ -167,8 +167,8 @@ namespace Alnelio.ColouringBook.Action
                     mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
 
                     var delay = tweenTime / 2;
-                    // The descent waits delay*5/distance rather than delay. For distance 6, that
-                    // is 2*5/6 ≈ 1.67 s against a 2 s climb; the two are equal only at distance 5.
+                    // The descent waits the climb time, so for distance 6 it starts after the 2 s
+                    // climb.
                     StartCoroutine(TargetDescendTween(hit.point, tweenTime / 2, delay, distance));
 
                     CharacterPFX.ShowTouchPFX(hit.point);
@@ -274,9 +274,8 @@ namespace Alnelio.ColouringBook.Action
 
         private IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
         {
-            // With delay = tweenTime/2 = distance/3, this wait is always 5/3 s for the pigeon,
-            // whatever the distance.
-            yield return new  WaitForSeconds(delay*5/distance);
+            // The callers pass the climb time, tweenTime/2 = distance/3, as the delay.
+            yield return new  WaitForSeconds(delay);
             mTarget_GO.MoveTo(destination, time, 0.0f);
         }
     }

@@ -145,8 +145,7 @@ namespace Alnelio.ColouringBook.Action
                     mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
 
                     var delay = tweenTime / 2;
-                    // The wait is delay*5/distance. With speed 3.5 it always works out to 5/7 ≈
-                    // 0.71 s.
+                    // The descent waits the climb time, half the flight.
                     StartCoroutine(TargetDescendTween(hit.point, tweenTime / 2 , delay, distance));
 
                     CharacterPFX.ShowTouchPFX(hit.point);
@@ -249,7 +248,7 @@ namespace Alnelio.ColouringBook.Action
 
         private IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
         {
-            yield return new  WaitForSeconds(delay*5/distance);
+            yield return new  WaitForSeconds(delay);
             mTarget_GO.MoveTo(destination, time, 0.0f);
         }
     }
