@@ -166,6 +166,13 @@ namespace Game.Tests
 		{
 			App app = Menu().Do("add BirdActionManager", "add TransportActionManager");
 			Assert.Contains("vuforia: init", app.Output);
+			// Data saved before a name was added to the enum lacks its entry; loading a copy of it rebuilds the lookup.
+			foreach ((string type, string list) in new[] { ("BirdActionManager", "birds"), ("TransportActionManager", "transports") })
+			{
+				Component manager = app.Go(type + "(Clone)").GetComponent(type);
+				((System.Collections.IList)manager.GetType().GetField(list, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(manager)).RemoveAt(0);
+				UnityEngine.Object.Instantiate(manager);
+			}
 			Assert.Empty(Engine.Errors);
 		}
 

@@ -66,8 +66,8 @@ namespace Alnelio.ColouringBook.Action
         }
 
         /// <summary>
-        /// Rebuilds the lookup after Unity deserializes the list. Every enum name must have a list
-        /// entry; a missing one makes Find return null and throw.
+        /// Rebuilds the lookup after Unity deserializes the list. An enum name with no list entry
+        /// maps to no object, as an empty slot does.
         /// </summary>
         public void OnAfterDeserialize()
         {
@@ -76,7 +76,7 @@ namespace Alnelio.ColouringBook.Action
             foreach (string birdName in birdNames)
             {
                 var bird = birds.Find(fbird => fbird.name == birdName);
-                mBirdsDictionary[birdName] = bird.parent;
+                mBirdsDictionary[birdName] = bird?.parent;
             }
         }
     }

@@ -84,9 +84,9 @@ namespace Alnelio.ColouringBook.Action
                     }
                 );
 
-                // Find returns null for an enum name with no matching entry, and pair.parent then
-                // throws; the list must hold every name.
-                mTransportsDictionary[transportName] =  pair.parent;
+                // Find returns null for an enum name with no matching entry, which maps to no
+                // object, as an empty slot does.
+                mTransportsDictionary[transportName] =  pair?.parent;
             }
         }
     }
