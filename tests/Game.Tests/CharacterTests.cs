@@ -183,7 +183,7 @@ namespace Game.Tests
 			Assert.True(Active(app, "duck/vegFood_GO"));
 			app.Do("wait 0.2");
 			Assert.False(Active(app, "duck/vegFood_GO"));
-			Assert.True(app.Go("duck/vegFood_GO/Food_Finished").activeSelf);
+			Assert.True(app.Go("duck").GetComponentsInChildren<Transform>(true).Single(t => t.name == "Food_Finished").gameObject.activeInHierarchy);
 		}
 
 		[Fact]

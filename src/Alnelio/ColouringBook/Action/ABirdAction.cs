@@ -69,11 +69,13 @@ namespace Alnelio.ColouringBook.Action
 
 		/// <summary>
 		/// The food object must have children with these exact names; otherwise Awake logs the
-		/// error and the effects stay unset.
+		/// error and the effects stay unset. The exit effect moves up beside the food, so it still
+		/// shows when the food is hidden.
 		/// </summary>
 		void GetEntryExitPFX() {
 			m_foodEntryPFX = m_foodGO.transform.Find(FOOD_ENTRY_PFX_NAME).GetComponent<ParticleSystem>();
 			m_foodExitPFX = m_foodGO.transform.Find(FOOD_EXIT_PFX_NAME).GetComponent<ParticleSystem>();
+			m_foodExitPFX.transform.SetParent(m_foodGO.transform.parent, true);
 		}
 
 		void ToggleEntryExitPFX(bool entry) {
@@ -89,7 +91,8 @@ namespace Alnelio.ColouringBook.Action
 		protected void UI_ShowFood() {
 			ToggleEntryExitPFX(true);
 			m_foodGO.SetActive(true);
-			StartCoroutine(UI_HideFood());
+			StopCoroutine("UI_HideFood");
+			StartCoroutine("UI_HideFood");
 		}
 
 		/// <summary>
