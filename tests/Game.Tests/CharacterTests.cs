@@ -142,7 +142,7 @@ namespace Game.Tests
 		[Fact]
 		public void J25_ALongFlightClimbsToItsPeakBeforeItComesDownOnTheTappedPoint()
 		{
-			foreach ((string bird, string climb, float peak) in new[] { ("Flamingo", "3.6", 12f), ("Pigeon", "3.6", 12f), ("Sparrow", "1.5", 8f) })
+			foreach ((string bird, string climb, float peak) in new[] { ("Flamingo", "3.6", 12f), ("Pigeon", "3.6", 12f), ("Sparrow", "1.5", 8f), ("Parrot", "3.6", 12f), ("Peacock", "3.6", 12f) })
 			{
 				App app = Sheet("Birds", bird).Do("call SceneUIHandler.OnActionTwo", "tap MovementPlane 0 0 12", "wait " + climb);
 				Assert.True(Body(app, bird.ToLower()).position.y > peak - 1, bird + " was at " + Body(app, bird.ToLower()).position);
@@ -211,7 +211,7 @@ namespace Game.Tests
 		[Fact]
 		public void J28_ThePlaneFliesAnArcAndTheBoatPedalsTillNearlyThere()
 		{
-			App app = Sheet("Transport", "Airplane", "Boat").Do("call SceneUIHandler.OnActionOne");
+			App app = Sheet("Transport", "Airplane", "Boat", "Helicopter").Do("call SceneUIHandler.OnActionOne");
 			Assert.True(Active(app, "m_runPanel"));
 			app.Do("tap MovementPlane 6 0 0", "wait 1.5");
 			Assert.True(Body(app, "airplane").position.y > 2f);
@@ -227,6 +227,8 @@ namespace Game.Tests
 			Assert.InRange(6 - Body(app, "boat").position.x, 1.2f, 2f);
 			Assert.False(Body(app, "boat").GetComponent<Animator>().GetBool("Pedalling"));
 			Assert.Equal(3, Count(app, "vibrate"));
+			app.Do("scan Helicopter", "tap MovementPlane 0 0 12", "wait 3.6");
+			Assert.True(Body(app, "helicopter").position.y > 9f);
 		}
 
 		[Fact]

@@ -173,9 +173,8 @@ namespace Alnelio.ColouringBook.Action
 
         IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
         {
-            // Waits delay * 5 / distance; for 6 units, half-time 2 gives 1.67 s, so the descent
-            // can begin before the climb ends.
-            yield return new WaitForSeconds(delay * 5 / distance);
+            // Waits the climb time, so the descent begins when the climb ends.
+            yield return new WaitForSeconds(delay);
 
             mTarget_GO.MoveTo(destination, time, 0f, EaseType.InOutSine);
             // The flag is cleared when the descent starts, not when it ends, so a new tap can

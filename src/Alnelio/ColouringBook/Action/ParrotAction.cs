@@ -209,7 +209,7 @@ namespace Alnelio.ColouringBook.Action {
         }
 
         private IEnumerator TargetDescendTween (Vector3 destination, float time, float delay, float distance) {
-            yield return new WaitForSeconds ((delay * 5f) / distance);
+            yield return new WaitForSeconds (delay);
             mTarget_GO.MoveTo (destination, time, 0f);
         }
 

@@ -132,9 +132,8 @@ namespace Alnelio.ColouringBook.Action {
                     mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
-                    // Unlike the other birds, delay is divided by the fly speed first. For
-                    // distance 6, the descent waits (1.33*5)/6 ≈ 1.11s instead of 1.67s.
-                    StartCoroutine (TargetDescendTween (hit.point, flyTime / 2f, delay / mTargetFlyTweenSpeed, distance));
+                    // The descent starts when the climb ends.
+                    StartCoroutine (TargetDescendTween (hit.point, flyTime / 2f, delay, distance));
 
                     com.alnelio.edge.CharacterPFX.ShowTouchPFX (hit.point, false);
                     Handheld.Vibrate ();
@@ -200,8 +199,8 @@ namespace Alnelio.ColouringBook.Action {
                     mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
-                    // Same reduced descent delay as the secondary fly path.
-                    StartCoroutine (TargetDescendTween (hit.point, flyTime / 2f, delay / mTargetFlyTweenSpeed, distance));
+                    // The same descent as the secondary fly path.
+                    StartCoroutine (TargetDescendTween (hit.point, flyTime / 2f, delay, distance));
 
                     com.alnelio.edge.CharacterPFX.ShowTouchPFX (hit.point, false);
                     Handheld.Vibrate ();
@@ -227,7 +226,7 @@ namespace Alnelio.ColouringBook.Action {
         }
 
         private IEnumerator TargetDescendTween (Vector3 destination, float time, float delay, float distance) {
-            yield return new WaitForSeconds ((delay * 5f) / distance);
+            yield return new WaitForSeconds (delay);
             mTarget_GO.MoveTo (destination, time, 0f);
         }
 
