@@ -46,8 +46,11 @@ public class BellalinUI : UiHandler {
         CaptureAndSaveEventListener.onScreenShot += CaptureAndSaveEventListener_onScreenShot;
 
 		init();
-		Manager<ScanManager>.Instance.TargetFound += SwitchUI;
 	}
+
+    void OnDestroy(){
+        CaptureAndSaveEventListener.onScreenShot -= CaptureAndSaveEventListener_onScreenShot;
+    }
 
     void CaptureAndSaveEventListener_onScreenShot(Texture2D tex2D)
     {

@@ -87,8 +87,8 @@ public class GameManager : Manager<GameManager>
 		}
         else
         {
-			// Peek, not Pop: the entry stays on the stack, so repeated back presses return to the
-			// same scene.
+			// Peek, not Pop: the scene returned to pops its own entry when it starts (MainUiHandler
+			// restores its panels from it, SceneUIHandler drops it).
 			switchScene(SceneStack.Peek().SceneName, true);
 		}
     }

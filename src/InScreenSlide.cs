@@ -32,9 +32,9 @@ public class InScreenSlide : MonoBehaviour
         }
         set
         {
-            // Clamping to 0–Length keeps ToByte from overflowing. Decrementing from 0 wraps the
-            // byte to 255 and clamps to Length, while the last screen's index is Length−1.
-            var temp = System.Convert.ToByte(Mathf.Clamp(value, 0, m_screens.Length));
+            // Clamping to 0–Length−1 keeps ToByte from overflowing and the index on a screen.
+            // Decrementing from 0 wraps the byte to 255 and clamps to the last screen.
+            var temp = System.Convert.ToByte(Mathf.Clamp(value, 0, m_screens.Length - 1));
             if (presentScreen > temp)
             {
                 ShowScreen(temp, false);
@@ -97,7 +97,7 @@ public class InScreenSlide : MonoBehaviour
         {
             // The incoming screen starts just off one side, level with the outgoing one, and then
             // tweens to the centre.
-            current.transform.localPosition = new Vector3(Screen.currentResolution.width, old.transform.localPosition.y);
+            current.transform.localPosition = new Vector3(Screen.width, old.transform.localPosition.y);
         }
         else
         {

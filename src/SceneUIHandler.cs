@@ -142,7 +142,7 @@ public class SceneUIHandler : UiHandler
     /// <summary>
     /// Start:
     /// Initialize the m_captureinstance by calling the reference.
-    /// Subscribe to ScanManager.TargetFound action to callback the gameObject that needs to be instantiated.
+    /// ScanManager.TargetFound is subscribed in OnEnable and unsubscribed in OnDisable.
     /// </summary>
     /// 
     void Start()
@@ -169,24 +169,21 @@ public class SceneUIHandler : UiHandler
             CaptureAndSaveEventListener.onScreenShot += CaptureAndSaveEventListener_onScreenShot;
 
             //Write in case this button is used in many panel
-            if (Manager<GameManager>.Instance.SceneStack.Peek().SceneName == Scenes.ColouringSheet || Manager<GameManager>.Instance.SceneStack.Peek().SceneName == Scenes.Puzzles || Manager<GameManager>.Instance.SceneStack.Peek().SceneName == Scenes.ARCards)
+            if (Manager<GameManager>.Instance.SceneStack.Peek().SceneName == Scenes.ColouringSheet || Manager<GameManager>.Instance.SceneStack.Peek().SceneName == Scenes.Puzzles || Manager<GameManager>.Instance.SceneStack.Peek().SceneName == Scenes.ARCards || Manager<GameManager>.Instance.SceneStack.Peek().SceneName == Scenes.FreeSheet)
             {
                 Manager<GameManager>.Instance.SceneStack.Pop();
             }
         }
 
         Manager<GameManager>.Instance.uiHandler = this;
-        // ARCards mode skips button setup and the TargetFound subscription. In every other mode
-        // the buttons are filled from the UI module.
+        // ARCards mode skips button setup. In every other mode the buttons are filled from the UI
+        // module (OnEnable has subscribed to TargetFound).
         switch (Manager<GameManager>.Instance.gameMode)
         {
             case GameMode.ARCards:
                 break;
             default:
                 init();
-                // OnEnable runs before Start, so OnEnable has already subscribed once by the time
-                // this line runs.
-                Manager<ScanManager>.Instance.TargetFound += SwitchUI;
                 break;
         }
     }
@@ -230,6 +227,11 @@ public class SceneUIHandler : UiHandler
                 Manager<ScanManager>.Instance.TargetFound -= SwitchUI;
                 break;
         }
+    }
+
+    private void OnDestroy()
+    {
+        CaptureAndSaveEventListener.onScreenShot -= CaptureAndSaveEventListener_onScreenShot;
     }
 
     /// <summary>

@@ -60,6 +60,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J14_AHiddenSceneUIIsNoLongerToldOfScans()
+		{
+			App app = Lion();
+			app.Go("Canvas").SetActive(false);
+			app.Do("scan Lion");
+			Assert.True(app.Go("customerCare_GO").activeSelf);
+		}
+
+		[Fact]
 		public void J15_ActionButtonsFireTheirActionsAndTapsAreRelayedOnlyAfterAScan()
 		{
 			App app = Lion();

@@ -39,10 +39,12 @@ namespace Game.Tests
 			Assert.True(Active(app, "Canvas/m_instructionScreen"));
 			app.Do("scan BellalinDoctor");
 			Assert.Equal("Scanned", app.Get<Animator>("m_mainAnimator").CurrentState());
-			Assert.Equal(2, App.Find<ScanManager>().TargetFound.GetInvocationList().Length);
+			Assert.Single(App.Find<ScanManager>().TargetFound.GetInvocationList());
 			app.Do("pause true");
 			Assert.Equal(new[] { 0, 0, 0, 1 }, PlayerPrefsX.GetIntArray(PlayerPrefKeys.Bellalin_SheetsScanned.ToString()));
 			Assert.Empty(Engine.Errors);
+			app.Go("Canvas").SetActive(false);
+			Assert.Null(App.Find<ScanManager>().TargetFound);
 		}
 
 		[Fact]

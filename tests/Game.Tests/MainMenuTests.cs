@@ -170,6 +170,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J08_BackFromAMinigameToTheFreeSheetThenBackAgainReachesTheMenu()
+		{
+			App app = Menu().Do("call FreeSheet.FreeSheetTargetElement.OnClicked", "wait 3", "call SceneUIHandler.OnMinigameBtnClicked",
+				"call MinigameManager.UI_OnMinigameClickedTest 0", "wait 1", "call MinigameManager.UI_OnMinigameClickedTest 0", "wait 4", "key Escape", "wait 3");
+			Assert.Equal("FreeSheet", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			app.Do("call SceneUIHandler.OnBackBtnClicked", "wait 3");
+			Assert.Equal("MainUI", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
 		public void J09_PackDownloadEnablesPlayAndPlayLaunchesTheScene()
 		{
 			App app = Menu().Do("call MainUiHandler.OnPuzzleClicked");
@@ -271,6 +281,16 @@ namespace Game.Tests
 			app.Do("call InScreenSlide.OnNextBtnClicked");
 			Assert.False(app.Get<Button>("m_nextButton").interactable);
 			Assert.True(app.Get<Button>("m_prevButton").interactable);
+		}
+
+		[Fact]
+		public void J13_NextOnASingleScreenPagerStaysOnIt()
+		{
+			App app = Menu().Do("call MainUiHandler.switchPanel HelpPanel");
+			app.Get<InScreenSlide>("Pager").m_screens = new[] { app.Go("Screen0") };
+			app.Do("call InScreenSlide.OnNextBtnClicked", "wait 1");
+			Assert.Empty(StandIn.Engine.Errors);
+			Assert.Equal(Vector3.zero, app.Go("Screen0").transform.localPosition);
 		}
 
 		[Fact]
