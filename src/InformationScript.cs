@@ -45,7 +45,7 @@ public class InformationScript : MonoBehaviour {
     }
 
     void WriteToAFile() {
-        using (StreamWriter sw = new StreamWriter("F:\\Alnelio\\WriteText.txt"))
+        using (StreamWriter sw = new StreamWriter(Path.Combine(Application.persistentDataPath, "WriteText.txt")))
         {
 
             for (int i = 0; i < m_information.Length; i++)

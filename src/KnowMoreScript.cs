@@ -208,6 +208,10 @@ public class KnowMoreScript : MonoBehaviour, IMinigame
         markers = new GameObject[m_blockChosen.m_information.Length];
         markers[0] = m_markers[0];
         markers[1] = m_markers[1];
+        // A one-page block before may have hidden them; clones copy marker 0's state.
+        markers[0].SetActive(true);
+        markers[1].SetActive(true);
+        m_Slider.SetActive(true);
 
         markers[0].transform.localPosition = new Vector3(x, markers[0].transform.localPosition.y, markers[0].transform.localPosition.z);
         x += m_interMarkerDistance;

@@ -21,15 +21,16 @@ public class LineRendererAttributes : MonoBehaviour
            
         }
         GetComponent<LineRenderer>().material = material;
-        // Points stays null until Start runs unless set from outside.
-        points = new List<Vector3>();
+        // Points stays null until Start runs unless set from outside; points set before Start are kept.
+        if (points == null)
+            points = new List<Vector3>();
     }
     /// <summary>
     /// Does nothing without colors or a material.
     /// </summary>
     public void SetRandomColor()
     {
-        if (colors == null) return;
+        if (colors == null || colors.Length == 0) return;
         if (material == null) return;
        
         material.color = colors[Random.Range(0, colors.Length)];

@@ -16,7 +16,7 @@ public class RotateCanvas : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // LookAt points the object's forward axis at the camera.
-        transform.LookAt(m_camera.transform);
+        // The forward axis points away from the camera, so a world-space canvas shows its front.
+        transform.LookAt(2 * transform.position - m_camera.transform.position);
     }
 }

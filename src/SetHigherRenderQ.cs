@@ -22,6 +22,7 @@ public class SetHigherRenderQ : MonoBehaviour
                     r.material.renderQueue = RENDER_QUEUE;
             }
         }
+        SpawnMaskingObject();
     }
 
     private void SpawnMaskingObject()
@@ -36,11 +37,12 @@ public class SetHigherRenderQ : MonoBehaviour
 
     private void OnDisable()
     {
-        // Restores the flattened start scale so the next scale-up begins again from a depth of
-        // 0.1.
+        // Stops only the mask's own tween, so other tweens in the scene keep running, and restores
+        // the flattened start scale so the next scale-up begins again from a depth of 0.1.
         if (m_maskingGO != null)
+        {
+            iTween.Stop(m_maskingGO);
             m_maskingGO.transform.localScale = m_maskingInitScale;
-        // With no arguments, iTween stops every tween in the scene, not just this object's.
-        iTween.Stop();
+        }
     }
 }

@@ -73,6 +73,7 @@ namespace StandIn.Player
 				case "airplane": return () => OldVehicle("Airplane");
 				case "TouchPFX": return () => new GameObject(name, typeof(ParticleSystem));
 				case "Cube": return () => new GameObject(name, typeof(MeshRenderer));
+				case "Eat/FoodMask": return () => { var mask = new GameObject("FoodMask", typeof(MeshRenderer), typeof(FoodMask)); mask.transform.localScale = new Vector3(1, 1, 0.1f); return mask; };
 			}
 			if (s_birds.Any(b => b.ToLower() == name)) return () =>
 			{

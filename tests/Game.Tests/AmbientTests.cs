@@ -37,7 +37,7 @@ namespace Game.Tests
 		public void J71_BillboardAndPathParticlesAndPterosaurHeight()
 		{
 			App app = Menu().Do("add RotateCanvas", "add PathIndicator", "add QuetzalcoatlusScript", "wait 1");
-			Assert.Equal(-1f, app.Go("RotateCanvas(Clone)").transform.forward.z, 3);
+			Assert.Equal(1f, app.Go("RotateCanvas(Clone)").transform.forward.z, 3);
 			Assert.InRange(app.Get<ParticleSystem>("Particles").particleCount, 4, 6);
 			var agent = app.Get<UnityEngine.AI.NavMeshAgent>("QuetzalcoatlusScript(Clone)");
 			agent.SetDestination(new Vector3(10, 0, 0));
@@ -97,16 +97,19 @@ namespace Game.Tests
 		[Fact]
 		public void J71_FoodDrawsAboveItsMaskAndTheFishSwimsAcrossThenHides()
 		{
-			App app = Menu().Do("add SetHigherRenderQ", "add FishMove", "call FishMove.UI_DelayedMove");
+			App app = Menu().Do("add SetHigherRenderQ", "add FishMove", "call FishMove.UI_DelayedMove", "call SetHigherRenderQ.PlayMaskingAnimation");
 			Assert.Equal(2100, app.Get<MeshRenderer>("Plate").material.renderQueue);
 			Assert.Equal(2000, app.Get<MeshRenderer>("Mask").material.renderQueue);
 			Assert.False(app.Go("fish").activeSelf);
 			app.Do("wait 1.5");
 			Assert.True(app.Go("fish").activeSelf);
 			Assert.InRange(app.Go("FishMove(Clone)").transform.position.x, 2f, 4f);
+			Assert.InRange(app.Go("FoodMask(Clone)").transform.localScale.z, 0.2f, 0.99f);
+			app.Go("SetHigherRenderQ(Clone)").SetActive(false);
 			app.Do("wait 1");
 			Assert.Equal(6f, app.Go("FishMove(Clone)").transform.position.x, 2);
 			Assert.False(app.Go("fish").activeSelf);
+			Assert.Equal(0.1f, app.Go("FoodMask(Clone)").transform.localScale.z, 3);
 		}
 
 		[Fact]
@@ -172,7 +175,8 @@ namespace Game.Tests
 		[Fact]
 		public void J73_DebugKeysLogAndLoadTheTestLevel()
 		{
-			App app = Menu().Do("add Debug", "key H", "key D", "add TestSquare", "add General", "add General", "add LineRendererAttributes");
+			App app = Menu().Do("add Debug", "key H", "key D", "add TestSquare", "add General", "add General", "add LineRendererAttributes", "call LineRendererAttributes.SetRandomColor");
+			Assert.Empty(Engine.Errors);
 			Assert.Same(app.Get<LineRendererAttributes>("LineRendererAttributes(Clone)").material, app.Get<LineRenderer>("LineRendererAttributes(Clone)").material);
 			Assert.Contains("log error: Hello!", app.Output);
 			Assert.Contains("log error: Red!", app.Output);
@@ -189,17 +193,9 @@ namespace Game.Tests
 		[Fact]
 		public void J73_InformationScriptWritesItsFileAndItsPagerThrowsUnopened()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			string was = Environment.CurrentDirectory;
-			Environment.CurrentDirectory = folder;
-			try
-			{
-				App app = Menu().Do("add InformationScript", "call InformationScript.OnNext_BtnClicked");
-				Assert.True(File.Exists(Path.Combine(folder, "F:\\Alnelio\\WriteText.txt")));
-				Assert.Contains(Engine.Errors, e => e.StartsWith("NullReferenceException") && e.Contains("OnNext_BtnClicked"));
-			}
-			finally { Environment.CurrentDirectory = was; }
+			App app = Menu().Do("add InformationScript", "call InformationScript.OnNext_BtnClicked");
+			Assert.True(File.Exists(Path.Combine(app.Data, "WriteText.txt")));
+			Assert.Contains(Engine.Errors, e => e.StartsWith("NullReferenceException") && e.Contains("OnNext_BtnClicked"));
 		}
 
 		[Fact]

@@ -116,6 +116,10 @@ namespace Game.Tests
 			app.Do("call KnowMoreScript.OnPuzzleSwitchBtnClicked 1");
 			Assert.Equal("Stegosaurus had plates on its back.", app.Get<Text>("m_mainTxt").text);
 			Assert.Equal(new[] { -50f, 50f }, App.Find<KnowMoreScript>().m_markers.Select(m => m.transform.localPosition.x));
+			App.Find<KnowMoreScript>().m_blocks.Single(b => b.m_target == ImageTargetName.Stegosaurus).m_information = new[] { "Stegosaurus had plates on its back." };
+			app.Do("call KnowMoreScript.OnPuzzleSwitchBtnClicked 1", "call KnowMoreScript.OnPuzzleSwitchBtnClicked 0");
+			Assert.True(app.Go("Slider").activeSelf);
+			Assert.All(App.Find<KnowMoreScript>().m_markers, m => Assert.True(m.activeSelf));
 		}
 
 		[Fact]
