@@ -18,6 +18,8 @@ namespace StandIn.Player
 		{
 			Engine.Reset();
 			Application.persistentDataPath = dataFolder ?? Path.Combine(Path.GetTempPath(), "standin-player");
+			// Unity makes the data folder before the first scene; scripts write files straight into it.
+			Directory.CreateDirectory(Application.persistentDataPath);
 			Assets.Folder = assetFolder ?? Path.Combine(AppContext.BaseDirectory, "assets");
 			Assets.Prefabs = SceneTable.Prefab;
 			Engine.SceneBuilder = SceneTable.Build;
