@@ -88,7 +88,9 @@ public class Alphabet_Manager : MonoBehaviour
 
 	public void OnSkip_BtnCLicked(){
 		Time.timeScale = 1f;
-		CancelInvoke ();
+		// Cancels the pending start or help close; a running game's cloud generator goes on.
+		CancelInvoke ("Initialize");
+		CancelInvoke ("CloseAllPanels");
 		_audioSource.Stop ();
 		CloseAllPanels ();
 		if(!m_gameStart){
@@ -117,8 +119,8 @@ public class Alphabet_Manager : MonoBehaviour
 		falseAttempts = 0;
 		CancelInvoke ("Alphabet_Generator");
 		i = 0;
-		// j starts at 0-2 and grows by 1-3 per target, so with attempts capped at 6 it stays well
-		// below the 14 letters shown per cycle.
+		// j starts at 0-2 and grows by 1-3 per target, wrapping within the 14 letters shown per
+		// cycle.
 		j = UnityEngine.Random.Range(0,3);
 		t = 0;
 		attempts = 1;
@@ -176,7 +178,7 @@ public class Alphabet_Manager : MonoBehaviour
 		int r = UnityEngine.Random.Range (1, 4);
 		// e keeps the current target's index because j has already moved on to the next one.
 		e = j;
-		j = j + r;
+		j = (j + r) % 14;
 	}
 
 	public void OnRepeatAudio_BtnCLicked(){

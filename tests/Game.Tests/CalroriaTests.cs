@@ -201,6 +201,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J53_HelpAndSkipDuringTheGameKeepTheCloudsComing()
+		{
+			App app = Minigame("2_3", Language).Do("call Alphabet_Manager.OnSkip_BtnCLicked", "wait 1.1", "call Alphabet_Manager.OnHelp_BtnClicked", "call Alphabet_Manager.OnSkip_BtnCLicked", "wait 4");
+			Assert.Equal(2, Clouds().Length);
+		}
+
+		[Fact]
 		public void J54_CookiesDroppedOnTheMugOfTheirColourStayThereAndFiveFullMugRoundsEndTheGame()
 		{
 			App app = Minigame("2_3", Awareness).Do("call ColorSortingManager2_3.OnSkip_BtnClicked");

@@ -220,6 +220,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J43_AMinigameWhoseBundleFailsToLoadIsNotStarted()
+		{
+			string assets = Path.Combine(Path.GetTempPath(), "game-tests", "no-bundles");
+			Directory.CreateDirectory(assets);
+			App app = new App(assets: assets).Do("key Escape", "call MainUiHandler.OnMinigamesClicked", "call MinigameManager.OnMinigameClicked 2", "wait 4");
+			Assert.Equal("MiniGames", Scene);
+			Assert.DoesNotContain("error:", app.Output);
+			Assert.Contains("log: minigame bundle load failed : 404 Not Found", app.Output);
+		}
+
+		[Fact]
 		public void J44_TheColouringBookFillsPagesAndSavesOrShares()
 		{
 			App app = Minigame(3);

@@ -74,6 +74,12 @@ namespace com.alnelio.edge
 			
 				// Create asset bundle
 				bundle = www.assetBundle;
+				// A failed download or cache load gives no bundle: nothing is loaded or handed on.
+				if (bundle == null)
+				{
+					Debug.Log("minigame bundle load failed : " + www.error);
+					yield break;
+				}
 
 				MinigameGOName game_id = (MinigameGOName)name;
 				string go_name = game_id.ToString();
