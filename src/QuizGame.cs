@@ -42,7 +42,8 @@ public class QuizGame : MonoBehaviour, IMinigame {
         set {
             if (value == 0) {
                 m_prevBtn.interactable = false;
-                m_nextBtn.interactable = true;
+                // A target with a single question has no next one.
+                m_nextBtn.interactable = m_chosenQuestions.Length > 1;
             } else if (value == (m_chosenQuestions.Length - 1)) {
                 m_nextBtn.interactable = false;
                 m_prevBtn.interactable = true;

@@ -198,9 +198,14 @@ public class ShapeManager : MonoBehaviour
         // count as correct.
         if (button.image.sprite.name == shapes[shapesPos[0]].name)
         {
-            // There is no guard during this wait, so a second tap on the right shape starts
-            // another coroutine and can count the round twice.
+            // A second tap on the right shape during this wait starts another check; only the
+            // first one to end moves the round on.
+            int round = attempts;
             yield return new WaitForSeconds(PlayAudio(m_correctAnswer));
+            if (round != attempts)
+            {
+                yield break;
+            }
             if (attempts < 4)
             {
                 attempts++;
@@ -222,9 +227,13 @@ public class ShapeManager : MonoBehaviour
 
     public IEnumerator ChangeColorFalse(Button button)
     {
-        // This stores the button's own sprite, so the flash can put it back. The original field is
-        // overwritten on every wrong tap.
-        original = button.GetComponentInChildren<Image>().sprite;
+        // A tap during the red flash leaves the button to the flash already running.
+        if (button.image.sprite == changeColor)
+        {
+            yield break;
+        }
+        // This stores the button's own sprite, so the flash can put it back.
+        Sprite original = button.GetComponentInChildren<Image>().sprite;
         Image temp = button.GetComponent<Image>();
         temp.sprite = changeColor;
         temp.color = Color.red;

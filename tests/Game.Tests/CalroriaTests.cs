@@ -314,6 +314,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J58_ASecondTapOnTheRightShapeCountsOnceAndOneOnAFlashingShapeKeepsItsShape()
+		{
+			App app = Minigame("3_4", Awareness).Do("call ShapeManager.OnSkip_BtnClicked");
+			var shapes = Enumerable.Range(0, 4).Select(i => "Shape" + i).ToArray();
+			string right = shapes.Single(s => Sprite(app, s) == Text(app, "findShape")), wrong = shapes.First(s => s != right), shape = Sprite(app, wrong);
+			app.Do("call ShapeManager.CheckAnswer " + wrong, "call ShapeManager.CheckAnswer " + wrong, "wait 0.5");
+			Assert.Equal(shape, Sprite(app, wrong));
+			app.Do("call ShapeManager.CheckAnswer " + right, "call ShapeManager.CheckAnswer " + right, "wait 1.1");
+			Assert.Equal(2, App.Find<ShapeManager>().attempts);
+		}
+
+		[Fact]
 		public void J59_DroppingTheSumsTileOnTheAnswerSlotFiveTimesEndsTheGameAndOtherTilesGoBack()
 		{
 			App app = Minigame("4_5", Math).Do("call AddManager.OnSkip_BtnClicked");

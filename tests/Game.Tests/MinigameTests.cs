@@ -70,6 +70,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J38_ASingleQuestionHasNoNextButton()
+		{
+			App app = LearnScreen();
+			QuizTargets lion = Engine.LiveObjects().Select(g => g.GetComponent<QuizGame>()).First(q => q).m_TargetQuestion[0];
+			lion.m_questions = lion.m_questions.Take(1).ToArray();
+			app.Do("click m_learnScreen2/m_buttons0", "wait 2");
+			Assert.False(App.Find<QuizGame>().m_nextBtn.interactable);
+		}
+
+		[Fact]
 		public void J39_MultipleChoiceMarksWrongAndRightOptionsAndEndsOnTheWinScreen()
 		{
 			App app = ModuleGame("Monuments", "TajMahal");
