@@ -135,25 +135,24 @@ public class ImageManager : MonoBehaviour
         //Reshuffling the position of the button which have to be sorted
         pos = ReShuffle(pos);
 
-        // The bounds overlap at 2, 4 and 6, so those slots are written twice and the later colour
-        // wins: Red gets pos[0..1], Green pos[2..3], Blue pos[4..5], Orange pos[6..7], Brown
-        // pos[8..9].
-        for (int i = 0; i <= 2; ++i)
+        // Two pictures of each colour: Red gets pos[0..1], Green pos[2..3], Blue pos[4..5], Orange
+        // pos[6..7], Brown pos[8..9].
+        for (int i = 0; i < 2; ++i)
         {
             button[pos[i]].sprite = _colorPics[0].ColorPic[i];
             button[pos[i]].GetComponent<ItemProperty>().color = ItemProperty.ColorType.Red;
         }
-        for (int i = 2; i <= 4; ++i)
+        for (int i = 2; i < 4; ++i)
         {
             button[pos[i]].sprite = _colorPics[1].ColorPic[i - 2];
             button[pos[i]].GetComponent<ItemProperty>().color = ItemProperty.ColorType.Green;
         }
-        for (int i = 4; i <= 6; ++i)
+        for (int i = 4; i < 6; ++i)
         {
             button[pos[i]].sprite = _colorPics[2].ColorPic[i - 4];
             button[pos[i]].GetComponent<ItemProperty>().color = ItemProperty.ColorType.Blue;
         }
-        for (int i = 6; i <= 8; ++i)
+        for (int i = 6; i < 8; ++i)
         {
             button[pos[i]].sprite = _colorPics[3].ColorPic[i - 6];
             button[pos[i]].GetComponent<ItemProperty>().color = ItemProperty.ColorType.Orange;

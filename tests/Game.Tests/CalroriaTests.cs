@@ -394,6 +394,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J61_ColoursWithTwoPicturesEachStillDealARound()
+		{
+			App app = Minigame("4_5", Awareness);
+			foreach (var colour in App.Find<ImageManager>()._colorPics) colour.ColorPic = colour.ColorPic.Take(2).ToArray();
+			app.Do("call ImageManager.OnSkip_BtnClicked");
+			Assert.All(Enumerable.Range(0, 10).Select(i => "Picture" + i), p => Assert.StartsWith(app.Get<ItemProperty>(p).color.ToString(), Sprite(app, p)));
+		}
+
+		[Fact]
 		public void J62_TappingTheDifferenceFiveTimesEndsTheGameAndAWrongAnswerTurnsRed()
 		{
 			App app = Minigame("5_6", Math).Do("call SubtractionManager.OnSkip_BtnClicked", "wait 3.1");
