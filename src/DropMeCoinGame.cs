@@ -56,9 +56,8 @@ public class DropMeCoinGame : MonoBehaviour, IDropHandler, IPointerEnterHandler,
 		if (randomGen.interactable == false)
 			return;
 		
-		// i counts coins dropped so far, so the next drop fills slot i+1. After six drops i is 6,
-		// no case matches, and receivingImage stays on the sixth slot, so a seventh drop
-		// overwrites it.
+		// i counts coins dropped so far, so the next drop fills slot i+1. After six drops i is 6
+		// and there is no slot left, so a seventh drop is refused.
 		switch (i)
 		{
 			case 5:
@@ -78,6 +77,9 @@ public class DropMeCoinGame : MonoBehaviour, IDropHandler, IPointerEnterHandler,
 				break;
 			case 0:
 				receivingImage = coin1;
+				break;
+			default:
+				receivingImage = null;
 				break;
 		}
 	}

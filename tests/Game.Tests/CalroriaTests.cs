@@ -473,6 +473,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J64_WithTheSixSlotsFullAReopenedGameTakesNoMoreCoins()
+		{
+			App app = Minigame("5_6", Awareness).Do("call RandomCoinGenerator.OnSkip_BtnCLicked");
+			GameObject Coin(int i) => GameObject.FindGameObjectWithTag(i.ToString()).transform.GetChild(0).gameObject;
+			for (int i = 1; i <= 3; i++) { StandIn.Player.Player.Drag(Coin(i), app.Go("Tray")); app.Do("frame"); }
+			app.Do("call RandomCoinGenerator.OnBack_BtnClicked", M("5_6") + "Minigame_BtnClicked", "call RandomCoinGenerator.OnSkip_BtnCLicked");
+			for (int i = 1; i <= 6; i++) { StandIn.Player.Player.Drag(Coin(i), app.Go("Tray")); app.Do("frame"); }
+			Assert.Equal(3, Enumerable.Range(1, 6).Count(i => GameObject.FindGameObjectWithTag(i.ToString()).transform.childCount > 0));
+		}
+
+		[Fact]
 		public void InTestModeTheIntroStartsWithoutAScanAndAScanIsReportedOnce()
 		{
 			App app = new App().Do("key Escape", "call MainUiHandler.OnCalroriaClicked", "call Calroria_4_5.PuzzleScreenModule.DownloadButtonClicked", "wait 1",
