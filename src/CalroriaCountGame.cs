@@ -219,7 +219,8 @@ public class CalroriaCountGame : MonoBehaviour
             CloseAllPanel();
             m_gameOverPnl.SetActive(true);
         }
-        else
+        // A skip during the feedback has already started the next round.
+        else if (m_gameOver)
         {
             Initialize();
         }

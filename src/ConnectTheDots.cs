@@ -54,7 +54,8 @@ public class ConnectTheDots : MonoBehaviour
     }
 
     /// <summary>
-    /// Escape closes the help popup first, then the complete screen, and only then leaves the game.
+    /// Escape closes the help popup first, then the complete screen (moving on to the next level),
+    /// and only then leaves the game.
     /// </summary>
     public void HandleBackkey()
     {
@@ -64,7 +65,7 @@ public class ConnectTheDots : MonoBehaviour
         }
         else if (Complete_Screen.activeSelf)
         {
-            Complete_Screen.SetActive(false);
+            OnClick_Next();
         }
         else
         {

@@ -115,8 +115,9 @@ public class SubtractionManager : MonoBehaviour
         {
             return;
         }
-        // Repeat is ignored while a question is still being narrated or checked, so it cannot talk
-        // over that narration.
+        // Repeat is ignored while a question is still being narrated, checked or repeated, so it
+        // cannot talk over that narration; answers wait for the repeat to end.
+        interactable = false;
         StartCoroutine(RepeatProblem());
     }
     
@@ -139,6 +140,7 @@ public class SubtractionManager : MonoBehaviour
             yield return new WaitForSeconds(PlayAudio(SoundGenerator(10)));
             yield return new WaitForSeconds(PlayAudio(SoundGenerator(m_secondNumber)));
         }
+        interactable = true;
     }
 
     //audioSource outcome also declared in play audio

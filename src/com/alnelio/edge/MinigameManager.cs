@@ -134,6 +134,8 @@ public class MinigameManager : Manager<MinigameManager>
 		m_learnScreen2.Reset();
 		m_learnScreen3.Reset();
 		CloseAllScreen();
+		isLearnGameOpen = false;
+		isLearnScreenOpen = false;
 
 		if (Manager<GameManager>.Instance.currentScene == Scenes.ColouringSheet ||
 			Manager<GameManager>.Instance.currentScene == Scenes.Puzzles)
