@@ -201,6 +201,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J53_HelpAndSkipDuringTheGameKeepTheCloudsComing()
+		{
+			App app = Minigame("2_3", Language).Do("call Alphabet_Manager.OnSkip_BtnCLicked", "wait 1.1", "call Alphabet_Manager.OnHelp_BtnClicked", "call Alphabet_Manager.OnSkip_BtnCLicked", "wait 4");
+			Assert.Equal(2, Clouds().Length);
+		}
+
+		[Fact]
 		public void J54_CookiesDroppedOnTheMugOfTheirColourStayThereAndFiveFullMugRoundsEndTheGame()
 		{
 			App app = Minigame("2_3", Awareness).Do("call ColorSortingManager2_3.OnSkip_BtnClicked");
@@ -307,6 +314,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J58_ASecondTapOnTheRightShapeCountsOnceAndOneOnAFlashingShapeKeepsItsShape()
+		{
+			App app = Minigame("3_4", Awareness).Do("call ShapeManager.OnSkip_BtnClicked");
+			var shapes = Enumerable.Range(0, 4).Select(i => "Shape" + i).ToArray();
+			string right = shapes.Single(s => Sprite(app, s) == Text(app, "findShape")), wrong = shapes.First(s => s != right), shape = Sprite(app, wrong);
+			app.Do("call ShapeManager.CheckAnswer " + wrong, "call ShapeManager.CheckAnswer " + wrong, "wait 0.5");
+			Assert.Equal(shape, Sprite(app, wrong));
+			app.Do("call ShapeManager.CheckAnswer " + right, "call ShapeManager.CheckAnswer " + right, "wait 1.1");
+			Assert.Equal(2, App.Find<ShapeManager>().attempts);
+		}
+
+		[Fact]
 		public void J59_DroppingTheSumsTileOnTheAnswerSlotFiveTimesEndsTheGameAndOtherTilesGoBack()
 		{
 			App app = Minigame("4_5", Math).Do("call AddManager.OnSkip_BtnClicked");
@@ -372,6 +391,15 @@ namespace Game.Tests
 				Assert.Equal("Pictures", app.Go("Picture9").transform.parent.name);
 			}
 			Assert.True(Active(app, "ImageSort/gameOverPnl"));
+		}
+
+		[Fact]
+		public void J61_ColoursWithTwoPicturesEachStillDealARound()
+		{
+			App app = Minigame("4_5", Awareness);
+			foreach (var colour in App.Find<ImageManager>()._colorPics) colour.ColorPic = colour.ColorPic.Take(2).ToArray();
+			app.Do("call ImageManager.OnSkip_BtnClicked");
+			Assert.All(Enumerable.Range(0, 10).Select(i => "Picture" + i), p => Assert.StartsWith(app.Get<ItemProperty>(p).color.ToString(), Sprite(app, p)));
 		}
 
 		[Fact]
@@ -442,6 +470,17 @@ namespace Game.Tests
 				app.Do("wait 1.4");
 			}
 			Assert.True(Active(app, "Coins/m_gameOverPnl"));
+		}
+
+		[Fact]
+		public void J64_WithTheSixSlotsFullAReopenedGameTakesNoMoreCoins()
+		{
+			App app = Minigame("5_6", Awareness).Do("call RandomCoinGenerator.OnSkip_BtnCLicked");
+			GameObject Coin(int i) => GameObject.FindGameObjectWithTag(i.ToString()).transform.GetChild(0).gameObject;
+			for (int i = 1; i <= 3; i++) { StandIn.Player.Player.Drag(Coin(i), app.Go("Tray")); app.Do("frame"); }
+			app.Do("call RandomCoinGenerator.OnBack_BtnClicked", M("5_6") + "Minigame_BtnClicked", "call RandomCoinGenerator.OnSkip_BtnCLicked");
+			for (int i = 1; i <= 6; i++) { StandIn.Player.Player.Drag(Coin(i), app.Go("Tray")); app.Do("frame"); }
+			Assert.Equal(3, Enumerable.Range(1, 6).Count(i => GameObject.FindGameObjectWithTag(i.ToString()).transform.childCount > 0));
 		}
 
 		[Fact]

@@ -70,6 +70,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J38_ASingleQuestionHasNoNextButton()
+		{
+			App app = LearnScreen();
+			QuizTargets lion = Engine.LiveObjects().Select(g => g.GetComponent<QuizGame>()).First(q => q).m_TargetQuestion[0];
+			lion.m_questions = lion.m_questions.Take(1).ToArray();
+			app.Do("click m_learnScreen2/m_buttons0", "wait 2");
+			Assert.False(App.Find<QuizGame>().m_nextBtn.interactable);
+		}
+
+		[Fact]
 		public void J39_MultipleChoiceMarksWrongAndRightOptionsAndEndsOnTheWinScreen()
 		{
 			App app = ModuleGame("Monuments", "TajMahal");
@@ -221,6 +231,17 @@ namespace Game.Tests
 				Assert.False(Caching.IsVersionCached(AssetBundleUrls.GetUrl(MinigameName.connectdotsbundlegame), 100));
 			}
 			finally { Application.version = version; }
+		}
+
+		[Fact]
+		public void J43_AMinigameWhoseBundleFailsToLoadIsNotStarted()
+		{
+			string assets = Path.Combine(Path.GetTempPath(), "game-tests", "no-bundles");
+			Directory.CreateDirectory(assets);
+			App app = new App(assets: assets).Do("key Escape", "call MainUiHandler.OnMinigamesClicked", "call MinigameManager.OnMinigameClicked 2", "wait 4");
+			Assert.Equal("MiniGames", Scene);
+			Assert.DoesNotContain("error:", app.Output);
+			Assert.Contains("log: minigame bundle load failed : 404 Not Found", app.Output);
 		}
 
 		[Fact]
