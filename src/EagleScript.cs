@@ -153,7 +153,7 @@ public class EagleScript : ABirdAction
     IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
     {
         // Descent here uses the default easing, without the duck's cubic ease-out.
-        yield return new WaitForSeconds(delay * 5.0f / distance);
+        yield return new WaitForSeconds(delay);
 
         // Move Target to normal state (Flap wings more)
         iTweenExtensions.MoveTo(mTarget_GO, destination, time, 0.0f);

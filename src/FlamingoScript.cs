@@ -121,9 +121,9 @@ public class FlamingoScript : ABirdAction
 
                 float _finalDelay = _targetTime / 2.0f;
 
-                // Time and delay are quartered; for 4.5 units descent waits 0.625*5/4.5, about 0.7
-                // seconds, and lasts 0.625 seconds.
-                StartCoroutine(TargetDescendTween(_hit.point, _targetTime / 4.0f, _finalDelay / 4.0f, distance));
+                // The descent time is quartered; for 4.5 units it waits the 2.5 s climb and lasts
+                // 1.25 seconds.
+                StartCoroutine(TargetDescendTween(_hit.point, _targetTime / 4.0f, _finalDelay, distance));
 
                 CharacterPFX.ShowTouchPFX(_hit.point);
                 Handheld.Vibrate();
@@ -151,8 +151,8 @@ public class FlamingoScript : ABirdAction
 
     IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
     {
-        // The wait shrinks as distance grows, so long flights descend sooner.
-        yield return new WaitForSeconds(delay * 5.0f / distance);
+        // The descent starts when the climb of delay seconds ends.
+        yield return new WaitForSeconds(delay);
 
         // Move Target to normal state (Flap wings more)
         iTweenExtensions.MoveTo(mTarget_GO, destination, time, 0.0f);

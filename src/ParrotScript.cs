@@ -151,7 +151,7 @@ public class ParrotScript : ABirdAction
 
     IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
     {
-        yield return new WaitForSeconds(delay * 5.0f / distance);
+        yield return new WaitForSeconds(delay);
 
         // Move Target to normal state (Flap wings more)
         iTweenExtensions.MoveTo(mTarget_GO, destination, time, 0.0f);

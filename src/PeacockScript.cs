@@ -166,9 +166,7 @@ public class PeacockScript : ABirdAction
 
 				// Descend Tween after half the distance is covered
 				float descendDelay = timeToTrack / 2;
-				// Unlike the other birds, the delay is divided by the fly speed again; for 6 units
-				// at 1.5 speed that is 2 / 1.5 * 5 / 6 ≈ 1.11 s before descending.
-				StartCoroutine (TargetDescendTween (hit.point, timeToTrack / 2, descendDelay / mTargetFlyTweenSpeed, targetDistance));
+				StartCoroutine (TargetDescendTween (hit.point, timeToTrack / 2, descendDelay, targetDistance));
 				CharacterPFX.ShowTouchPFX (hit.point, true);
 
 				Handheld.Vibrate ();
@@ -198,8 +196,8 @@ public class PeacockScript : ABirdAction
 
 	System.Collections.IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
 	{
-		// With delay = distance / 3 this wait is always 5 / 3 s, whatever the distance.
-		yield return new WaitForSeconds (delay * 5 / distance);
+		// The descent starts when the climb of delay seconds ends.
+		yield return new WaitForSeconds (delay);
 		mTarget_GO.MoveTo (destination, time, 0f);
 	}
 }

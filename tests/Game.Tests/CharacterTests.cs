@@ -176,12 +176,14 @@ namespace Game.Tests
 		[Fact]
 		public void J25_ALongFlightOfACardBirdClimbsToItsPeakBeforeItComesDown()
 		{
-			App app = Card("duck").Do("call SceneUIHandler.OnActionTwo", "tap MovementPlane 0 0 9", "wait 2.9");
-			Assert.True(app.Go("duck(Clone)/Character").transform.position.y > 8f);
-			app.Do("wait 3.2", "add pigeon", "call SceneUIHandler.OnActionTwo", "tap MovementPlane 0 0 9", "wait 2.9");
-			Assert.True(app.Go("pigeon(Clone)/Character").transform.position.y > 8f);
-			app.Do("wait 3.2");
-			Near(new Vector3(0, 0, 9), app.Go("pigeon(Clone)/Character").transform.position);
+			App app = Card("duck");
+			foreach ((string bird, string climb, float peak) in new[] { ("duck", "2.9", 8f), ("pigeon", "2.9", 8f), ("eagle", "2.9", 8f), ("parrot", "2.9", 8f), ("peacock", "2.9", 8f), ("flamingo", "4.9", 7f) })
+			{
+				app.Do(bird == "duck" ? "frame" : "add " + bird, "call SceneUIHandler.OnActionTwo", "tap MovementPlane 0 0 9", "wait " + climb);
+				Assert.True(app.Go(bird + "(Clone)/Character").transform.position.y > peak, bird + " was at " + app.Go(bird + "(Clone)/Character").transform.position);
+				app.Do("wait 3.2");
+				Near(new Vector3(0, 0, 9), app.Go(bird + "(Clone)/Character").transform.position);
+			}
 		}
 
 		[Fact]
