@@ -64,7 +64,7 @@ namespace Alnelio.ColouringBook.Action
             mTarget_GO.transform.position = mTarget_InitPosition;
             mTarget_GO.transform.rotation = mTarget_InitRotation;
             mTarget_NavMeshAgent.enabled = false;
-            iTween.Stop();
+            iTween.Stop(mTarget_GO);
         }
 
 		/// <summary>

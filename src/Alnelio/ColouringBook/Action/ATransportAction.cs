@@ -52,9 +52,8 @@ namespace Alnelio.ColouringBook.Action
             mTarget_NavMeshAgent.enabled = false;
             mFlying = false;
             mWalking = false;
-            // iTween.Stop with no arguments stops every iTween in the scene, not only this
-            // target's.
-            iTween.Stop();
+            // Only this target's tweens stop; other objects' go on.
+            iTween.Stop(mTarget_GO);
         }
 
         // Use this for initialization
