@@ -316,7 +316,7 @@ public class BirdCharacterBehaviour : CharacterBehaviour
 
     void VerifyNightTime()
     {
-        if (DateTime.Now.Hour >= NIGHT_HOUR)
+        if (DateTime.Now.Hour > NIGHT_HOUR)
         {
             m_isNight = true;
         }

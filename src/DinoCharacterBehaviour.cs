@@ -394,7 +394,7 @@ public class DinoCharacterBehaviour : CharacterBehaviour
     /// </summary>
     void VerifyNightTime()
     {
-        if (DateTime.Now.Hour >= NIGHT_HOUR) m_isNight = true;
+        if (DateTime.Now.Hour > NIGHT_HOUR) m_isNight = true;
 
 
     }

@@ -320,7 +320,7 @@ public class TransportCharacterBehaviour : CharacterBehaviour
     /// </summary>
     void VerifyNightTime()
     {
-        if (DateTime.Now.Hour >= NIGHT_HOUR) m_isNight = true;
+        if (DateTime.Now.Hour > NIGHT_HOUR) m_isNight = true;
 
 
     }

@@ -87,7 +87,7 @@ namespace Game.Tests
 		[Fact]
 		public void J24_AtNightTheCharactersSleepUntilWokenAndRainIsOnForAllDropsOrNone()
 		{
-			bool night = DateTime.Now.Hour >= 19;
+			bool night = DateTime.Now.Hour > 19;
 			App app = new App().Do("key Escape", "call MainUiHandler.OnPuzzleClicked", "call DinoPuzzle.PuzzleScreenModule.OnClicked", "wait 3", "scan Triceratops");
 			Assert.Equal(night, Active(app, "m_cancelSleep_GO"));
 			Assert.Equal(night ? "Sleep" : "Idle", State(app, "triceratops"));
