@@ -87,9 +87,9 @@ public class JungleCharacterScript : CharacterBehaviour
             GameObject RainGO = GameObject.Find("Rain");
             if (RainGO != null)
             {
-                foreach (Transform tansParticale in RainGO.transform)
+                foreach (Transform child in RainGO.transform)
                 {
-                    tansParticale.gameObject.SetActive(true);
+                    child.gameObject.SetActive(true);
                 }
 
                 ParticleSystem rainPFX = RainGO.GetComponentInChildren<ParticleSystem>();
@@ -187,17 +187,17 @@ public class JungleCharacterScript : CharacterBehaviour
     {
         // The shared scan manager is either a puzzle or a colour manager; its secondary camera is
         // used when the scan target is not visible.
-        PuzzleScanManager s = Manager<ScanManager>.Instance as PuzzleScanManager;
+        PuzzleScanManager puzzleScanManager = Manager<ScanManager>.Instance as PuzzleScanManager;
 
-        ColorScanManager C = Manager<ScanManager>.Instance as ColorScanManager;
+        ColorScanManager colorScanManager = Manager<ScanManager>.Instance as ColorScanManager;
         Camera currentCam;
-        if (s != null)
+        if (puzzleScanManager != null)
         {
-            currentCam = s.GetSecondaryCameraComponent();
+            currentCam = puzzleScanManager.GetSecondaryCameraComponent();
         }
         else
         {
-            currentCam = C.GetSecondaryCameraComponent();
+            currentCam = colorScanManager.GetSecondaryCameraComponent();
         }
 
 

@@ -111,9 +111,9 @@ public class TransportCharacterBehaviour : CharacterBehaviour
             GameObject RainGO = GameObject.Find("Rain");
             if (RainGO != null)
             {
-                foreach (Transform tansParticale in RainGO.transform)
+                foreach (Transform child in RainGO.transform)
                 {
-                    tansParticale.gameObject.SetActive(true);
+                    child.gameObject.SetActive(true);
                 }
 
                 ParticleSystem rainPFX = RainGO.GetComponentInChildren<ParticleSystem>();
@@ -226,17 +226,17 @@ public class TransportCharacterBehaviour : CharacterBehaviour
 
     void SecondaryRun(Vector3 _point)
     {
-        PuzzleScanManager s = Manager<ScanManager>.Instance as PuzzleScanManager;
+        PuzzleScanManager puzzleScanManager = Manager<ScanManager>.Instance as PuzzleScanManager;
       
-        ColorScanManager C = Manager<ScanManager>.Instance as ColorScanManager;
+        ColorScanManager colorScanManager = Manager<ScanManager>.Instance as ColorScanManager;
          Camera currentCam;
-        if (s != null)
+        if (puzzleScanManager != null)
         {
-            currentCam =s.GetSecondaryCameraComponent();
+            currentCam = puzzleScanManager.GetSecondaryCameraComponent();
         }
         else
         {
-            currentCam = C.GetSecondaryCameraComponent();
+            currentCam = colorScanManager.GetSecondaryCameraComponent();
         }
 
 
@@ -348,9 +348,9 @@ public class TransportCharacterBehaviour : CharacterBehaviour
 
 
 
-            foreach (Transform tran in sleep_GO.transform)
+            foreach (Transform child in sleep_GO.transform)
             {
-                tran.gameObject.SetActive(true);
+                child.gameObject.SetActive(true);
             }
 
 
