@@ -155,10 +155,10 @@ public class ARJungleCharacterScript : CharacterBehaviour
             mainCamera = _puzzleScanManager.GetSecondaryCameraComponent();
         }
 
-        Ray movePosition = mainCamera.ScreenPointToRay(_point);
+        Ray ray = mainCamera.ScreenPointToRay(_point);
 
         RaycastHit hit;
-        if (Physics.Raycast(movePosition, out hit))
+        if (Physics.Raycast(ray, out hit))
         {
             if (hit.collider.gameObject.tag == GameStrConst.MovementPlane.ToString())
             {
@@ -180,10 +180,10 @@ public class ARJungleCharacterScript : CharacterBehaviour
 
         if (isARCard)
         {
-            Ray movePosition = Camera.main.ScreenPointToRay(_point);
+            Ray ray = Camera.main.ScreenPointToRay(_point);
 
             RaycastHit hit;
-            if (Physics.Raycast(movePosition, out hit))
+            if (Physics.Raycast(ray, out hit))
             {
                 if (hit.collider.gameObject.tag == GameStrConst.MovementPlane.ToString())
                 {
@@ -205,10 +205,10 @@ public class ARJungleCharacterScript : CharacterBehaviour
             }
             else
             {
-                Ray movePosition = Camera.main.ScreenPointToRay(_point);
+                Ray ray = Camera.main.ScreenPointToRay(_point);
 
                 RaycastHit hit;
-                if (Physics.Raycast(movePosition, out hit))
+                if (Physics.Raycast(ray, out hit))
                 {
                     if (hit.collider.gameObject.tag == GameStrConst.MovementPlane.ToString())
                     {

@@ -217,10 +217,10 @@ public class BirdCharacterBehaviour : CharacterBehaviour
         {
             mainCamera = _puzzleScanManager.GetSecondaryCameraComponent();    
         }
-        Ray movePosition = mainCamera.ScreenPointToRay(_point);
+        Ray ray = mainCamera.ScreenPointToRay(_point);
         
         RaycastHit hit;
-        if (Physics.Raycast(movePosition, out hit))
+        if (Physics.Raycast(ray, out hit))
         {
             if (hit.collider.gameObject.tag == GameStrConst.MovementPlane.ToString())
             {
@@ -242,10 +242,10 @@ public class BirdCharacterBehaviour : CharacterBehaviour
         }
         else
         {
-            Ray movePosition = Camera.main.ScreenPointToRay(_point);
+            Ray ray = Camera.main.ScreenPointToRay(_point);
 
             RaycastHit hit;
-            if (Physics.Raycast(movePosition, out hit))
+            if (Physics.Raycast(ray, out hit))
             {
                 MyDebug.Log("Run Called: " +
                             hit.collider.name);
