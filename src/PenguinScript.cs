@@ -67,8 +67,7 @@ public class PenguinScript : ABirdAction
 			if(Physics.Raycast(ray, out hit, 100))
 			{
 				mTarget_NavMeshAgent.enabled = true;
-				// The speed is written as a literal; changing mTargetWalkSpeed has no effect here.
-				mTarget_NavMeshAgent.speed = 3f;
+				mTarget_NavMeshAgent.speed = mTargetWalkSpeed;
 				
 				mTarget_NavMeshAgent.SetDestination(hit.point);
 				
