@@ -50,7 +50,7 @@ public class CricketPlayer : CharacterBehaviour
 	{
 		// The integer Random.Range excludes its upper bound, so this picks 10, 11, 12 or 13, which
 		// cast to Red, Blue, Green or Yellow.
-		int _ran = Random.Range (10, 14);
-		_animator.SetTrigger (((AnimatorParam)_ran).ToString());
+		int _randomParam = Random.Range ((int)AnimatorParam.Red, (int)AnimatorParam.Yellow + 1);
+		_animator.SetTrigger (((AnimatorParam)_randomParam).ToString());
 	}
 }   // class ends
