@@ -22,8 +22,8 @@ public void GenerateParticleEffect(ParticleEffects effectName, Vector3 Position,
 {
  // The effect is created at the given position with no rotation and destroyed after Lifetime
  // seconds.
- GameObject GO = getEffectReference(effectName);  GameObject obj = Instantiate(GO,Position,Quaternion.identity);
-Destroy(obj,Lifetime);
+ GameObject effect = Instantiate(getEffectReference(effectName),Position,Quaternion.identity);
+Destroy(effect,Lifetime);
 }
 
 public GameObject getEffectReference(ParticleEffects name)
