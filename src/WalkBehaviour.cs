@@ -61,16 +61,15 @@ public class WalkBehaviour : MonoBehaviour
         m_audioSource.Play();
         if (m_lastCroc)
         {
-            var temp = m_sound.length;
             // Only the last croc waits out its own count clip before telling the character that
             // counting is over.
-            Invoke("CountingEnds", temp);
+            Invoke("CountingEnds", m_sound.length);
         }
         _myCanvas.SetActive(true);
         Invoke("OnDisabled1", 0.5f);
     }
 
-    public void Reset(Vector3 m_initialPos)
+    public void Reset(Vector3 initialPos)
     {
         if (smove)
         {
@@ -79,7 +78,7 @@ public class WalkBehaviour : MonoBehaviour
             // has been placed back at its start position.
             smove.moveToPath = true;
         }
-        transform.localPosition = m_initialPos;
+        transform.localPosition = initialPos;
     }
 
     private void CountingEnds()
