@@ -29,9 +29,9 @@ public class AirplaneScript : CharacterBehaviour {
 	/// <summary>
 	/// Called with true on take-off and false on landing; landing stops the engine sound.
 	/// </summary>
-	public void AnimateHelicopter(bool flyng)
+	public void AnimateHelicopter(bool flying)
 	{
-		if (flyng)
+		if (flying)
 		{
 			mTarget_Animator.SetTrigger("rotor");
 			UI_PlayAudio();
