@@ -13,13 +13,13 @@ public class SetHigherRenderQ : MonoBehaviour
         // so it draws after the default opaque queue of 2000.
         foreach (Transform child in transform)
         {
-            Renderer r = child.GetComponent<Renderer>();
-            FoodMask fm = child.GetComponent<FoodMask>();
+            Renderer childRenderer = child.GetComponent<Renderer>();
+            FoodMask foodMask = child.GetComponent<FoodMask>();
 
-            if (fm == null)
+            if (foodMask == null)
             {
-                if (r != null)
-                    r.material.renderQueue = RENDER_QUEUE;
+                if (childRenderer != null)
+                    childRenderer.material.renderQueue = RENDER_QUEUE;
             }
         }
         SpawnMaskingObject();
