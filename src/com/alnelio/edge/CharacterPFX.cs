@@ -39,11 +39,11 @@ namespace com.alnelio.edge
         /// Does nothing until an instance has run Awake. AR card touches drop 1.5 units, and
         /// MakeTouchPFX drops another 2, e.g. y 5 ends at 1.5.
         /// </summary>
-        public static void ShowTouchPFX(Vector3 point, bool isarcard = false)
+        public static void ShowTouchPFX(Vector3 point, bool isARCard = false)
         {
             Vector3 adjustedPoint = point;
 
-            if (isarcard)
+            if (isARCard)
             {
                 adjustedPoint += Vector3.down * 1.5f;
             }
