@@ -111,9 +111,8 @@ public class FlamingoScript : ABirdAction
                 float _targetTime = distance / mTargetFlyTweenSpeed;
 
                 Vector3 _targetPosition = mTarget_GO.transform.position + 0.5f * (_hit.point - mTarget_GO.transform.position);
-                float _maxHeight = distance;
                 // Height is distance clamped to 1..8.
-                _targetPosition.Set(_targetPosition.x, Mathf.Clamp(_maxHeight, mMinFlyHeight, mMaxFlyHeight), _targetPosition.z);
+                _targetPosition.Set(_targetPosition.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), _targetPosition.z);
 
                 mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(_hit.point - mTarget_GO.transform.position), Vector3.up);
                 iTweenExtensions.MoveTo(mTarget_GO, _targetPosition, _targetTime / 2.0f, 0.0f);

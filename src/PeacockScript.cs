@@ -155,8 +155,7 @@ public class PeacockScript : ABirdAction
 				Vector3 targetPos = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
 				// Peak height equals the flat distance, held to 1..12; a 6 unit hop peaks at 6, a
 				// 20 unit hop at 12.
-				float clampY = targetDistance;
-				targetPos.Set (targetPos.x, Mathf.Clamp (clampY, mMinFlyHeight, mMaxFlyHeight), targetPos.z);
+				targetPos.Set (targetPos.x, Mathf.Clamp (targetDistance, mMinFlyHeight, mMaxFlyHeight), targetPos.z);
 
 				// Calculate taget rotation towards which should facing
 				mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);

@@ -121,9 +121,8 @@ public class SparrowScript : ABirdAction
 
 				// Calculate height values
 				Vector3 targetPos = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
-				float clampY = targetDistance;
 				// Peak height equals the flat distance, held to 1..6; a 10 unit hop peaks at 6.
-				targetPos.Set (targetPos.x, Mathf.Clamp(clampY, mMinFlyHeight, mMaxFlyHeight), targetPos.z);
+				targetPos.Set (targetPos.x, Mathf.Clamp(targetDistance, mMinFlyHeight, mMaxFlyHeight), targetPos.z);
 
 				// Calculate taget rotation towards which should facing
 				mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
