@@ -102,8 +102,7 @@ public class ARJungleCharacterScript : CharacterBehaviour
     {
         if (Running)
         {
-            float _speed = m_agent.velocity.magnitude;
-            m_anim.SetFloat(AnimatorParam.Speed.ToString(), _speed);
+            m_anim.SetFloat(AnimatorParam.Speed.ToString(), m_agent.velocity.magnitude);
 
             //check for destination reached
             if (Vector3.Distance(transform.position, m_agent.destination) < 0.2f)

@@ -183,8 +183,7 @@ public class DinoCharacterBehaviour : CharacterBehaviour
     {
         if (Running)
         {
-            float speed = m_agent.velocity.magnitude;
-            m_anim.SetFloat(AnimatorParam.Speed.ToString(), speed);
+            m_anim.SetFloat(AnimatorParam.Speed.ToString(), m_agent.velocity.magnitude);
 
             if (Vector3.Distance(transform.position, m_agent.destination) < 0.2f)
             {

@@ -142,8 +142,7 @@ public class JungleCharacterScript : CharacterBehaviour
     {
         if (Running)
         {
-            float speed = m_agent.velocity.magnitude;
-            m_anim.SetFloat(AnimatorParam.Speed.ToString(), speed);
+            m_anim.SetFloat(AnimatorParam.Speed.ToString(), m_agent.velocity.magnitude);
 
             // Within 0.2 units counts as arrival; the position is then snapped onto the
             // destination.

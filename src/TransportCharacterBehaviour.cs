@@ -176,8 +176,7 @@ public class TransportCharacterBehaviour : CharacterBehaviour
     {
         if (Running)
         {
-            float speed = m_agent.velocity.magnitude;
-            m_anim.SetFloat(AnimatorParam.Speed.ToString(), speed);
+            m_anim.SetFloat(AnimatorParam.Speed.ToString(), m_agent.velocity.magnitude);
 
             if (Vector3.Distance(transform.position, m_agent.destination) < 0.2f)
             {
