@@ -53,7 +53,7 @@ public class ARJungleCharacterScript : CharacterBehaviour
     void Rain()
     {
         System.Random rand = new System.Random();
-        int rainChance = rand.Next(0, 1 + 1);
+        int rainChance = rand.Next(0, 2);
         if (rainChance != 0)
             m_willRain = true;
 
