@@ -280,7 +280,7 @@ public class BirdCharacterBehaviour : CharacterBehaviour
         MyDebug.Log("Attack");
         if (!m_running)
         {
-            m_anim.SetTrigger(BirdCharacterBehaviour.AnimatorParam.Attack.ToString());
+            m_anim.SetTrigger(AnimatorParam.Attack.ToString());
             if (m_audioSource != null)
             {
                 m_audioSource.Play();
