@@ -16,11 +16,6 @@ public static class iTweenExtensions
 		iTween.MoveTo(go, iTween.Hash("position", position, "time", time, "delay", delay, "easeType", easeType));
 	}
 
-	public static void MoveTo(this GameObject go, Vector3 position, float time, float delay, EaseType easeType)
-	{
-		go.MoveTo(position, time, delay, easeType == EaseType.Linear ? iTween.EaseType.linear : iTween.EaseType.easeInOutSine);
-	}
-
 	public static void ScaleTo(this GameObject go, Vector3 scale, float time, float delay)
 	{
 		iTween.ScaleTo(go, iTween.Hash("scale", scale, "time", time, "delay", delay));

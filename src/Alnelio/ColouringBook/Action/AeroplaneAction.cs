@@ -186,7 +186,7 @@ namespace Alnelio.ColouringBook.Action
         private IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
         {
             yield return new  WaitForSeconds(delay);
-            mTarget_GO.MoveTo(destination, time, 0.0f, EaseType.Linear);
+            mTarget_GO.MoveTo(destination, time, 0.0f, iTween.EaseType.linear);
             // Cleared as soon as the descent starts, not when it ends, so a new tap is accepted
             // during the descent.
             mFlying = false;

@@ -174,7 +174,7 @@ namespace Alnelio.ColouringBook.Action
             // distance 10 waits 1 s.
             yield return new WaitForSeconds(delay * 5 / distance);
 
-            mTarget_GO.MoveTo(destination, time, 0f, EaseType.InOutSine);
+            mTarget_GO.MoveTo(destination, time, 0f, iTween.EaseType.easeInOutSine);
         }
     }
 }

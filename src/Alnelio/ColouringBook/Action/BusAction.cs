@@ -159,7 +159,7 @@ namespace Alnelio.ColouringBook.Action
             // waits 1 s.
             yield return new WaitForSeconds(delay * 5 / distance);
 
-            mTarget_GO.MoveTo(destination, time, 0f, EaseType.InOutSine);
+            mTarget_GO.MoveTo(destination, time, 0f, iTween.EaseType.easeInOutSine);
         }
     }
 }

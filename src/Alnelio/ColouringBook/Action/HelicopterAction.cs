@@ -176,7 +176,7 @@ namespace Alnelio.ColouringBook.Action
             // Waits the climb time, so the descent begins when the climb ends.
             yield return new WaitForSeconds(delay);
 
-            mTarget_GO.MoveTo(destination, time, 0f, EaseType.InOutSine);
+            mTarget_GO.MoveTo(destination, time, 0f, iTween.EaseType.easeInOutSine);
             // The flag is cleared when the descent starts, not when it ends, so a new tap can
             // begin mid-descent.
             mFlying = false;

@@ -157,7 +157,7 @@ namespace Alnelio.ColouringBook.Action
             // Wait shrinks with distance: delay 2 over distance 10 is 1 s.
             yield return new WaitForSeconds(delay * 5 / distance);
 
-            mTarget_GO.MoveTo(destination, time, 0f, EaseType.InOutSine);
+            mTarget_GO.MoveTo(destination, time, 0f, iTween.EaseType.easeInOutSine);
         }
     }
 }

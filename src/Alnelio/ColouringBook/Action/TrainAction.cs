@@ -170,7 +170,7 @@ namespace Alnelio.ColouringBook.Action
             // Longer trips wait less: delay 2 at distance 10 waits 1 s.
             yield return new WaitForSeconds(delay * 5 / distance);
 
-            mTarget_GO.MoveTo(destination, time, 0f, EaseType.InOutSine);
+            mTarget_GO.MoveTo(destination, time, 0f, iTween.EaseType.easeInOutSine);
         }
     }
 }
