@@ -96,19 +96,17 @@ namespace Alnelio.ColouringBook.Action
                     // Set before the tween so that UI_Fly ignores further taps until the descent
                     // begins.
                     mFlying = true;
-                    var normalizedPosition = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
-                    hit.point = normalizedPosition;
+                    hit.point = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
 
                     mTarget_NavMeshAgent.enabled = false;
 
                     var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
-                    var tweenTime = distance / (mTargetFlyTweenSpeed);
+                    var tweenTime = distance / mTargetFlyTweenSpeed;
 
                     // The peak is the horizontal midpoint at Y = clamp(distance, 1, 10). For
                     // example, distance 9 gives Y 9.
                     var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
-                    var x = distance;
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(x, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
 
@@ -137,7 +135,7 @@ namespace Alnelio.ColouringBook.Action
         protected override void UI_Fly(Vector3 position)
         {
             // Only one flight at a time; mFlying is cleared in TargetDescendTween.
-            if(mFlying == true) return;
+            if(mFlying) return;
             if (!m_scanManager.IsTargetVisible)
             {
                 SecondaryRun(position);
@@ -149,17 +147,15 @@ namespace Alnelio.ColouringBook.Action
                 if (Physics.Raycast(ray, out var hit, 100.0f))
                 {
                     mFlying = true;
-                    var normalizedPosition = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
-                    hit.point = normalizedPosition;
+                    hit.point = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
 
                     mTarget_NavMeshAgent.enabled = false;
 
                     var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
-                    var tweenTime = distance / (mTargetFlyTweenSpeed);
+                    var tweenTime = distance / mTargetFlyTweenSpeed;
 
                     var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
-                    var x = distance;
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(x, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
 

@@ -120,7 +120,7 @@ namespace Alnelio.ColouringBook.Action
                     targetPeakPos.Set(targetPeakPos.x, Mathf.Clamp(targetDistance, mMinFlyHeight, mMaxFlyHeight), targetPeakPos.z);
                     // The bird faces the landing point before it takes off. The direction includes
                     // any height difference between its current position and the landing point.
-                    mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize((hit.point - mTarget_GO.transform.position)), Vector3.up);
+                    mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                     // The climb to the peak uses half of the total flight time.
                     mTarget_GO.MoveTo(targetPeakPos, flyTweenDuration / 2, 0);
                     float tweenDelay = flyTweenDuration / 2;
@@ -236,7 +236,7 @@ namespace Alnelio.ColouringBook.Action
                         float flyTweenDuration = targetDistance / mTargetFlyTweenSpeed;
                         Vector3 targetPeakPos = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
                         targetPeakPos.Set(targetPeakPos.x, Mathf.Clamp(targetDistance, mMinFlyHeight, mMaxFlyHeight), targetPeakPos.z);
-                        mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize((hit.point - mTarget_GO.transform.position)), Vector3.up);
+                        mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                         mTarget_GO.MoveTo(targetPeakPos, flyTweenDuration / 2, 0);
                         float tweenDelay = flyTweenDuration / 2;
                         StartCoroutine(TargetDescendTween(hit.point, flyTweenDuration / 2, tweenDelay, targetDistance));

@@ -137,7 +137,7 @@ namespace Alnelio.ColouringBook.Action
                     Vector3 targetPeakPos = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
                     targetPeakPos.Set(targetPeakPos.x, Mathf.Clamp(targetDistance, mMinFlyHeight, mMaxFlyHeight), targetPeakPos.z);
                     // The eagle turns toward the landing point before takeoff.
-                    mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize((hit.point - mTarget_GO.transform.position)), Vector3.up);
+                    mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo(targetPeakPos, flyTweenDuration / 2, 0);
                     float tweenDelay = flyTweenDuration / 2;
                     // The descent is started after the climb has been given time.
@@ -211,7 +211,7 @@ namespace Alnelio.ColouringBook.Action
                         float flyTweenDuration = targetDistance / mTargetFlyTweenSpeed;
                         Vector3 targetPeakPos = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
                         targetPeakPos.Set(targetPeakPos.x, Mathf.Clamp(targetDistance, mMinFlyHeight, mMaxFlyHeight), targetPeakPos.z);
-                        mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize((hit.point - mTarget_GO.transform.position)), Vector3.up);
+                        mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                         mTarget_GO.MoveTo(targetPeakPos, flyTweenDuration / 2, 0);
                         float tweenDelay = flyTweenDuration / 2;
                         StartCoroutine(TargetDescendTween(hit.point, flyTweenDuration / 2, tweenDelay, targetDistance));

@@ -132,7 +132,7 @@ namespace Alnelio.ColouringBook.Action
                     float flyTweenDuration = targetDistance / mTargetFlyTweenSpeed;
                     Vector3 targetPeakPos = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
                     targetPeakPos.Set(targetPeakPos.x, Mathf.Clamp(targetDistance, mMinFlyHeight, mMaxFlyHeight), targetPeakPos.z);
-                    mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize((hit.point - mTarget_GO.transform.position)), Vector3.up);
+                    mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo(targetPeakPos, flyTweenDuration / 2, 0);
                     float tweenDelay = flyTweenDuration / 2;
                     // The descent takes a quarter of the flight time (1 s for 6 units) and starts
@@ -206,7 +206,7 @@ namespace Alnelio.ColouringBook.Action
                         float flyTweenDuration = targetDistance / mTargetFlyTweenSpeed;
                         Vector3 targetPeakPos = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
                         targetPeakPos.Set(targetPeakPos.x, Mathf.Clamp(targetDistance, mMinFlyHeight, mMaxFlyHeight), targetPeakPos.z);
-                        mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize((hit.point - mTarget_GO.transform.position)), Vector3.up);
+                        mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                         mTarget_GO.MoveTo(targetPeakPos, flyTweenDuration / 2, 0);
                         float tweenDelay = flyTweenDuration / 2;
                         // The same quarter-time descent as in SecondaryFly.

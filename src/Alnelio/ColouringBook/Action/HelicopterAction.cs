@@ -88,16 +88,14 @@ namespace Alnelio.ColouringBook.Action
                     mFlying = true;
                     // The landing point keeps the starting height, so the flight always ends at
                     // the original altitude.
-                    Vector3 modifiedTargetPosition = new Vector3(rayHit.point.x, mTarget_InitPosition.y, rayHit.point.z);
-                    rayHit.point = modifiedTargetPosition;
+                    rayHit.point = new Vector3(rayHit.point.x, mTarget_InitPosition.y, rayHit.point.z);
                     mTarget_NavMeshAgent.enabled = false;
                     float distanceToTravel = Vector3.Distance(rayHit.point, mTarget_GO.transform.position);
                     float timeToTravel = distanceToTravel / mTargetFlyTweenSpeed;
                     Vector3 intermediatePos = mTarget_GO.transform.position + (0.5f * (rayHit.point - mTarget_GO.transform.position));
-                    float distance = distanceToTravel;
                     // Peak height equals the trip length, clamped to 1..10: a 4-unit trip peaks at
                     // y 4, a 0.5-unit trip at 1, a 30-unit trip at 10.
-                    intermediatePos.Set(intermediatePos.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), intermediatePos.z);
+                    intermediatePos.Set(intermediatePos.x, Mathf.Clamp(distanceToTravel, mMinFlyHeight, mMaxFlyHeight), intermediatePos.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(rayHit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo(intermediatePos, timeToTravel / 2f, 0);
                     float timeInterval = timeToTravel / 2f;
@@ -137,15 +135,13 @@ namespace Alnelio.ColouringBook.Action
             if (Physics.Raycast(ray, out rayHit, 100))
             {
                 mFlying = true;
-                Vector3 modifiedTargetPosition = new Vector3(rayHit.point.x, mTarget_InitPosition.y, rayHit.point.z);
-                rayHit.point = modifiedTargetPosition;
+                rayHit.point = new Vector3(rayHit.point.x, mTarget_InitPosition.y, rayHit.point.z);
                 mTarget_NavMeshAgent.enabled = false;
                 float distanceToTravel = Vector3.Distance(rayHit.point, mTarget_GO.transform.position);
                 // At 1.5 units per second, a 6-unit trip takes 4 s: 2 s up and 2 s down.
                 float timeToTravel = distanceToTravel / mTargetFlyTweenSpeed;
                 Vector3 intermediatePos = mTarget_GO.transform.position + (0.5f * (rayHit.point - mTarget_GO.transform.position));
-                float distance = distanceToTravel;
-                intermediatePos.Set(intermediatePos.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), intermediatePos.z);
+                intermediatePos.Set(intermediatePos.x, Mathf.Clamp(distanceToTravel, mMinFlyHeight, mMaxFlyHeight), intermediatePos.z);
                 // The body turns to face the destination before it moves.
                 mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(rayHit.point - mTarget_GO.transform.position), Vector3.up);
                 mTarget_GO.MoveTo(intermediatePos, timeToTravel / 2f, 0);

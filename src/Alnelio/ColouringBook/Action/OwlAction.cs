@@ -110,7 +110,7 @@ namespace Alnelio.ColouringBook.Action {
                     // The apex sits over the midpoint and its y is absolute, not relative to the
                     // start. For example, a 6-unit flight gives flyTime 4, and the rise to y = 6
                     // takes 2s.
-                    destination.Set (destination.x, Mathf.Clamp (1f * distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
@@ -180,7 +180,7 @@ namespace Alnelio.ColouringBook.Action {
                     float flyTime = distance / mTargetFlyTweenSpeed;
 
                     Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
-                    destination.Set (destination.x, Mathf.Clamp (1f * distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);

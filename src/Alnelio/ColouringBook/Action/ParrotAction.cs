@@ -106,7 +106,7 @@ namespace Alnelio.ColouringBook.Action {
                     Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
                     // The apex is at the midpoint with an absolute y. For a 3-unit flight, flyTime
                     // is 2 and the bird rises to y = 3 in 1s.
-                    destination.Set (destination.x, Mathf.Clamp (1f * distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
@@ -176,7 +176,7 @@ namespace Alnelio.ColouringBook.Action {
                     float flyTime = distance / mTargetFlyTweenSpeed;
 
                     Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
-                    destination.Set (destination.x, Mathf.Clamp (1f * distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);

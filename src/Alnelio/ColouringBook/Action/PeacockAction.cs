@@ -126,7 +126,7 @@ namespace Alnelio.ColouringBook.Action {
 
                     Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
                     // The apex y is the distance clamped to 1..12, placed over the midpoint.
-                    destination.Set (destination.x, Mathf.Clamp (1f * distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
@@ -193,7 +193,7 @@ namespace Alnelio.ColouringBook.Action {
                     float flyTime = distance / mTargetFlyTweenSpeed;
 
                     Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
-                    destination.Set (destination.x, Mathf.Clamp (1f * distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);

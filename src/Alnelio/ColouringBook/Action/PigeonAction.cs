@@ -106,7 +106,7 @@ namespace Alnelio.ColouringBook.Action
                 if (hit.collider.gameObject.tag == GameStrConst.MovementPlane.ToString())
                 {
                     mTarget_NavMeshAgent.enabled = true;
-                    mTarget_NavMeshAgent.speed = (mTargetWalkSpeed);
+                    mTarget_NavMeshAgent.speed = mTargetWalkSpeed;
                     mTarget_NavMeshAgent.SetDestination(hit.point);
                     mTarget_Animator.SetTrigger(mWalkTriggerName);
 
@@ -142,22 +142,20 @@ namespace Alnelio.ColouringBook.Action
                 {
                     // The destination is kept at the bird's starting height, so the landing Y
                     // never follows the tapped surface.
-                    var normalizedPosition = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
-                    hit.point = normalizedPosition;
+                    hit.point = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
 
                     mTarget_NavMeshAgent.enabled = false;
                     mTarget_Animator.SetTrigger(mFlyTriggerName);
 
                     var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
-                    var tweenTime = distance / (mTargetFlyTweenSpeed);
+                    var tweenTime = distance / mTargetFlyTweenSpeed;
 
                     // The peak is the horizontal midpoint, with Y replaced by the clamped
                     // distance. For example, distance 6 gives a peak at Y 6 and a 2 s climb;
                     // distance 20 gives Y 12.
                     var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform
                         .position);
-                    var x = distance;
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(x, mMinFlyHeight, mMaxFlyHeight),
+                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight),
                         raisedHeight.z);
                     // Face the landing point before moving. If the tap lands on the bird's current
                     // position, the direction is a zero vector.
@@ -203,7 +201,7 @@ namespace Alnelio.ColouringBook.Action
                     if (Physics.Raycast(ray, out var hit, 100.0f))
                     {
                         mTarget_NavMeshAgent.enabled = true;
-                        mTarget_NavMeshAgent.speed = (mTargetWalkSpeed);
+                        mTarget_NavMeshAgent.speed = mTargetWalkSpeed;
                         mTarget_NavMeshAgent.SetDestination(hit.point);
                         mTarget_Animator.SetTrigger(mWalkTriggerName);
 
@@ -230,18 +228,16 @@ namespace Alnelio.ColouringBook.Action
                     var ray = Camera.main.ScreenPointToRay(position);
                     if (Physics.Raycast(ray, out var hit, 100.0f))
                     {
-                        var normalizedPosition = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
-                        hit.point = normalizedPosition;
+                        hit.point = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
 
                         mTarget_NavMeshAgent.enabled = false;
                         mTarget_Animator.SetTrigger(mFlyTriggerName);
 
                         var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
-                        var tweenTime = distance / (mTargetFlyTweenSpeed);
+                        var tweenTime = distance / mTargetFlyTweenSpeed;
 
                         var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
-                        var x = distance;
-                        raisedHeight.Set(raisedHeight.x, Mathf.Clamp(x, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                        raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
                         mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                         mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
 

@@ -93,7 +93,7 @@ namespace Alnelio.ColouringBook.Action
                 if (hit.collider.gameObject.tag == GameStrConst.MovementPlane.ToString())
                 {
                     mTarget_NavMeshAgent.enabled = true;
-                    mTarget_NavMeshAgent.speed = (mTargetWalkSpeed);
+                    mTarget_NavMeshAgent.speed = mTargetWalkSpeed;
                     mTarget_NavMeshAgent.SetDestination(hit.point);
                     mTarget_Animator.SetTrigger(mWalkTriggerName);
 
@@ -127,20 +127,18 @@ namespace Alnelio.ColouringBook.Action
                 if (hit.collider.gameObject.tag == GameStrConst.MovementPlane.ToString())
                 {
                     // Landing stays at the starting height.
-                    var normalizedPosition = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
-                    hit.point = normalizedPosition;
+                    hit.point = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
 
                     mTarget_NavMeshAgent.enabled = false;
                     mTarget_Animator.SetTrigger(mFlyTriggerName);
 
                     var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
-                    var tweenTime = distance / (mTargetFlyTweenSpeed);
+                    var tweenTime = distance / mTargetFlyTweenSpeed;
 
                     var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
                     // In this untracked path the peak is distance/2.5. For example, distance 10
                     // peaks at Y 4, whereas the tracked path peaks at Y 8.
-                    var x = distance/2.5f;
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(x, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance/2.5f, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
 
@@ -176,7 +174,7 @@ namespace Alnelio.ColouringBook.Action
                     if (Physics.Raycast(ray, out var hit, 100.0f))
                     {
                         mTarget_NavMeshAgent.enabled = true;
-                        mTarget_NavMeshAgent.speed = (mTargetWalkSpeed);
+                        mTarget_NavMeshAgent.speed = mTargetWalkSpeed;
                         mTarget_NavMeshAgent.SetDestination(hit.point);
                         mTarget_Animator.SetTrigger(mWalkTriggerName);
 
@@ -203,20 +201,18 @@ namespace Alnelio.ColouringBook.Action
                     var ray = Camera.main.ScreenPointToRay(position);
                     if (Physics.Raycast(ray, out var hit, 100.0f))
                     {
-                        var normalizedPosition = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
-                        hit.point = normalizedPosition;
+                        hit.point = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
 
                         mTarget_NavMeshAgent.enabled = false;
                         mTarget_Animator.SetTrigger(mFlyTriggerName);
 
                         var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
-                        var tweenTime = distance / (mTargetFlyTweenSpeed);
+                        var tweenTime = distance / mTargetFlyTweenSpeed;
 
                         var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
                         // The tracked path uses the full distance as the peak, clamped to between
                         // 1 and 8.
-                        var x = distance;
-                        raisedHeight.Set(raisedHeight.x, Mathf.Clamp(x, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                        raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
                         mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
                         mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
 
