@@ -68,9 +68,7 @@ namespace Alnelio.ColouringBook.Action {
             if (Physics.Raycast (ray, out hit)) {
                 if (hit.collider.gameObject.tag == GameStrConst.MovementPlane.ToString ()) {
                     mTarget_NavMeshAgent.enabled = true;
-                    // The walk speed is set with a literal 2 that equals mTargetWalkSpeed. Keep
-                    // the two in step if the speed changes.
-                    mTarget_NavMeshAgent.speed = 2f;
+                    mTarget_NavMeshAgent.speed = mTargetWalkSpeed;
                     mTarget_NavMeshAgent.SetDestination (hit.point);
                     mTarget_Animator.SetTrigger (mWalkTriggerName);
                     StartCoroutine (GetNavMeshAgentUpdate ());
@@ -164,7 +162,7 @@ namespace Alnelio.ColouringBook.Action {
                 // The visible-target path accepts any collider within 100 units.
                 if (Physics.Raycast (ray, out hit, 100f)) {
                     mTarget_NavMeshAgent.enabled = true;
-                    mTarget_NavMeshAgent.speed = 2f;
+                    mTarget_NavMeshAgent.speed = mTargetWalkSpeed;
                     mTarget_NavMeshAgent.SetDestination (hit.point);
                     mTarget_Animator.SetTrigger (mWalkTriggerName);
                     StartCoroutine (GetNavMeshAgentUpdate ());

@@ -69,9 +69,7 @@ namespace Alnelio.ColouringBook.Action {
             if (Physics.Raycast (ray, out hit)) {
                 if (hit.collider.gameObject.tag == GameStrConst.MovementPlane.ToString ()) {
                     mTarget_NavMeshAgent.enabled = true;
-                    // The literal 3 equals mTargetWalkSpeed. Keep the two in step if the speed
-                    // changes.
-                    mTarget_NavMeshAgent.speed = 3f;
+                    mTarget_NavMeshAgent.speed = mTargetWalkSpeed;
                     mTarget_NavMeshAgent.SetDestination (hit.point);
                     mTarget_Animator.SetTrigger (mWalkTriggerName);
                     StartCoroutine (GetNavMeshAgentUpdate ());
@@ -108,7 +106,7 @@ namespace Alnelio.ColouringBook.Action {
                 // camera.
                 if (Physics.Raycast (ray, out hit, 100f)) {
                     mTarget_NavMeshAgent.enabled = true;
-                    mTarget_NavMeshAgent.speed = 3f;
+                    mTarget_NavMeshAgent.speed = mTargetWalkSpeed;
                     mTarget_NavMeshAgent.SetDestination (hit.point);
                     mTarget_Animator.SetTrigger (mWalkTriggerName);
                     StartCoroutine (GetNavMeshAgentUpdate ());
