@@ -55,9 +55,9 @@ namespace Alnelio.ColouringBook.Action
             // each transport; a list that is not empty is never topped up.
             if (transports.Count == 0)
             {
-                string[] pathNames = Enum.GetNames(typeof(TransportsNames));
+                string[] transportNames = Enum.GetNames(typeof(TransportsNames));
 
-                foreach (var transportName in pathNames)
+                foreach (var transportName in transportNames)
                 {
                     transports.Add(new TransportNameGameObjectPair() { name = transportName });
                 }
@@ -73,9 +73,9 @@ namespace Alnelio.ColouringBook.Action
             // Runs on Unity's serialization thread, so only plain data is touched here.
             mTransportsDictionary.Clear();
 
-            string[] pathNames = Enum.GetNames(typeof(TransportsNames));
+            string[] transportNames = Enum.GetNames(typeof(TransportsNames));
 
-            foreach (var transportName in pathNames)
+            foreach (var transportName in transportNames)
             {
                 TransportNameGameObjectPair pair = transports.Find(
                     delegate (TransportNameGameObjectPair transport)
