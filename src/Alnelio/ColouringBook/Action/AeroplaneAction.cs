@@ -105,10 +105,10 @@ namespace Alnelio.ColouringBook.Action
 
                     // The peak is the horizontal midpoint at Y = clamp(distance, 1, 10). For
                     // example, distance 9 gives Y 9.
-                    var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                    var peakPosition = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
+                    peakPosition.Set(peakPosition.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
+                    mTarget_GO.MoveTo(peakPosition, tweenTime / 2, 0.0f);
 
                     var delay = tweenTime / 2;
                     // The descent waits the climb time, half the flight.
@@ -154,10 +154,10 @@ namespace Alnelio.ColouringBook.Action
                     var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
                     var tweenTime = distance / mTargetFlyTweenSpeed;
 
-                    var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                    var peakPosition = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
+                    peakPosition.Set(peakPosition.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
+                    mTarget_GO.MoveTo(peakPosition, tweenTime / 2, 0.0f);
 
                     var delay = tweenTime / 2;
                     StartCoroutine(TargetDescendTween(hit.point, tweenTime / 2 , delay, distance));

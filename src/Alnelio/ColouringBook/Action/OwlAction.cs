@@ -106,14 +106,14 @@ namespace Alnelio.ColouringBook.Action {
                     float distance = Vector3.Distance (hit.point, mTarget_GO.transform.position);
                     float flyTime = distance / mTargetFlyTweenSpeed;
 
-                    Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
+                    Vector3 peakPosition = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
                     // The apex sits over the midpoint and its y is absolute, not relative to the
                     // start. For example, a 6-unit flight gives flyTime 4, and the rise to y = 6
                     // takes 2s.
-                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    peakPosition.Set (peakPosition.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
+                    mTarget_GO.MoveTo (peakPosition, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
                     // The descent waits the climb time. For distance 6 that is 2s, after which a
@@ -179,11 +179,11 @@ namespace Alnelio.ColouringBook.Action {
                     float distance = Vector3.Distance (hit.point, mTarget_GO.transform.position);
                     float flyTime = distance / mTargetFlyTweenSpeed;
 
-                    Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
-                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    Vector3 peakPosition = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
+                    peakPosition.Set (peakPosition.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
+                    mTarget_GO.MoveTo (peakPosition, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
                     StartCoroutine (TargetDescendTween (hit.point, flyTime / 2f, delay, distance));

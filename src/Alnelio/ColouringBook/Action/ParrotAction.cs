@@ -103,13 +103,13 @@ namespace Alnelio.ColouringBook.Action {
                     float distance = Vector3.Distance (hit.point, mTarget_GO.transform.position);
                     float flyTime = distance / mTargetFlyTweenSpeed;
 
-                    Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
+                    Vector3 peakPosition = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
                     // The apex is at the midpoint with an absolute y. For a 3-unit flight, flyTime
                     // is 2 and the bird rises to y = 3 in 1s.
-                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    peakPosition.Set (peakPosition.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
+                    mTarget_GO.MoveTo (peakPosition, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
                     // The descent starts after (delay*5)/distance seconds. For distance 3 and
@@ -175,11 +175,11 @@ namespace Alnelio.ColouringBook.Action {
                     float distance = Vector3.Distance (hit.point, mTarget_GO.transform.position);
                     float flyTime = distance / mTargetFlyTweenSpeed;
 
-                    Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
-                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    Vector3 peakPosition = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
+                    peakPosition.Set (peakPosition.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
+                    mTarget_GO.MoveTo (peakPosition, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
                     StartCoroutine (TargetDescendTween (hit.point, flyTime / 2f, delay, distance));

@@ -122,12 +122,12 @@ namespace Alnelio.ColouringBook.Action {
                     float distance = Vector3.Distance (hit.point, mTarget_GO.transform.position);
                     float flyTime = distance / mTargetFlyTweenSpeed;
 
-                    Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
+                    Vector3 peakPosition = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
                     // The apex y is the distance clamped to 1..12, placed over the midpoint.
-                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    peakPosition.Set (peakPosition.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
+                    mTarget_GO.MoveTo (peakPosition, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
                     // The descent starts when the climb ends.
@@ -190,11 +190,11 @@ namespace Alnelio.ColouringBook.Action {
                     float distance = Vector3.Distance (hit.point, mTarget_GO.transform.position);
                     float flyTime = distance / mTargetFlyTweenSpeed;
 
-                    Vector3 destination = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
-                    destination.Set (destination.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), destination.z);
+                    Vector3 peakPosition = mTarget_GO.transform.position + (0.5f * (hit.point - mTarget_GO.transform.position));
+                    peakPosition.Set (peakPosition.x, Mathf.Clamp (distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
 
                     mTarget_GO.transform.rotation = Quaternion.LookRotation (Vector3.Normalize (hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo (destination, flyTime / 2f, 0f);
+                    mTarget_GO.MoveTo (peakPosition, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
                     // The same descent as the secondary fly path.

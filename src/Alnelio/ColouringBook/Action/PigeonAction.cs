@@ -153,16 +153,16 @@ namespace Alnelio.ColouringBook.Action
                     // The peak is the horizontal midpoint, with Y replaced by the clamped
                     // distance. For example, distance 6 gives a peak at Y 6 and a 2 s climb;
                     // distance 20 gives Y 12.
-                    var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform
+                    var peakPosition = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform
                         .position);
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight),
-                        raisedHeight.z);
+                    peakPosition.Set(peakPosition.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight),
+                        peakPosition.z);
                     // Face the landing point before moving. If the tap lands on the bird's current
                     // position, the direction is a zero vector.
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(
                         Vector3.Normalize(hit.point - mTarget_GO.transform.position),
                         Vector3.up);
-                    mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
+                    mTarget_GO.MoveTo(peakPosition, tweenTime / 2, 0.0f);
 
                     var delay = tweenTime / 2;
                     // The descent waits the climb time, so for distance 6 it starts after the 2 s
@@ -236,10 +236,10 @@ namespace Alnelio.ColouringBook.Action
                         var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
                         var tweenTime = distance / mTargetFlyTweenSpeed;
 
-                        var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
-                        raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                        var peakPosition = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
+                        peakPosition.Set(peakPosition.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
                         mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
-                        mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
+                        mTarget_GO.MoveTo(peakPosition, tweenTime / 2, 0.0f);
 
                         var delay = tweenTime / 2;
                         StartCoroutine(TargetDescendTween(hit.point, tweenTime / 2 , delay, distance));

@@ -135,12 +135,12 @@ namespace Alnelio.ColouringBook.Action
                     var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
                     var tweenTime = distance / mTargetFlyTweenSpeed;
 
-                    var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
+                    var peakPosition = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
                     // In this untracked path the peak is distance/2.5. For example, distance 10
                     // peaks at Y 4, whereas the tracked path peaks at Y 8.
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance/2.5f, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                    peakPosition.Set(peakPosition.x, Mathf.Clamp(distance/2.5f, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
+                    mTarget_GO.MoveTo(peakPosition, tweenTime / 2, 0.0f);
 
                     var delay = tweenTime / 2;
                     // The descent waits the climb time, half the flight.
@@ -209,12 +209,12 @@ namespace Alnelio.ColouringBook.Action
                         var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
                         var tweenTime = distance / mTargetFlyTweenSpeed;
 
-                        var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
+                        var peakPosition = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
                         // The tracked path uses the full distance as the peak, clamped to between
                         // 1 and 8.
-                        raisedHeight.Set(raisedHeight.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                        peakPosition.Set(peakPosition.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
                         mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
-                        mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
+                        mTarget_GO.MoveTo(peakPosition, tweenTime / 2, 0.0f);
 
                         var delay = tweenTime / 2;
                         StartCoroutine(TargetDescendTween(hit.point, tweenTime / 2 , delay, distance));
