@@ -72,7 +72,7 @@ namespace Alnelio.ColouringBook.Action
             Reset();
         }
 
-        private void SecondaryRun(Vector3 position)
+        private void SecondaryFly(Vector3 position)
         {
             var puzzleScanManager = Manager<ScanManager>.Instance as PuzzleScanManager;
             var colorScanManager = Manager<ScanManager>.Instance as ColorScanManager;
@@ -138,7 +138,7 @@ namespace Alnelio.ColouringBook.Action
             if(mFlying) return;
             if (!m_scanManager.IsTargetVisible)
             {
-                SecondaryRun(position);
+                SecondaryFly(position);
             }
             else
             {

@@ -63,7 +63,7 @@ namespace Alnelio.ColouringBook.Action
         /// Out-of-view fallback: casts from the secondary camera and only flies to hits tagged
         /// MovementPlane.
         /// </summary>
-        void SecondaryRun(Vector3 position)
+        void SecondaryFly(Vector3 position)
         {
             PuzzleScanManager puzzlescanmanager = Manager<ScanManager>.Instance as PuzzleScanManager;
             ColorScanManager colorscanmanager = Manager<ScanManager>.Instance as ColorScanManager;
@@ -124,14 +124,14 @@ namespace Alnelio.ColouringBook.Action
 
             if (!m_scanManager.IsTargetVisible)
             {
-                SecondaryRun(position);
+                SecondaryFly(position);
                 return;
             }
 
             RaycastHit rayHit;
             Ray ray = Camera.main.ScreenPointToRay(position);
 
-            // Any collider within 100 units is accepted here, unlike SecondaryRun.
+            // Any collider within 100 units is accepted here, unlike SecondaryFly.
             if (Physics.Raycast(ray, out rayHit, 100))
             {
                 mFlying = true;
