@@ -233,8 +233,7 @@ namespace Alnelio.ColouringBook.Action
         /// </summary>
         protected void PutCubeAtPosition(Vector3 position)
         {
-            string cubePath = "Cube";
-            GameObject cube = Instantiate(Resources.Load(cubePath)) as GameObject;
+            GameObject cube = Instantiate(Resources.Load("Cube")) as GameObject;
             cube.transform.position = position;
         }
     }
