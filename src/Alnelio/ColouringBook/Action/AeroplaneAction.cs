@@ -72,7 +72,7 @@ namespace Alnelio.ColouringBook.Action
             Reset();
         }
 
-        private void SecondaryRun(Vector3 position)
+        private void SecondaryFly(Vector3 position)
         {
             var puzzleScanManager = Manager<ScanManager>.Instance as PuzzleScanManager;
             var colorScanManager = Manager<ScanManager>.Instance as ColorScanManager;
@@ -96,21 +96,19 @@ namespace Alnelio.ColouringBook.Action
                     // Set before the tween so that UI_Fly ignores further taps until the descent
                     // begins.
                     mFlying = true;
-                    var normalizedPosition = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
-                    hit.point = normalizedPosition;
+                    hit.point = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
 
                     mTarget_NavMeshAgent.enabled = false;
 
                     var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
-                    var tweenTime = distance / (mTargetFlyTweenSpeed);
+                    var tweenTime = distance / mTargetFlyTweenSpeed;
 
                     // The peak is the horizontal midpoint at Y = clamp(distance, 1, 10). For
                     // example, distance 9 gives Y 9.
-                    var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
-                    var x = distance;
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(x, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                    var peakPosition = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
+                    peakPosition.Set(peakPosition.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
+                    mTarget_GO.MoveTo(peakPosition, tweenTime / 2, 0.0f);
 
                     var delay = tweenTime / 2;
                     // The descent waits the climb time, half the flight.
@@ -137,10 +135,10 @@ namespace Alnelio.ColouringBook.Action
         protected override void UI_Fly(Vector3 position)
         {
             // Only one flight at a time; mFlying is cleared in TargetDescendTween.
-            if(mFlying == true) return;
+            if(mFlying) return;
             if (!m_scanManager.IsTargetVisible)
             {
-                SecondaryRun(position);
+                SecondaryFly(position);
             }
             else
             {
@@ -149,19 +147,17 @@ namespace Alnelio.ColouringBook.Action
                 if (Physics.Raycast(ray, out var hit, 100.0f))
                 {
                     mFlying = true;
-                    var normalizedPosition = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
-                    hit.point = normalizedPosition;
+                    hit.point = new Vector3(hit.point.x, mTarget_InitPosition.y, hit.point.z);
 
                     mTarget_NavMeshAgent.enabled = false;
 
                     var distance = Vector3.Distance(hit.point, mTarget_GO.transform.position);
-                    var tweenTime = distance / (mTargetFlyTweenSpeed);
+                    var tweenTime = distance / mTargetFlyTweenSpeed;
 
-                    var raisedHeight = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
-                    var x = distance;
-                    raisedHeight.Set(raisedHeight.x, Mathf.Clamp(x, mMinFlyHeight, mMaxFlyHeight), raisedHeight.z);
+                    var peakPosition = mTarget_GO.transform.position + 0.5f * (hit.point - mTarget_GO.transform.position);
+                    peakPosition.Set(peakPosition.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), peakPosition.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(hit.point - mTarget_GO.transform.position), Vector3.up);
-                    mTarget_GO.MoveTo(raisedHeight, tweenTime / 2, 0.0f);
+                    mTarget_GO.MoveTo(peakPosition, tweenTime / 2, 0.0f);
 
                     var delay = tweenTime / 2;
                     StartCoroutine(TargetDescendTween(hit.point, tweenTime / 2 , delay, distance));
@@ -186,7 +182,7 @@ namespace Alnelio.ColouringBook.Action
         private IEnumerator TargetDescendTween(Vector3 destination, float time, float delay, float distance)
         {
             yield return new  WaitForSeconds(delay);
-            mTarget_GO.MoveTo(destination, time, 0.0f, EaseType.Linear);
+            mTarget_GO.MoveTo(destination, time, 0.0f, iTween.EaseType.linear);
             // Cleared as soon as the descent starts, not when it ends, so a new tap is accepted
             // during the descent.
             mFlying = false;

@@ -63,7 +63,7 @@ namespace Alnelio.ColouringBook.Action
         /// Out-of-view fallback: casts from the secondary camera and only flies to hits tagged
         /// MovementPlane.
         /// </summary>
-        void SecondaryRun(Vector3 position)
+        void SecondaryFly(Vector3 position)
         {
             PuzzleScanManager puzzlescanmanager = Manager<ScanManager>.Instance as PuzzleScanManager;
             ColorScanManager colorscanmanager = Manager<ScanManager>.Instance as ColorScanManager;
@@ -88,16 +88,14 @@ namespace Alnelio.ColouringBook.Action
                     mFlying = true;
                     // The landing point keeps the starting height, so the flight always ends at
                     // the original altitude.
-                    Vector3 modifiedTargetPosition = new Vector3(rayHit.point.x, mTarget_InitPosition.y, rayHit.point.z);
-                    rayHit.point = modifiedTargetPosition;
+                    rayHit.point = new Vector3(rayHit.point.x, mTarget_InitPosition.y, rayHit.point.z);
                     mTarget_NavMeshAgent.enabled = false;
                     float distanceToTravel = Vector3.Distance(rayHit.point, mTarget_GO.transform.position);
                     float timeToTravel = distanceToTravel / mTargetFlyTweenSpeed;
                     Vector3 intermediatePos = mTarget_GO.transform.position + (0.5f * (rayHit.point - mTarget_GO.transform.position));
-                    float distance = distanceToTravel;
                     // Peak height equals the trip length, clamped to 1..10: a 4-unit trip peaks at
                     // y 4, a 0.5-unit trip at 1, a 30-unit trip at 10.
-                    intermediatePos.Set(intermediatePos.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), intermediatePos.z);
+                    intermediatePos.Set(intermediatePos.x, Mathf.Clamp(distanceToTravel, mMinFlyHeight, mMaxFlyHeight), intermediatePos.z);
                     mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(rayHit.point - mTarget_GO.transform.position), Vector3.up);
                     mTarget_GO.MoveTo(intermediatePos, timeToTravel / 2f, 0);
                     float timeInterval = timeToTravel / 2f;
@@ -126,26 +124,24 @@ namespace Alnelio.ColouringBook.Action
 
             if (!m_scanManager.IsTargetVisible)
             {
-                SecondaryRun(position);
+                SecondaryFly(position);
                 return;
             }
 
             RaycastHit rayHit;
             Ray ray = Camera.main.ScreenPointToRay(position);
 
-            // Any collider within 100 units is accepted here, unlike SecondaryRun.
+            // Any collider within 100 units is accepted here, unlike SecondaryFly.
             if (Physics.Raycast(ray, out rayHit, 100))
             {
                 mFlying = true;
-                Vector3 modifiedTargetPosition = new Vector3(rayHit.point.x, mTarget_InitPosition.y, rayHit.point.z);
-                rayHit.point = modifiedTargetPosition;
+                rayHit.point = new Vector3(rayHit.point.x, mTarget_InitPosition.y, rayHit.point.z);
                 mTarget_NavMeshAgent.enabled = false;
                 float distanceToTravel = Vector3.Distance(rayHit.point, mTarget_GO.transform.position);
                 // At 1.5 units per second, a 6-unit trip takes 4 s: 2 s up and 2 s down.
                 float timeToTravel = distanceToTravel / mTargetFlyTweenSpeed;
                 Vector3 intermediatePos = mTarget_GO.transform.position + (0.5f * (rayHit.point - mTarget_GO.transform.position));
-                float distance = distanceToTravel;
-                intermediatePos.Set(intermediatePos.x, Mathf.Clamp(distance, mMinFlyHeight, mMaxFlyHeight), intermediatePos.z);
+                intermediatePos.Set(intermediatePos.x, Mathf.Clamp(distanceToTravel, mMinFlyHeight, mMaxFlyHeight), intermediatePos.z);
                 // The body turns to face the destination before it moves.
                 mTarget_GO.transform.rotation = Quaternion.LookRotation(Vector3.Normalize(rayHit.point - mTarget_GO.transform.position), Vector3.up);
                 mTarget_GO.MoveTo(intermediatePos, timeToTravel / 2f, 0);
@@ -176,7 +172,7 @@ namespace Alnelio.ColouringBook.Action
             // Waits the climb time, so the descent begins when the climb ends.
             yield return new WaitForSeconds(delay);
 
-            mTarget_GO.MoveTo(destination, time, 0f, EaseType.InOutSine);
+            mTarget_GO.MoveTo(destination, time, 0f, iTween.EaseType.easeInOutSine);
             // The flag is cleared when the descent starts, not when it ends, so a new tap can
             // begin mid-descent.
             mFlying = false;
