@@ -38,7 +38,7 @@ public class FreeSheetSceneManager : ScanManager, ITrackableEventHandler
 
         // Needs AR_Camera to already hold a BackgroundPlaneBehaviour child; without one this
         // throws and init stops here.
-        this.BackgroundPlane = ((Component)this.AR_Camera.GetComponentInChildren<BackgroundPlaneBehaviour>()).gameObject;
+        this.BackgroundPlane = this.AR_Camera.GetComponentInChildren<BackgroundPlaneBehaviour>().gameObject;
 
         // Must run after BackgroundPlane is found, since the region capture is given that plane
         // and recalculates its size from it.
@@ -139,7 +139,7 @@ public class FreeSheetSceneManager : ScanManager, ITrackableEventHandler
 
     private void disableSecondaryCam()
     {
-        this.Secondary_Camera.SetActive(false); ;
+        this.Secondary_Camera.SetActive(false);
         this.AR_Camera.GetComponentInChildren<Camera>().cullingMask = LayerMask.NameToLayer("Everything");
     }
 
