@@ -63,9 +63,9 @@ public class SecondaryCameraBehaviour : MonoBehaviour
                 // Direction uses only x, but the turn size uses the full drag length. For example,
                 // a (3, 4) pixel move gives 5 × 0.2 = 1 degree.
                 float swipeMagn = (m_currentPos - m_startPos).magnitude;
-                float rots = m_rotSpeed * swipeMagn;
+                float angle = m_rotSpeed * swipeMagn;
 
-                MoveCamera(dir, rots);
+                MoveCamera(dir, angle);
                 
                 // Resetting the start each frame makes every turn follow the latest frame's drag,
                 // not the total distance since touch-down.
@@ -74,18 +74,18 @@ public class SecondaryCameraBehaviour : MonoBehaviour
         }
     }
 
-    private void MoveCamera(SwipeDirection dir, float speed)
+    private void MoveCamera(SwipeDirection dir, float angle)
     {
 
         if (dir == SwipeDirection.None) return;
         
         if (dir == SwipeDirection.Left)
         {
-            transform.Rotate(Vector3.down, speed);
+            transform.Rotate(Vector3.down, angle);
         }
         else
         {
-            transform.Rotate(Vector3.up, speed);
+            transform.Rotate(Vector3.up, angle);
         }
 
     }
@@ -95,14 +95,14 @@ public class SecondaryCameraBehaviour : MonoBehaviour
         SwipeDirection dir = SwipeDirection.None;
         Vector2 swipeVector = m_currentPos - m_startPos;
 
-        float temX = swipeVector.x;
+        float swipeX = swipeVector.x;
 
         // Any nonzero horizontal change picks a side; zero x gives None, so there is no turn.
-        if(temX > 0)
+        if(swipeX > 0)
         {
             dir = SwipeDirection.Right;
         }
-        else if(temX < 0)
+        else if(swipeX < 0)
         {
             dir = SwipeDirection.Left;
         }
