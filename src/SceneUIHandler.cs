@@ -718,20 +718,20 @@ public class ScrollToElement : MonoBehaviour
     void LerpScroll()
     {
 
-        float total = mainHolderScrollRect.horizontalNormalizedPosition;
+        float position = mainHolderScrollRect.horizontalNormalizedPosition;
 
         // Each frame moves 95% of the way to the target. From 0 toward 1 that gives 0.95, then
         // 0.9975, and so on, until the two values are approximately equal and lerping stops.
-        float current = Mathf.Lerp(total, lerpTo, .95f);
+        float nextPosition = Mathf.Lerp(position, lerpTo, .95f);
 
 
-        if (Mathf.Approximately(total, current))
+        if (Mathf.Approximately(position, nextPosition))
         {
             lerp = false;
         }
         else
         {
-            mainHolderScrollRect.horizontalNormalizedPosition = current;
+            mainHolderScrollRect.horizontalNormalizedPosition = nextPosition;
         }
     }
 
