@@ -11,7 +11,7 @@ public class LoadOnVisible : MonoBehaviour {
     Dictionary<string, AssetBundleRequest> objDictABR = new Dictionary<String, AssetBundleRequest>();
 
     bool isTesting;
-    List<GameObject> cardtags;
+    List<GameObject> cardContents;
 
 
     public static LoadOnVisible instance;
@@ -102,11 +102,11 @@ public class LoadOnVisible : MonoBehaviour {
         // Collects the content child of every card in the scene; this must run after
         // ARCardManager.Start has hidden them.
         ARCardManager[] targets = FindObjectsOfType<ARCardManager>();
-        cardtags = new List<GameObject>();
+        cardContents = new List<GameObject>();
         foreach(ARCardManager target in targets)
         {
             Transform child = target.transform.GetChild(0);
-            cardtags.Add(child.gameObject);
+            cardContents.Add(child.gameObject);
 
         }
 	}
