@@ -17,7 +17,7 @@ public class PanelManager : MonoBehaviour
 
     int myMatches;
 
-    List<int> c = new List<int>();
+    List<int> pickedCards = new List<int>();
 
     /// <summary>
     /// Method called first
@@ -82,12 +82,12 @@ public class PanelManager : MonoBehaviour
         {
             if (cards[i].GetComponent<CardBehaviour>().state == 2)
             {
-                c.Add(i);
+                pickedCards.Add(i);
             }
-            if (c.Count == 2)
+            if (pickedCards.Count == 2)
             {
-                CardComparison(c);
-                c.Clear();
+                CardComparison(pickedCards);
+                pickedCards.Clear();
             }
         }
     }
@@ -95,7 +95,7 @@ public class PanelManager : MonoBehaviour
     /// <summary>
     /// Compare two selected cards
     /// </summary>
-    public void CardComparison(List<int> c)
+    public void CardComparison(List<int> pickedCards)
     {
         // Delay runs up to its first yield right away, so it reads both indexes before CheckCards
         // clears the list.
@@ -141,12 +141,12 @@ public class PanelManager : MonoBehaviour
     {
         // State written back to both picks: 3 keeps a matched pair open, 1 returns a miss to its
         // start state.
-        int x = 1;
+        int newState = 1;
         CardBehaviour.DO_NOT = true;
 
-        if (cards[c[0]].GetComponent<CardBehaviour>().cardValue == cards[c[1]].GetComponent<CardBehaviour>().cardValue)
+        if (cards[pickedCards[0]].GetComponent<CardBehaviour>().cardValue == cards[pickedCards[1]].GetComponent<CardBehaviour>().cardValue)
         {
-            x = 3;
+            newState = 3;
             matches--;
 
         
@@ -163,10 +163,10 @@ public class PanelManager : MonoBehaviour
                 ResetCards();
             }
         }
-        for (int i = 0; i < c.Count; i++)
+        for (int i = 0; i < pickedCards.Count; i++)
         {
-            cards[c[i]].GetComponent<CardBehaviour>().state = x;
-            cards[c[i]].GetComponent<CardBehaviour>().FalseCheck();
+            cards[pickedCards[i]].GetComponent<CardBehaviour>().state = newState;
+            cards[pickedCards[i]].GetComponent<CardBehaviour>().FalseCheck();
         }
     }
     void ChangeLevel()
