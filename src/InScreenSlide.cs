@@ -34,14 +34,14 @@ public class InScreenSlide : MonoBehaviour
         {
             // Clamping to 0–Length−1 keeps ToByte from overflowing and the index on a screen.
             // Decrementing from 0 wraps the byte to 255 and clamps to the last screen.
-            var temp = System.Convert.ToByte(Mathf.Clamp(value, 0, m_screens.Length - 1));
-            if (presentScreen > temp)
+            var newScreen = System.Convert.ToByte(Mathf.Clamp(value, 0, m_screens.Length - 1));
+            if (presentScreen > newScreen)
             {
-                ShowScreen(temp, false);
+                ShowScreen(newScreen, false);
             }
-            else if (presentScreen < temp)
+            else if (presentScreen < newScreen)
             {
-                ShowScreen(temp, true);
+                ShowScreen(newScreen, true);
             }
             else
             {
@@ -51,7 +51,7 @@ public class InScreenSlide : MonoBehaviour
             }
             // presentScreen is updated only after ShowScreen, because ShowScreen reads the old
             // value to find the outgoing screen.
-            presentScreen = temp;
+            presentScreen = newScreen;
             Setbuttons();
         }
     }

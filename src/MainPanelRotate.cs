@@ -97,16 +97,16 @@ public class MainPanelRotate : MonoBehaviour
         SwipeDirection dir = SwipeDirection.None;
         Vector2 swipeVector = m_currentPos - m_startPos;
 
-        float temX = swipeVector.x;
+        float deltaX = swipeVector.x;
 
         
         // A horizontal change of 2 pixels or less gives None. The start still resets, so a drag
         // slower than that per frame never turns the circle.
-        if (temX > 2)
+        if (deltaX > 2)
         {
             dir = SwipeDirection.Right;
         }
-        else if (temX < -2)
+        else if (deltaX < -2)
         {
             dir = SwipeDirection.Left;
         }

@@ -22,8 +22,8 @@ public class PlayScreenManager : MonoBehaviour
         {
             // Each button's lowercase name must exactly match an AssetBundleName value, or
             // Enum.Parse throws.
-            var temp = (AssetBundleName)System.Enum.Parse(typeof(AssetBundleName), item.name.ToLower());
-            if (AssetBundleManager.IsABDownloaded(temp))
+            var bundleName = (AssetBundleName)System.Enum.Parse(typeof(AssetBundleName), item.name.ToLower());
+            if (AssetBundleManager.IsABDownloaded(bundleName))
             {
                 item.GetComponent<Button>().interactable = true;
                 // Every button needs children named Bar and InfoTxt, or Find returns null and the
