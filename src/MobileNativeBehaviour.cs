@@ -13,8 +13,8 @@ public class MobileNativeBehaviour : MonoBehaviour {
                 _instance = GameObject.FindObjectOfType<MobileNativeBehaviour>();
                 if (_instance == null)
                 {
-                    GameObject gameObject1 = new GameObject(typeof(MobileNative).Name);
-                    _instance = gameObject1.AddComponent<MobileNativeBehaviour>();
+                    GameObject holder = new GameObject(typeof(MobileNative).Name);
+                    _instance = holder.AddComponent<MobileNativeBehaviour>();
                 }
             }
             return _instance;

@@ -55,12 +55,12 @@ namespace com.alnelio.edge
 			return null;
 		}
 
-		static GameObject[] FindChildrenWithName(string nam, GameObject obj){
+		static GameObject[] FindChildrenWithName(string childName, GameObject obj){
 			List<GameObject> objects = new List<GameObject>(GetAllChildren(obj));
 
 			List<GameObject> namedObjects = new List<GameObject>();
 			for (int i=0; i<objects.Count; i++){
-				if (objects[i].name == nam){
+				if (objects[i].name == childName){
 					namedObjects.Add(objects[i].gameObject);
 				}
 			}
