@@ -97,9 +97,7 @@ public class GameManager : Manager<GameManager>
 	{
 		// Saves the scene being left together with its open UI panels; uiHandler must be set or
 		// this throws.
-		SceneBox currentScene = new SceneBox(this.currentScene,uiHandler.GetPanelList());
-
-		SceneStack.Push(currentScene);
+		SceneStack.Push(new SceneBox(this.currentScene,uiHandler.GetPanelList()));
     }
 
     public void LoadDatabase(VuforiaDB db)
