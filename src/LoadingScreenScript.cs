@@ -42,17 +42,17 @@ public class LoadingScreenScript : MonoBehaviour
 			// The larger screen side is the divisor, so in either orientation the character's x
 			// maps to a tenth of the screen from 0 to about 10.
 			int width = Screen.width > Screen.height ? Screen.width : Screen.height;
-			int posPercent = (int)((characterRT.position / width).x * 10);
+			int posTenth = (int)((characterRT.position / width).x * 10);
 			// A droppable is created only while the character is in the first tenth and none
 			// exists, so one lap spawns at most one.
-			if(posPercent == 0 && m_droppableGO == null)
+			if(posTenth == 0 && m_droppableGO == null)
 			{
 				m_droppableGO = Instantiate(droppablePrefab);
 				m_droppableGO.transform.SetParent(droppableContainer.transform, false);
 			}	
 			// The flag stops the tween being restarted on every frame while the character stays in
 			// the sixth tenth.
-			if(posPercent == 5 && m_droppableGO != null && !m_didTweenStart)
+			if(posTenth == 5 && m_droppableGO != null && !m_didTweenStart)
 			{
 				m_didTweenStart = true;
 				var v_dropPosition = new Vector3(bowlRT.gameObject.transform.position.x, m_droppableGO.transform.position.y, m_droppableGO.transform.position.z);
