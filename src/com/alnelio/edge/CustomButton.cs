@@ -36,7 +36,7 @@ namespace com.alnelio.edge
                 return;
 
             // True between drag start and drag end, so releasing a drag is not treated as a click.
-            if (m_didPointerExit)
+            if (m_isDragging)
                 return;
 
             Press();
@@ -48,16 +48,16 @@ namespace com.alnelio.edge
         }
 
 
-        bool m_didPointerExit;
+        bool m_isDragging;
 
         void IBeginDragHandler.OnBeginDrag(PointerEventData eventData)
         {
-            m_didPointerExit = true;
+            m_isDragging = true;
         }
 
         void IEndDragHandler.OnEndDrag(PointerEventData eventData)
         {
-            m_didPointerExit = false;
+            m_isDragging = false;
         }
 
         /// <summary>
