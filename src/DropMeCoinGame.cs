@@ -34,19 +34,19 @@ public class DropMeCoinGame : MonoBehaviour, IDropHandler, IPointerEnterHandler,
 
 	private List<string> selectedCoins = new List<string>();
 
-	Sprite temp;
+	Sprite emptySlotSprite;
 
 	public RandomCoinGenerator randomGen;
 
-	int i;
+	int droppedCount;
 
 	// Use this for initialization
 	void Start()
 	{
 		// The first slot's starting sprite is kept so validate can put every slot back to the
 		// empty look.
-		temp = coin1.sprite;
-		i = 0;
+		emptySlotSprite = coin1.sprite;
+		droppedCount = 0;
 	}
 
 	// Update is called once per frame
@@ -56,9 +56,9 @@ public class DropMeCoinGame : MonoBehaviour, IDropHandler, IPointerEnterHandler,
 		if (randomGen.interactable == false)
 			return;
 		
-		// i counts coins dropped so far, so the next drop fills slot i+1. After six drops i is 6
-		// and there is no slot left, so a seventh drop is refused.
-		switch (i)
+		// droppedCount counts coins dropped so far, so the next drop fills slot droppedCount+1.
+		// After six drops it is 6 and there is no slot left, so a seventh drop is refused.
+		switch (droppedCount)
 		{
 			case 5:
 				receivingImage = coin6;
@@ -118,8 +118,9 @@ public class DropMeCoinGame : MonoBehaviour, IDropHandler, IPointerEnterHandler,
 
 			this.receivingImage.overrideSprite = dropSprite;
 
-			// i only advances on an accepted drop, so a drop with no sprite does not skip a slot.
-			i++;
+			// droppedCount only advances on an accepted drop, so a drop with no sprite does not skip
+			// a slot.
+			droppedCount++;
 		}
 	}
 
@@ -215,16 +216,16 @@ public class DropMeCoinGame : MonoBehaviour, IDropHandler, IPointerEnterHandler,
 
 		// Slots and the list are emptied before feedback starts, so a wrong answer begins again
 		// from the first slot.
-		i = 0;
+		droppedCount = 0;
 
 		selectedCoins.Clear ();
 
-		coin1.overrideSprite = temp;
-		coin2.overrideSprite = temp;
-		coin3.overrideSprite = temp;
-		coin4.overrideSprite = temp;
-		coin5.overrideSprite = temp;
-		coin6.overrideSprite = temp;
+		coin1.overrideSprite = emptySlotSprite;
+		coin2.overrideSprite = emptySlotSprite;
+		coin3.overrideSprite = emptySlotSprite;
+		coin4.overrideSprite = emptySlotSprite;
+		coin5.overrideSprite = emptySlotSprite;
+		coin6.overrideSprite = emptySlotSprite;
 
 		if (sum == RandomCoinGenerator.sum) 
 		{
