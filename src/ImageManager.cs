@@ -121,10 +121,10 @@ public class ImageManager : MonoBehaviour
         }
 
         CloseAllPanel();
-        ImageAssinger();
+        ImageAssigner();
         gameStart = true;
     }
-    void ImageAssinger()
+    void ImageAssigner()
     {
         //Reshuffling the image     
         for (int i = 0; i < _colorPics.Length; ++i)
@@ -175,16 +175,16 @@ public class ImageManager : MonoBehaviour
             gameOverPnl.SetActive(true);
         }
     }
-    public static T[] ReShuffle<T>(T[] _obj)
+    public static T[] ReShuffle<T>(T[] array)
     {
-        for (int t = 0; t < _obj.Length; t++)
+        for (int t = 0; t < array.Length; t++)
         {
-            T tmp = _obj[t];
-            int r = Random.Range(t, _obj.Length);
-            _obj[t] = _obj[r];
-            _obj[r] = tmp;
+            T tmp = array[t];
+            int r = Random.Range(t, array.Length);
+            array[t] = array[r];
+            array[r] = tmp;
         }
-        return _obj;
+        return array;
     }
     public void CheckAnswer()
     {
@@ -207,7 +207,7 @@ public class ImageManager : MonoBehaviour
                 else
                 {
                     // Falls back to slot 0 if the item is not among the buttons.
-                    int numb = 0;
+                    int buttonIndex = 0;
                     
                     //Again assigning it to pickupParent so that we can use the same click and drop method in each itration
                     itemProperties[i].gameObject.transform.SetParent(PickupParent.transform);
@@ -217,11 +217,11 @@ public class ImageManager : MonoBehaviour
                     {
                         if (button[j].gameObject == itemProperties[i].gameObject)
                         {
-                            numb = j;
+                            buttonIndex = j;
                             break;
                         }
                     }
-                    itemProperties[i].transform.localPosition = initialPosition[numb];
+                    itemProperties[i].transform.localPosition = initialPosition[buttonIndex];
                 }
             }
         }

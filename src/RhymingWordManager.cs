@@ -24,7 +24,7 @@ public class RhymingWordManager : MonoBehaviour
     /// index.
     /// </summary>
     public int[] pos;
-    int obj;
+    int firstPick;
     public GameObject playAgainPanel;
     public GameObject skipPanel;
     public AudioSource myAudioSource;
@@ -106,7 +106,7 @@ public class RhymingWordManager : MonoBehaviour
         }
         tempAns = null;
         // 4 is outside the slots 0 to 3 and means no first pick.
-        obj = 4;
+        firstPick = 4;
 
         QuestionGenerator();
 
@@ -145,18 +145,18 @@ public class RhymingWordManager : MonoBehaviour
         }
     }
 
-    public static T[] ReShuffle<T>(T[] _obj)
+    public static T[] ReShuffle<T>(T[] array)
     {
-        for (int i = 0; i < _obj.Length; i++)
+        for (int i = 0; i < array.Length; i++)
         {
-            T temp = _obj[i];
+            T temp = array[i];
 
-            int randomIndex = UnityEngine.Random.Range(i, _obj.Length);
+            int randomIndex = UnityEngine.Random.Range(i, array.Length);
 
-            _obj[i] = _obj[randomIndex];
-            _obj[randomIndex] = temp;
+            array[i] = array[randomIndex];
+            array[randomIndex] = temp;
         }
-        return _obj;
+        return array;
     }
 
     public void CheckAnswer(Button _btn)
@@ -170,26 +170,26 @@ public class RhymingWordManager : MonoBehaviour
         StartCoroutine(CheckAnswerCoroutine(ans, _btn));
         
     }
-    IEnumerator CheckAnswerCoroutine(int p, Button _btn)
+    IEnumerator CheckAnswerCoroutine(int slot, Button _btn)
     {
         if (tempAns == null)
         {
             // The first pick is remembered. Its button stays disabled so it cannot be picked
             // again.
-            obj = p;
-            tempAns = rhymingWord[p];
+            firstPick = slot;
+            tempAns = rhymingWord[slot];
         }
-        else if (obj == p)
+        else if (firstPick == slot)
         {
             tempAns = null;
-            obj = 4;
+            firstPick = 4;
             gameStart = false;
             yield return new WaitForSeconds (PlaySound (wrongAudio));
             for(int i = 0; i < question.Length; i++)
                 question[i].transform.parent.gameObject.GetComponent<Button>().interactable = true;
             gameStart = true;
         }
-        else if (tempAns == rhymingWord[p])
+        else if (tempAns == rhymingWord[slot])
         {
             gameStart = false;
             yield return new WaitForSeconds (PlaySound (correctAudio));
