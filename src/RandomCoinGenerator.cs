@@ -27,7 +27,7 @@ public class RandomCoinGenerator : MonoBehaviour
 	public bool interactable;
 
 	//--------------------------------------------------------------------//
-	private int[] rand;
+	private int[] coinChoices;
 	private int totalAttempts;
 
 	CalroriaSceneManager_5_6 m_uiScript;
@@ -37,7 +37,7 @@ public class RandomCoinGenerator : MonoBehaviour
 		// CalroriaSceneManager_5_6, or this throws at load.
 		m_uiScript = GameObject.FindGameObjectWithTag(GameStrConst.SceneManager.ToString()).GetComponent<CalroriaSceneManager_5_6>();
 		m_uiScript.FixDependency (null, null, null, null, null, transform.parent.gameObject, this);
-		rand = new int[6];
+		coinChoices = new int[6];
 		selectedCoins = new GameObject[6];
 	}
 
@@ -130,12 +130,12 @@ public class RandomCoinGenerator : MonoBehaviour
 			}
 		}
 
-		for(int i=0;i<6;i++)
+		for(int i=0;i<selectedCoins.Length;i++)
 		{
 			// Only the first three prefabs can be picked, since the upper bound is exclusive. The
-			// choices are kept in rand so reset can rebuild the same coins.
-			rand [i] = Random.Range (0, 3);
-			selectedCoins[i] = coins[rand[i]];
+			// choices are kept in coinChoices so reset can rebuild the same coins.
+			coinChoices [i] = Random.Range (0, 3);
+			selectedCoins[i] = coins[coinChoices[i]];
 			selectedCoins [i] = Instantiate (selectedCoins [i]);
 			// Each coin sits at the object tagged "1" to "6", so those tags must exist.
 			selectedCoins [i].transform.position = GameObject.FindGameObjectWithTag ((i + 1).ToString()).transform.position;
@@ -160,11 +160,11 @@ public class RandomCoinGenerator : MonoBehaviour
 		// 5, the loop always ends.
 		do 
 		{
-			int a = Random.Range (0, 5);
+			int slot = Random.Range (0, 5);
 
-			if (!list.Contains (a)) 
+			if (!list.Contains (slot)) 
 			{
-				list.Add (a);
+				list.Add (slot);
 				j++;
 			} 
 		} while (j <= count);
@@ -201,11 +201,11 @@ public class RandomCoinGenerator : MonoBehaviour
 			}
 		}
 
-		for(int i=0;i<6;i++)
+		for(int i=0;i<selectedCoins.Length;i++)
 		{
 			// The same coin prefabs are rebuilt after a wrong answer, so the target stays
 			// reachable.
-			selectedCoins[i] = coins[rand[i]];
+			selectedCoins[i] = coins[coinChoices[i]];
 			selectedCoins [i] = Instantiate (selectedCoins [i]);
 			selectedCoins [i].transform.position = GameObject.FindGameObjectWithTag ((i + 1).ToString()).transform.position;
 			selectedCoins [i].transform.SetParent (GameObject.FindGameObjectWithTag ((i + 1).ToString()).transform);
