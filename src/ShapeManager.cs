@@ -234,18 +234,18 @@ public class ShapeManager : MonoBehaviour
         }
         // This stores the button's own sprite, so the flash can put it back.
         Sprite original = button.GetComponentInChildren<Image>().sprite;
-        Image temp = button.GetComponent<Image>();
-        temp.sprite = changeColor;
-        temp.color = Color.red;
+        Image image = button.GetComponent<Image>();
+        image.sprite = changeColor;
+        image.color = Color.red;
         yield return new WaitForSeconds(0.1f);
-        temp.sprite = original;
-        temp.color = Color.white;
+        image.sprite = original;
+        image.color = Color.white;
         yield return new WaitForSeconds(0.1f);
-        temp.sprite = changeColor;
-        temp.color = Color.red;
+        image.sprite = changeColor;
+        image.color = Color.red;
         yield return new WaitForSeconds(0.1f);
-        temp.sprite = original;
-        temp.color = Color.white;
+        image.sprite = original;
+        image.color = Color.white;
     }
 
     public void OnRepeat_BtnClicked()

@@ -241,10 +241,10 @@ public class SubtractionManager : MonoBehaviour
 
     //the audio file to generate the results back to the Subtraction manager is the predefined set of audio clips that is referred in the script as audio is attained through a function
     
-    private AudioClip SoundGenerator (int k)
+    private AudioClip SoundGenerator (int number)
     {
         AudioClip audioClip=null;
-        switch (k)
+        switch (number)
         {
             case 1:
                 audioClip = one;
