@@ -19,7 +19,7 @@ public class QuestionPanel {
     string answerString;
     [HideInInspector]
     public Text[] m_blockText;
-    int seleted;
+    int selected;
 
     [HideInInspector]
     public bool m_initialized;
@@ -35,11 +35,11 @@ public class QuestionPanel {
             m_blockText[i].text = string.Empty;
             m_blockText[i].transform.parent.GetComponent<Animator>().SetTrigger("default");
         }
-        seleted = 0;
+        selected = 0;
     }
 
     public void Play() {
-        m_blockText[seleted].transform.parent.GetComponent<Animator>().SetTrigger("Selected");
+        m_blockText[selected].transform.parent.GetComponent<Animator>().SetTrigger("Selected");
     }
 
     #region Events
@@ -51,40 +51,40 @@ public class QuestionPanel {
         if (m_quizInstance == null)
             m_quizInstance = GameObject.FindObjectOfType<QuizGame>();
         m_quizInstance.m_busy = true;
-        int temp = seleted;
-        while (temp < m_blockText.Length) {
-            m_blockText[temp].text = answerString[temp].ToString();
-            m_blockText[temp].transform.parent.GetComponent<Animator>().SetTrigger("Completed");
+        int box = selected;
+        while (box < m_blockText.Length) {
+            m_blockText[box].text = answerString[box].ToString();
+            m_blockText[box].transform.parent.GetComponent<Animator>().SetTrigger("Completed");
             yield return new WaitForEndOfFrame();
-            temp++;
+            box++;
         }
         yield return new WaitForSeconds(2f);
-        temp = seleted;
-        m_blockText[temp].text = string.Empty;
-        m_blockText[temp].transform.parent.GetComponent<Animator>().SetTrigger("Selected");
-        temp++;
-        while (temp < m_blockText.Length) {
-            m_blockText[temp].text = string.Empty;
-            m_blockText[temp].transform.parent.GetComponent<Animator>().SetTrigger("default");
-            temp++;
+        box = selected;
+        m_blockText[box].text = string.Empty;
+        m_blockText[box].transform.parent.GetComponent<Animator>().SetTrigger("Selected");
+        box++;
+        while (box < m_blockText.Length) {
+            m_blockText[box].text = string.Empty;
+            m_blockText[box].transform.parent.GetComponent<Animator>().SetTrigger("default");
+            box++;
         }
         m_quizInstance.m_busy = false;
     }
 
     public void CheckChar(char _char) {
         // A match is case-insensitive, but the box shows the letter in the answer's own case.
-        if (_char == answerString.ToUpper()[seleted]) {
-            m_blockText[seleted].text = answerString[seleted].ToString();
-            m_blockText[seleted].transform.parent.GetComponent<Animator>().SetTrigger("Completed");
-            seleted++;
+        if (_char == answerString.ToUpper()[selected]) {
+            m_blockText[selected].text = answerString[selected].ToString();
+            m_blockText[selected].transform.parent.GetComponent<Animator>().SetTrigger("Completed");
+            selected++;
         } else {
             // A wrong letter is shown, but the selection stays on the same box.
-            m_blockText[seleted].text = _char.ToString();
-            m_blockText[seleted].transform.parent.GetComponent<Animator>().SetTrigger("Wrong");
+            m_blockText[selected].text = _char.ToString();
+            m_blockText[selected].transform.parent.GetComponent<Animator>().SetTrigger("Wrong");
             return;
         }
         // After the last box, the quiz instance plays the game-over delay and advances.
-        if (seleted == m_blockText.Length) {
+        if (selected == m_blockText.Length) {
             if (m_quizInstance == null)
                 m_quizInstance = GameObject.FindObjectOfType<QuizGame>();
             m_quizInstance.StartCoroutine(m_quizInstance.GameOver());

@@ -17,8 +17,8 @@ public class QuizGameArranger : MonoBehaviour {
     int rowCount;
     List<Text> m_blockText;
 
-    public IEnumerator Init(QuestionPanel panel, RectTransform m_parent) {
-        ParentReference = m_parent;
+    public IEnumerator Init(QuestionPanel panel, RectTransform parent) {
+        ParentReference = parent;
         textToArrange = panel.textToArrange;
         rowCount = 0;
         m_blockText = new List<Text>();
@@ -55,10 +55,10 @@ public class QuizGameArranger : MonoBehaviour {
     }
 
     IEnumerator MakeNewTextObj(string text) {
-        GameObject temp = (GameObject)Instantiate(LetterReference.gameObject, ParentReference.transform);
-        m_selectedTxt = temp.GetComponent<Text>();
+        GameObject textObject = Instantiate(LetterReference.gameObject, ParentReference.transform);
+        m_selectedTxt = textObject.GetComponent<Text>();
         m_selectedTxt.text = text + " ";
-        temp.SetActive(true);
+        textObject.SetActive(true);
         // Waits a frame so the text's rect width reflects its new content before it is measured.
         yield return new WaitForEndOfFrame();
         CanAdjustText();
@@ -102,13 +102,13 @@ public class QuizGameArranger : MonoBehaviour {
         // Centres the box half a block width past the used space.
         float _xPos = -(remainingSpace - BlockReference.rect.width / 2f);
         float _yPos = BlockReference.rect.height * (rowCount - 0.5f) + 12 * (rowCount - 1);
-        GameObject temp = (GameObject)Instantiate(BlockReference.gameObject, ParentReference.transform);
-        temp.transform.localPosition = new Vector2(_xPos, -_yPos);
+        GameObject block = Instantiate(BlockReference.gameObject, ParentReference.transform);
+        block.transform.localPosition = new Vector2(_xPos, -_yPos);
 
         // Each box uses its width plus a 7 gap, e.g. 40 wide takes 47.
         remainingSpace -= BlockReference.rect.width + 7;
-        temp.SetActive(true);
-        m_blockText.Add(temp.GetComponentInChildren<Text>());
-        return temp;
+        block.SetActive(true);
+        m_blockText.Add(block.GetComponentInChildren<Text>());
+        return block;
     }
 }
