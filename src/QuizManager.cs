@@ -11,19 +11,19 @@ public class QuizDT {
     /// Deep copy so that shuffling questions and options never reorders the inspector data in
     /// m_questions.
     /// </summary>
-    public void SetQuestions(QuizDT _obj) {
-        m_character = _obj.m_character;
-        // A null _obj, as when GetQuestions finds no matching character, throws here.
-        m_questions = new Question[_obj.m_questions.Length];
+    public void SetQuestions(QuizDT source) {
+        m_character = source.m_character;
+        // A null source, as when GetQuestions finds no matching character, throws here.
+        m_questions = new Question[source.m_questions.Length];
         
-        for(int i=0; i<_obj.m_questions.Length; i++) {
+        for(int i=0; i<source.m_questions.Length; i++) {
             Question q = new Question();
-            q.m_question = _obj.m_questions[i].m_question;
-            q.m_answer = _obj.m_questions[i].m_answer;
+            q.m_question = source.m_questions[i].m_question;
+            q.m_answer = source.m_questions[i].m_answer;
 
-            q.m_options = new string[_obj.m_questions[i].m_options.Length];
-            for(int j=0; j<_obj.m_questions[i].m_options.Length; j++) {
-                q.m_options[j] = _obj.m_questions[i].m_options[j];
+            q.m_options = new string[source.m_questions[i].m_options.Length];
+            for(int j=0; j<source.m_questions[i].m_options.Length; j++) {
+                q.m_options[j] = source.m_questions[i].m_options[j];
             }
 
             m_questions[i] = q;
@@ -106,17 +106,17 @@ public class QuizManager : MonoBehaviour, IMinigame {
 
     // RETURNS TRUE IF USER ANSWERED CORRECT OTHERWISE RETURNS FALSE
     public bool CheckAnswwer(string ans) {
-        bool flag = false;
+        bool correct = false;
 
         if(ans.Equals(m_answer)) {
-            flag = true;
+            correct = true;
         }
 
-        if(!flag) {
+        if(!correct) {
             m_audioSource.Play();
         }
 
-        return flag;
+        return correct;
     }
 
     // MOVES THE NEXT QUESTION

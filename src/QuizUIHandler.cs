@@ -99,7 +99,7 @@ public class QuizUIHandler : MonoBehaviour {
         Image bg = txt.transform.parent.GetComponent<Image>();
         bg.color = m_wrongColor;
 
-        txt.transform.parent.GetComponent<Button>().interactable = false; ;
+        txt.transform.parent.GetComponent<Button>().interactable = false;
     }
 
     IEnumerator BlinkText(Image bg) {
