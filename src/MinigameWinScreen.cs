@@ -51,8 +51,7 @@ public class MinigameWinScreen : MonoBehaviour
 			PuzzleController controller = GameObject.FindObjectOfType<PuzzleController>();
 			if (controller != null)
 			{
-				string m_spriteObjectTagName = "New Sprite";
-				Transform sprite = controller.transform.Find (m_spriteObjectTagName);
+				Transform sprite = controller.transform.Find ("New Sprite");
 
 				if (sprite != null)
 				{
