@@ -188,8 +188,8 @@ public class KnowMoreScript : MonoBehaviour, IMinigame
         }
         else
         {
-            int tempPt = (m_blockChosen.m_information.Length - 1) / 2;
-            for (int i = 0; i < tempPt; i++)
+            int markersLeftOfCentre = (m_blockChosen.m_information.Length - 1) / 2;
+            for (int i = 0; i < markersLeftOfCentre; i++)
             {
                 x -= m_interMarkerDistance;
             }
