@@ -47,20 +47,16 @@ namespace com.alnelio.edge
 
 		public static int GetLatestABVersion()
 		{
-			int version = 0;
-
 			// Bundle version comes from the app version with dots removed, for example "1.2.3"
 			// gives 123. Enum.Parse-free, but int.Parse throws on any non-digit.
 			string appVersion = Application.version.Replace(".", string.Empty);
-			version = int.Parse(appVersion);			
-			return version;
+			return int.Parse(appVersion);
 		}
 
 		public static IEnumerator GetMinigameBundleGO(MinigameName name, System.Action<GameObject> success)
 		{
 			string url = AssetBundleUrls.GetUrl(name);
-			int version = 0;
-			version = GetLatestABVersion();
+			int version = GetLatestABVersion();
 
 			// Unloads the previously loaded minigame bundle and its assets before loading another
 			// one.
@@ -105,8 +101,7 @@ namespace com.alnelio.edge
 			}
 		
 			string url = AssetBundleUrls.GetUrl(name);
-			int version = 0;
-			version = GetLatestABVersion();
+			int version = GetLatestABVersion();
 		
 			while (!Caching.ready)
 				yield return null;
