@@ -84,8 +84,7 @@ public class MinigameManager : Manager<MinigameManager>
 		// Check for downloaded asset bundles
 		for (int i = 0, len = Enum.GetNames(typeof(MinigameName)).Length; i < len; i++)
 		{
-			int version = 0;
-			version = MinigameBundleManager.GetLatestABVersion();
+			int version = MinigameBundleManager.GetLatestABVersion();
 			if (Caching.IsVersionCached(AssetBundleUrls.GetUrl((MinigameName)i), version))
 			{
 				minigameDownloadButtons[i].SetActive(false);
@@ -96,7 +95,7 @@ public class MinigameManager : Manager<MinigameManager>
 				minigameDownloadButtons[i].SetActive(true);
 				// Index [1] skips the first Image found (the object's own, if it has one) and
 				// takes the fill bar; the child order must hold that layout.
-				Image progress = (Image)minigameDownloadProgress[i].GetComponentsInChildren<Image>(true)[1];
+				Image progress = minigameDownloadProgress[i].GetComponentsInChildren<Image>(true)[1];
 				progress.fillAmount = 0.0f;
 				minigameDownloadProgress[i].SetActive(false);
 				try
@@ -199,9 +198,9 @@ public class MinigameManager : Manager<MinigameManager>
     private void GetEndTimestamp()
     {
 		m_minigame_endtimestamp = Time.unscaledTime;
-        float t = m_minigame_endtimestamp - m_minigame_starttimestamp;
+        float playTime = m_minigame_endtimestamp - m_minigame_starttimestamp;
 		// Play time in seconds between start and end timestamps.
-		Dictionary<string, object> data = new Dictionary<string, object>() { { "time", t } };
+		Dictionary<string, object> data = new Dictionary<string, object>() { { "time", playTime } };
 
         switch (m_minigame_type)
         {
@@ -271,8 +270,7 @@ public class MinigameManager : Manager<MinigameManager>
 
         }
         // This cast needs MinigameShortened values to line up with Minigame values.
-        MinigameShortened minigame_type = (MinigameShortened)m_minigameSelected;
-        GetStartTimestamp(minigame_type);
+        GetStartTimestamp((MinigameShortened)m_minigameSelected);
     }
 
     public void SetMinigameGO(MinigameName name, GameObject go)
@@ -306,20 +304,20 @@ public class MinigameManager : Manager<MinigameManager>
 
 	private void GetOfflineLearnGames()
 	{
-		// Loads each prefab from LearnGames/<uiModule>/<name>. A missing resource leaves obj null,
+		// Loads each prefab from LearnGames/<uiModule>/<name>. A missing resource leaves prefab null,
 		// which InitLearngame then hands to Instantiate.
 		string resourcesPath = "LearnGames/"+ Manager<GameManager>.Instance.uiModule.ToString()+"/";
 		for (int i = 0; i < LearnGames.Length; i++)
 		{
-			string ppath = resourcesPath + LearnGames[i].ToString();
-			GameObject obj = Resources.Load<GameObject>(ppath);
-			InitLearngame(obj);
+			string path = resourcesPath + LearnGames[i].ToString();
+			GameObject prefab = Resources.Load<GameObject>(path);
+			InitLearngame(prefab);
 		}
 	}
 
-	private void InitLearngame(GameObject obj)
+	private void InitLearngame(GameObject prefab)
 	{
-		GameObject.Instantiate(obj);
+		GameObject.Instantiate(prefab);
 	}
 
 	private void CloseAllScreen()
@@ -344,9 +342,9 @@ public class MinigameManager : Manager<MinigameManager>
         this.isMinigameScreenOpen = true;
     }
 
-    public void RegisterLearnGames(IMinigame obj) 
+    public void RegisterLearnGames(IMinigame game) 
 	{
-		GetCurrentScreen().RegisterGame(obj);
+		GetCurrentScreen().RegisterGame(game);
 	}
 
 	/// <summary>
@@ -413,7 +411,7 @@ public class MinigameManager : Manager<MinigameManager>
 	{
 		int i = (int)m_currentMinigameName;
 		minigameDownloadButtons[i].SetActive(true);
-		Image progress = (Image)minigameDownloadProgress[i].GetComponentsInChildren<Image>(true)[1];
+		Image progress = minigameDownloadProgress[i].GetComponentsInChildren<Image>(true)[1];
 		progress.fillAmount = 0.0f;
         progress.transform.parent.gameObject.SetActive(false);
     }
@@ -422,7 +420,7 @@ public class MinigameManager : Manager<MinigameManager>
 	{
 		int i = (int)m_currentMinigameName;
 		GameObject ImgProgress = minigameDownloadProgress[i];
-		Image progress_bar = (Image)ImgProgress.GetComponentsInChildren<Image>(true)[1];
+		Image progress_bar = ImgProgress.GetComponentsInChildren<Image>(true)[1];
         ImgProgress.SetActive(true);
 		progress_bar.gameObject.SetActive(true);
 
@@ -452,8 +450,7 @@ public class MinigameManager : Manager<MinigameManager>
     public void UI_OnMinigameClickedTest(int game)
     {
 		m_currentMinigameName = (MinigameName)game;
-		int version = 0;
-		version = MinigameBundleManager.GetLatestABVersion();
+		int version = MinigameBundleManager.GetLatestABVersion();
 
 		// A cached bundle at the current version launches at once; otherwise a download starts
 		// unless one is already running.
@@ -489,11 +486,10 @@ public class MinigameManager : Manager<MinigameManager>
 				// disable all other buttons
 				DisableOtherMinigameButtons(game);
 				// enable correct progress bar
-				GameObject tempImg = minigameDownloadButtons[game];
-				tempImg.SetActive(false);
+				minigameDownloadButtons[game].SetActive(false);
 				GameObject ImgProgress = minigameDownloadProgress[game];
 				ImgProgress.SetActive(true);
-				Image progress_bar = (Image)ImgProgress.GetComponentInChildren<Image>(true);
+				Image progress_bar = ImgProgress.GetComponentInChildren<Image>(true);
 				
 				// download resources
 				StartCoroutine(MinigameBundleManager.DownloadAssetBundle((MinigameName)game, UI_MinigameDownloadProgress, UI_MinigameDownloadFailed, UI_MinigameDownloadCompleted));
