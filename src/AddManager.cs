@@ -103,13 +103,13 @@ public class AddManager : MonoBehaviour {
 		for (int i = 1; i < m_answerTxts.Length; i++) {
 			// Decoys range 0-19, covering every possible sum 0-18; a draw equal to the answer is
 			// retried, but decoys may repeat each other.
-			int temp = Random.Range (0, 20);
-			if (temp == m_answer) {
+			int decoy = Random.Range (0, 20);
+			if (decoy == m_answer) {
 				i--;
 				continue;
 			}
-			m_answerTxts [i].text = temp.ToString ();
-			m_answerTxts [i].transform.parent.GetComponent<AddGameDragMe> ().value = temp;
+			m_answerTxts [i].text = decoy.ToString ();
+			m_answerTxts [i].transform.parent.GetComponent<AddGameDragMe> ().value = decoy;
 		}
 
 	}
@@ -142,16 +142,16 @@ public class AddManager : MonoBehaviour {
 		}
 	}
 
-	private T[] Shuffle<T>(T[] _obj){
-		for (int i = 0; i < _obj.Length; i++) {
-			T tmp = _obj [i];
+	private T[] Shuffle<T>(T[] array){
+		for (int i = 0; i < array.Length; i++) {
+			T tmp = array [i];
 			// Range's upper bound is exclusive, so r lies in i..Length-1 and each element is
 			// swapped with itself or a later one.
-			int r = Random.Range (i, _obj.Length);
-			_obj [i] = _obj [r];
-			_obj [r] = tmp;
+			int r = Random.Range (i, array.Length);
+			array [i] = array [r];
+			array [r] = tmp;
 		}
-		return _obj;
+		return array;
 	}
 
 	private void CloseAllPanels(){

@@ -131,10 +131,10 @@ public class AlphabeticalOrderGame : MonoBehaviour
 		bool win = false;
 		attempts = 0;
 		for (int i = 0; i < 4; i++) {
-			string temp = answer [i].GetComponent<Image> ().sprite.name;
+			string picName = answer [i].GetComponent<Image> ().sprite.name;
 			// Only the sprite name's first character is compared with the letter, so picture names
 			// must start with their exact letter, case included.
-			if (temp [0] == picOrder [i]) {
+			if (picName [0] == picOrder [i]) {
 				attempts++;
 				if (attempts == 4) {
 					win = true;
@@ -158,14 +158,14 @@ public class AlphabeticalOrderGame : MonoBehaviour
 		}
 	}
 
-	private static T[] ReShuffle<T>(T[] _obj){
-		for (int i = 0; i < _obj.Length; i++) {
-			T tmp = _obj [i];
-			int r = Random.Range (i, _obj.Length);
-			_obj [i] = _obj [r];
-			_obj [r] = tmp;
+	private static T[] ReShuffle<T>(T[] array){
+		for (int i = 0; i < array.Length; i++) {
+			T tmp = array [i];
+			int r = Random.Range (i, array.Length);
+			array [i] = array [r];
+			array [r] = tmp;
 		}
-		return _obj;
+		return array;
 	}
 
 	/// <summary>
