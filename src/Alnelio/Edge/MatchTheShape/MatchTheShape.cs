@@ -272,9 +272,9 @@ namespace Alnelio.Edge.MatchTheShape
             }
         }
 
-        private void AssignSpriteToEffect(int name, Sprite sprite)
+        private void AssignSpriteToEffect(int index, Sprite sprite)
         {
-            switch (name)
+            switch (index)
             {
                 case 0:
                     firstTargetEffectImage.sprite = sprite;
@@ -310,11 +310,11 @@ namespace Alnelio.Edge.MatchTheShape
             }
         }
 
-        private void PlayEffect(GameObject GO)
+        private void PlayEffect(GameObject effect)
         {
-            GO.SetActive(true);
+            effect.SetActive(true);
             // Scales from the current size (1.5x after DisableAllEffects) to 1x over one second.
-            iTween.ScaleTo(GO,Vector3.one ,1f);
+            iTween.ScaleTo(effect,Vector3.one ,1f);
         }
 
         /// <summary>
@@ -396,9 +396,9 @@ namespace Alnelio.Edge.MatchTheShape
         {
             // Back first closes the How to Play screen (Screens[1]) if it is open. Only otherwise
             // does it leave the minigame.
-            if (Screens[1].activeInHierarchy)
+            if (Screens[(int) MatchThePairScreens.HowToPlay].activeInHierarchy)
             {
-                Screens[1].SetActive(false);
+                Screens[(int) MatchThePairScreens.HowToPlay].SetActive(false);
             }
             else
             {
@@ -408,12 +408,12 @@ namespace Alnelio.Edge.MatchTheShape
 
         public void UI_ShowHowToPlay()
         {
-            Screens[1].SetActive(true);
+            Screens[(int) MatchThePairScreens.HowToPlay].SetActive(true);
         }
 
         public void UI_HideHowToPlay()
         {
-            Screens[1].SetActive(false);
+            Screens[(int) MatchThePairScreens.HowToPlay].SetActive(false);
         }
 
         /// <summary>
