@@ -153,7 +153,7 @@ public class Alphabet_Manager : MonoBehaviour
 		var r = Random.Range (0, 4);
 		print ("Spown" + r);
 		print (r + "Time " + Time.time);
-		cloudsInstantiated [t] = Instantiate (alphabets) as GameObject;
+		cloudsInstantiated [t] = Instantiate (alphabets);
 		cloudsInstantiated [t].SetActive (true);
 		cloudsInstantiated [t].transform.SetParent (parent_Panel.transform, false);
 		cloudsInstantiated[t].GetComponent<RectTransform>().localPosition = spownPoints[r].GetComponent<RectTransform>().localPosition;

@@ -61,9 +61,9 @@ public class CalroriaSceneManager_2_3 : MonoBehaviour
         
     }
 
-    private void Init(GameObject _object)
+    private void Init(GameObject _gamePlayPrefab)
     {
-        m_gamePlayPrefab = _object;
+        m_gamePlayPrefab = _gamePlayPrefab;
     }
 
     void Start()

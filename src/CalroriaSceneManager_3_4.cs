@@ -75,8 +75,8 @@ public class CalroriaSceneManager_3_4 : MonoBehaviour {
         StartCoroutine( AssetBundleManager.GetCalroriaGameplay(Init));
     }
 
-    void Init(GameObject _object) {
-        m_gamePlayPrefab = _object;
+    void Init(GameObject _gamePlayPrefab) {
+        m_gamePlayPrefab = _gamePlayPrefab;
     }
 
     void Start() {

@@ -90,16 +90,16 @@ public class CalroriaSceneManager_4_5 : MonoBehaviour
         StartCoroutine(AssetBundleManager.GetCalroriaGameplay(Init));
     }
 
-    void Init(GameObject _object)
+    void Init(GameObject _gamePlayPrefab)
     {
-        m_gamePlayPrefab = _object;
+        m_gamePlayPrefab = _gamePlayPrefab;
     }
 
 	void Start ()
 	{
         // Assumes the bundle callback in Awake has already set m_gamePlayPrefab. If the coroutine
         // has not finished by Start, the prefab is still whatever the Inspector held.
-        m_gamePlay = Instantiate(m_gamePlayPrefab) as GameObject;
+        m_gamePlay = Instantiate(m_gamePlayPrefab);
         m_gamePlay.SetActive(false);
         // Screens and minigames are hidden half a second later rather than here, so FixDependency
         // calls from the spawned gameplay objects can register their minigames first.

@@ -90,16 +90,16 @@ public class CalroriaSceneManager_5_6 : MonoBehaviour
         StartCoroutine(AssetBundleManager.GetCalroriaGameplay(Init));
     }
 
-    void Init(GameObject _object)
+    void Init(GameObject _gamePlayPrefab)
     {
-        m_gamePlayPrefab = _object;
+        m_gamePlayPrefab = _gamePlayPrefab;
     }
 
     void Start()
     {
         // Assumes the bundle callback in Awake has already set m_gamePlayPrefab, otherwise the
         // Inspector value is instantiated.
-        m_gamePlay = Instantiate(m_gamePlayPrefab) as GameObject;
+        m_gamePlay = Instantiate(m_gamePlayPrefab);
         m_gamePlay.SetActive(false);
         // The half-second delay lets the gameplay objects register through FixDependency before
         // screens and minigames are hidden.
