@@ -128,7 +128,7 @@ public class CalroriaSceneManager_3_4 : MonoBehaviour {
     /// field, so several callers can each fill in their own part. Each minigame and screen is
     /// hidden as soon as it registers.
     /// </summary>
-    public void FixDependency(Character3_4 _characterScript = null, GameObject _mathMinigame = null, MoreLessManager _mathMinigameScript = null, GameObject _languageMinigame = null, BeginSoundGame _languageMinigameScript = null, GameObject _awarenessMinigame = null, ShapeManager _colorSortingScript = null, GameObject _alphabetSoundScreen = null) {
+    public void FixDependency(Character3_4 _characterScript = null, GameObject _mathMinigame = null, MoreLessManager _mathMinigameScript = null, GameObject _languageMinigame = null, BeginSoundGame _languageMinigameScript = null, GameObject _awarenessMinigame = null, ShapeManager _awarenessMinigameScript = null, GameObject _alphabetSoundScreen = null) {
         if(_characterScript != null) {
             m_character = _characterScript;
             m_character.m_uiScript = this;
@@ -148,7 +148,7 @@ public class CalroriaSceneManager_3_4 : MonoBehaviour {
 
         if (_awarenessMinigame != null) {
             m_awarenessMinigame = _awarenessMinigame;
-            m_awarenessGameScript = _colorSortingScript;
+            m_awarenessGameScript = _awarenessMinigameScript;
             m_awarenessMinigame.SetActive(false);
         }
 

@@ -154,7 +154,7 @@ public class CalroriaSceneManager_4_5 : MonoBehaviour
         Character4_5 _characterScript = null, 
         GameObject _mathMinigame = null, AddManager _mathMinigameScript = null, 
         GameObject _languageMinigame = null, RhymingWordManager _languageMinigameScript = null, 
-        GameObject _awarenessMinigame = null, ImageManager _colorSortingScript = null,
+        GameObject _awarenessMinigame = null, ImageManager _awarenessMinigameScript = null,
         GameObject _alphabetSoundScreen = null)
     {
         if (_characterScript != null)
@@ -178,7 +178,7 @@ public class CalroriaSceneManager_4_5 : MonoBehaviour
         if (_awarenessMinigame != null)
         {
             m_awarenessMinigame = _awarenessMinigame;
-            m_scriptAwarenessMinigame = _colorSortingScript;
+            m_scriptAwarenessMinigame = _awarenessMinigameScript;
             m_awarenessMinigame.SetActive(false);
         }
     }

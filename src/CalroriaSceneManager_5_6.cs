@@ -150,7 +150,7 @@ public class CalroriaSceneManager_5_6 : MonoBehaviour
         Character5_6 _characterScript = null,
         GameObject _mathMinigame = null, SubtractionManager _mathMinigameScript = null,
         GameObject _languageMinigame = null, AlphabeticalOrderGame _languageMinigameScript = null,
-        GameObject _awarenessMinigame = null, RandomCoinGenerator _colorSortingScript = null,
+        GameObject _awarenessMinigame = null, RandomCoinGenerator _awarenessMinigameScript = null,
         GameObject _alphabetSoundScreen = null)
     {
         if (_characterScript != null)
@@ -173,7 +173,7 @@ public class CalroriaSceneManager_5_6 : MonoBehaviour
         if (_awarenessMinigame != null)
         {
             m_awarenessMinigame = _awarenessMinigame;
-            m_scriptAwarenessMinigame = _colorSortingScript;
+            m_scriptAwarenessMinigame = _awarenessMinigameScript;
             m_awarenessMinigame.SetActive(false);
         }
     }
