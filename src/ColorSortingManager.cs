@@ -392,24 +392,24 @@ public class ColorSortingManager : MonoBehaviour {
 
 	}
 
-	public void SetColor1(Color clrr,ItemProperty.ColorType clr) {
+	public void SetColor1(Color tint,ItemProperty.ColorType colorType) {
 	
 		for (int i = 0; i < obj1; i++) {
 		
-			pickup [pickupPos[i]].color = clrr;
-			pickup [pickupPos[i]].GetComponent<ItemProperty>().color = clr;
+			pickup [pickupPos[i]].color = tint;
+			pickup [pickupPos[i]].GetComponent<ItemProperty>().color = colorType;
 
 		}
 	
 	}
 
-	public void SetColor2(Color clrr,ItemProperty.ColorType clr) {
+	public void SetColor2(Color tint,ItemProperty.ColorType colorType) {
 
 		// Covers shuffled positions obj1 to 6, the cookies SetColor1 left for mug 1.
 		for (int i = obj1; i < 7; i++) {
 
-			pickup [pickupPos[i]].color = clrr;
-			pickup [pickupPos[i]].GetComponent<ItemProperty>().color = clr;
+			pickup [pickupPos[i]].color = tint;
+			pickup [pickupPos[i]].GetComponent<ItemProperty>().color = colorType;
 
 		}
 

@@ -269,20 +269,20 @@ public class ColorSortingManager2_3 : MonoBehaviour
         }
 
     }
-    void SetColor1(Color clrr, ItemProperty.ColorType clr)
+    void SetColor1(Color tint, ItemProperty.ColorType colorType)
     {
         for (int i = 0; i < obj1; ++i)
         {
-            pickup[pickupPos[i]].color = clrr;
-            pickup[pickupPos[i]].GetComponent<ItemProperty>().color = clr;
+            pickup[pickupPos[i]].color = tint;
+            pickup[pickupPos[i]].GetComponent<ItemProperty>().color = colorType;
         }
     }
-    void SetColor2(Color clrr, ItemProperty.ColorType clr)
+    void SetColor2(Color tint, ItemProperty.ColorType colorType)
     {
         for (int i = obj1; i < 7; ++i)
         {
-            pickup[pickupPos[i]].color = clrr;
-            pickup[pickupPos[i]].GetComponent<ItemProperty>().color = clr;
+            pickup[pickupPos[i]].color = tint;
+            pickup[pickupPos[i]].GetComponent<ItemProperty>().color = colorType;
         }
     }
     /// <summary>
