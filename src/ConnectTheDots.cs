@@ -24,7 +24,7 @@ public class ConnectTheDots : MonoBehaviour
     /// <summary>
     /// Dot numbers start at 1. This holds the number expected next.
     /// </summary>
-    private int _last_dot_selected = 1;
+    private int _next_dot = 1;
     private Transform _last_dot_transform;
     private Transform _first_dot;
     private bool _bool;
@@ -134,7 +134,7 @@ public class ConnectTheDots : MonoBehaviour
 
     void Reset()
     {
-        _last_dot_selected = 1;
+        _next_dot = 1;
         Complete_Screen.SetActive(false);
         if (_isCompleted)
         {
@@ -188,22 +188,22 @@ public class ConnectTheDots : MonoBehaviour
         _number_of_dots = _current_Dotted_Image.transform.childCount - 2;
         // The dot's number must be the whole name from the seventh character on. Otherwise Parse
         // throws.
-        int tag_number = System.Int32.Parse(obj.name.Substring(6));
-        if (_last_dot_selected == tag_number)
+        int dot_number = System.Int32.Parse(obj.name.Substring(6));
+        if (_next_dot == dot_number)
         {
             obj.GetComponent<Animator>().SetTrigger("Right");
             // The first dot only records the start point, so no line is drawn.
-            if (_last_dot_selected == 1)
+            if (_next_dot == 1)
             {
                 _first_dot = obj.transform;
                 _last_dot_transform = obj.transform;
-                _last_dot_selected++;
+                _next_dot++;
             }
             else
             {
                 ConnectTheDotsVisually(obj.transform);
                 _last_dot_transform = obj.transform;
-                if (_last_dot_selected == _number_of_dots)
+                if (_next_dot == _number_of_dots)
                 {
                     // After the last dot, a line from the first dot to this one closes the shape.
                     _last_dot_transform = _first_dot;
@@ -215,7 +215,7 @@ public class ConnectTheDots : MonoBehaviour
                     ConnectingLine[] lines = GetComponentsInChildren<ConnectingLine>();
                     OnGameCompletion(points, lines);
                 }
-                _last_dot_selected++;
+                _next_dot++;
             }
         }
         else
