@@ -27,8 +27,7 @@ public class ColouringGame : MonoBehaviour
 
     string userMsg = string.Empty;
     /// <summary>
-    /// Eleven-colour palette for auto colour. The Random.Range upper bound in OnClick_AutoColor
-    /// must stay equal to this length.
+    /// Eleven-colour palette for auto colour.
     /// </summary>
     Color[] auto_color = new Color[] { new Color32(0xF8, 0xE7, 0x1C, 0xff),
                                             new Color32(0xE9, 0x71, 0x15, 0xff),
@@ -141,7 +140,7 @@ public class ColouringGame : MonoBehaviour
         foreach (Image image in img)
         {
             // The integer Random.Range excludes its maximum, so this picks indices 0 to 10.
-            image.color = auto_color[Random.Range(0, 11)];
+            image.color = auto_color[Random.Range(0, auto_color.Length)];
         }
     }
 
@@ -191,7 +190,7 @@ public class ColouringGame : MonoBehaviour
         {
             // Each Text's GameObject counts as a page. Inactive ones are included because of the
             // true argument.
-            _current_Set_List.Add(text.transform.transform.gameObject);
+            _current_Set_List.Add(text.gameObject);
         }
         // Requires the set to contain at least one Text.
         _current_Set_List[0].SetActive(true);
