@@ -90,16 +90,16 @@ public class CalroriaSceneManager_5_6 : MonoBehaviour
         StartCoroutine(AssetBundleManager.GetCalroriaGameplay(Init));
     }
 
-    void Init(GameObject _object)
+    void Init(GameObject _gamePlayPrefab)
     {
-        m_gamePlayPrefab = _object;
+        m_gamePlayPrefab = _gamePlayPrefab;
     }
 
     void Start()
     {
         // Assumes the bundle callback in Awake has already set m_gamePlayPrefab, otherwise the
         // Inspector value is instantiated.
-        m_gamePlay = Instantiate(m_gamePlayPrefab) as GameObject;
+        m_gamePlay = Instantiate(m_gamePlayPrefab);
         m_gamePlay.SetActive(false);
         // The half-second delay lets the gameplay objects register through FixDependency before
         // screens and minigames are hidden.
@@ -150,7 +150,7 @@ public class CalroriaSceneManager_5_6 : MonoBehaviour
         Character5_6 _characterScript = null,
         GameObject _mathMinigame = null, SubtractionManager _mathMinigameScript = null,
         GameObject _languageMinigame = null, AlphabeticalOrderGame _languageMinigameScript = null,
-        GameObject _awarenessMinigame = null, RandomCoinGenerator _colorSortingScript = null,
+        GameObject _awarenessMinigame = null, RandomCoinGenerator _awarenessMinigameScript = null,
         GameObject _alphabetSoundScreen = null)
     {
         if (_characterScript != null)
@@ -173,7 +173,7 @@ public class CalroriaSceneManager_5_6 : MonoBehaviour
         if (_awarenessMinigame != null)
         {
             m_awarenessMinigame = _awarenessMinigame;
-            m_scriptAwarenessMinigame = _colorSortingScript;
+            m_scriptAwarenessMinigame = _awarenessMinigameScript;
             m_awarenessMinigame.SetActive(false);
         }
     }
