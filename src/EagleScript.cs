@@ -122,7 +122,7 @@ public class EagleScript : ABirdAction
 
                 float _finalDelay = _targetTime / 2.0f;
 
-                // Descent starts after delay*5/distance; for 9 units, 3*5/9 is about 1.7 seconds.
+                // The descent waits the climb time, half the flight.
                 StartCoroutine(TargetDescendTween(_hit.point, _targetTime / 2.0f, _finalDelay, distance));
 
                 CharacterPFX.ShowTouchPFX(_hit.point);

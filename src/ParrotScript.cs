@@ -121,7 +121,7 @@ public class ParrotScript : ABirdAction
 
                 float _finalDelay = _targetTime / 2.0f;
 
-                // Descent waits delay*5/distance; for 12 units, 4*5/12 is about 1.7 seconds.
+                // The descent waits the climb time, half the flight.
                 StartCoroutine(TargetDescendTween(_hit.point, _targetTime / 2.0f, _finalDelay, distance));
 
                 CharacterPFX.ShowTouchPFX(_hit.point);

@@ -53,7 +53,7 @@ namespace Alnelio.ColouringBook.Action
 
 
         /// <summary>
-        /// Puts the model back at its start pose, disables its agent and stops all iTween
+        /// Puts the model back at its start pose, disables its agent and stops its iTween
         /// animations. It does nothing before Start has found the model.
         /// </summary>
         protected void Reset()

@@ -112,8 +112,8 @@ namespace Alnelio.ColouringBook.Action {
                     mTarget_GO.MoveTo (peakPosition, flyTime / 2f, 0f);
 
                     float delay = flyTime / 2f;
-                    // The descent starts after (delay*5)/distance seconds. For distance 3 and
-                    // delay 1, that is about 1.67s, followed by a 1s move down.
+                    // The descent starts when the climb ends: for distance 3, after 1s, followed by
+                    // a 1s move down.
                     StartCoroutine (TargetDescendTween (hit.point, flyTime / 2f, delay, distance));
 
                     com.alnelio.edge.CharacterPFX.ShowTouchPFX (hit.point, false);
